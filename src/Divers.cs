@@ -223,6 +223,9 @@ namespace Selmerix.DiveAssistant
 					found = true;
 				}			
 			}
+			// The current diver must not stay on a deleted id: the first remaining diver takes over.
+			if (found && this.currentDiver == DiverId)
+				setCurrentDiver(this.Count > 0 ? getDiver(0).ID : -1);
 
 			// Second remove the Diver.
 			try

@@ -150,7 +150,7 @@ namespace Selmerix.DiveAssistant
 				aDive=(Dive)ListContents[i];
 
 				if (aDive.DiverDepth(pDiver.Unit) > MaxDepth)
-					MaxDepth = double.Parse(aDive.Depth);
+					MaxDepth = aDive.DiverDepth(pDiver.Unit);
 			}
 
 			return MaxDepth;

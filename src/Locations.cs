@@ -117,7 +117,7 @@ namespace Selmerix.DiveAssistant {
                 myCommand = new OleDbCommand(sqlCommand, rConn);
                 myCommand.ExecuteNonQuery();
 
-                sqlCommand = "DELETE FROM DiveSites_tab WHERE DiveSiteId=" + locationId;
+                sqlCommand = "DELETE FROM DiveSites_tab WHERE LocationID=" + locationId;
                 rConn = new OleDbConnection(Connection.logConnection);
                 rConn.Open();
                 myCommand = new OleDbCommand(sqlCommand, rConn);

@@ -31,7 +31,8 @@ namespace Selmerix.DiveAssistant
 		public formBuddies()
         {
 			InitializeComponent();
-
+			lvwColumnSorter = new ListViewColumnSorter();
+			this.listBuddies.ListViewItemSorter = lvwColumnSorter;
         }
 
         protected override void Dispose( bool disposing )

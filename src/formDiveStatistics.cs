@@ -440,6 +440,7 @@ namespace Selmerix.DiveAssistant
 			int MaxDiveTime;
 			int Count;
 
+			Reset();
 			if (formMain.DiverList.Count==0)
 			{
 				labelUser.Text = "N/A";
