@@ -243,7 +243,7 @@ namespace Selmerix.DiveAssistant
         {
             // The path is the application folder's Images subfolder; the Bitmap constructor throws
             // if the file is missing.
-            return new System.Drawing.Bitmap(formMain.appPath + @"\Images\" + imageName);
+            return new System.Drawing.Bitmap(formMain.appPath + @"/Images/" + imageName);
         }
 
         private void InitMemoryBitmap()

@@ -691,6 +691,7 @@ namespace Selmerix.DiveAssistant
 				diveNew.ProvideNewID(formMain.dives.getNextDiveId());
 				diveNew.DiveNo = formMain.dives.getNextDiveNo();
 				diveNew.DiveDate = DateTime.Now;
+				diveNew.Unit = formMain.DiverList.getIdDiver(diveNew.DiverId).Unit;
 
 				// Opens the editor as a sibling MDI child without waiting; this handler itself
 				// does not add the dive to formMain.dives.
@@ -845,12 +846,12 @@ namespace Selmerix.DiveAssistant
 			SolidBrush myBrush = new SolidBrush(Color.Black);
 			// Images are loaded from the images folder under the application directory for every
 			// page; a missing file makes the Bitmap constructor throw.
-			System.Drawing.Bitmap headerImage = new Bitmap(formMain.ApplicationDirectory + @"\images\profile1.png");
+			System.Drawing.Bitmap headerImage = new Bitmap(formMain.ApplicationDirectory + @"/images/profile1.png");
 			Pen myPen = new Pen(myBrush, 2);
 
 			e.Graphics.DrawImage(headerImage, 170, 90, 270, 80);
 
-			System.Drawing.Bitmap logo = new Bitmap(formMain.ApplicationDirectory + @"\images\logo.gif");
+			System.Drawing.Bitmap logo = new Bitmap(formMain.ApplicationDirectory + @"/images/logo.gif");
 			e.Graphics.DrawImage(logo, 435, 15, 90, 64);
 
 			// The frame and footer are drawn first, then the header text, the marks above the
@@ -861,7 +862,7 @@ namespace Selmerix.DiveAssistant
 			e.Graphics.DrawString("Location: "+printDive.Location, myFont, myBrush, 70, 45);
 			e.Graphics.DrawString("Site: "+printDive.Site, myFont, myBrush, 70, 60);
 			e.Graphics.DrawString("PG: "+printDive.PressureGroupIn, myFont, myBrush, 190, 79);
-			e.Graphics.DrawString("PG: "+printDive.PressureGroupIn, myFont, myBrush, 385, 79);
+			e.Graphics.DrawString("PG: "+printDive.PressureGroupOut, myFont, myBrush, 385, 79);
 
 			// The safety stop is shown as a drawn checkbox, ticked when SafetyStop is true.
 			if(printDive.SafetyStop)
@@ -1162,12 +1163,12 @@ namespace Selmerix.DiveAssistant
 			e.Graphics.DrawRectangle(myPen, x, y, 115, 75);
 			e.Graphics.DrawString("Temperature", myFont, myBrush, x + 5, y + 5);
 			// Scale image drawn between the air and surface lines.
-			System.Drawing.Bitmap bmp = new Bitmap(formMain.ApplicationDirectory + @"\images\temperature.gif");
+			System.Drawing.Bitmap bmp = new Bitmap(formMain.ApplicationDirectory + @"/images/temperature.gif");
 
 			// Temperatures are printed as stored, with a caption but no unit.
 			e.Graphics.DrawString(printDive.TemperatureAir+" Air", myFont, myBrush, x + 5, y + 25);
 			e.Graphics.DrawImage(bmp, (x + 5), (y + 39), 78, 6);
-			e.Graphics.DrawString(printDive.TemperatureBottom+" Surface", myFont, myBrush, x + 5, y + 40);
+			e.Graphics.DrawString(printDive.TemperatureSurface+" Surface", myFont, myBrush, x + 5, y + 40);
 			e.Graphics.DrawString(printDive.TemperatureBottom+" Bottom", myFont, myBrush, x + 5, y + 55);
 		
 		}
@@ -1195,17 +1196,17 @@ namespace Selmerix.DiveAssistant
 
 			// Each line has its own icon loaded from the images folder; the start and end
 			// pressures use different images.
-			bmp = new Bitmap(formMain.ApplicationDirectory + @"\images\pressfull.bmp");
+			bmp = new Bitmap(formMain.ApplicationDirectory + @"/images/pressfull.bmp");
 			e.Graphics.DrawImage(bmp, (x + 6), (y + 25), 5, 15);
 			e.Graphics.DrawString(printDive.PressureStart + sPreasure, myFont, myBrush, x + 15, y + 25);
 			e.Graphics.DrawString("Start", myFont, myBrush, x + 75, y + 25);
 			
-			bmp = new Bitmap(formMain.ApplicationDirectory + @"\images\pressempty.bmp");
+			bmp = new Bitmap(formMain.ApplicationDirectory + @"/images/pressempty.bmp");
 			e.Graphics.DrawImage(bmp, (x + 6), (y + 40), 5, 15);
 			e.Graphics.DrawString(printDive.PressureEnd + sPreasure, myFont, myBrush, x + 15, y + 40);
 			e.Graphics.DrawString("End", myFont, myBrush, x + 75, y + 40);			
 			
-			bmp = new Bitmap(formMain.ApplicationDirectory + @"\images\air.gif");
+			bmp = new Bitmap(formMain.ApplicationDirectory + @"/images/air.gif");
 			e.Graphics.DrawImage(bmp, (x + 3), (y + 55), 10, 15);
 			// Tank size is printed as stored, followed by the chosen unit.
 			e.Graphics.DrawString(printDive.TankSize + sTankSize, myFont, myBrush, x + 15, y + 55);
@@ -1227,7 +1228,7 @@ namespace Selmerix.DiveAssistant
 		{
 			e.Graphics.DrawRectangle(myPen, x, y, 345, 45);
 			e.Graphics.DrawString("Visibility", myFont, myBrush, x + 5, y + 5);
-			System.Drawing.Bitmap bmp = new Bitmap(formMain.ApplicationDirectory + @"\images\visibility.gif");
+			System.Drawing.Bitmap bmp = new Bitmap(formMain.ApplicationDirectory + @"/images/visibility.gif");
 
 			e.Graphics.DrawImage(bmp, (x + 2), (y + 29), 15, 9);
 			// The visibility value is printed as stored, next to its icon.
@@ -1247,7 +1248,7 @@ namespace Selmerix.DiveAssistant
 
 			e.Graphics.DrawRectangle(myPen, x, y, 115, 45);
 			e.Graphics.DrawString("Weight", myFont, myBrush, x + 5, y + 5);
-			bmp = new Bitmap(formMain.ApplicationDirectory + @"\images\weight.gif");
+			bmp = new Bitmap(formMain.ApplicationDirectory + @"/images/weight.gif");
 
 			e.Graphics.DrawImage(bmp, (x + 2), (y + 25), 15, 15);
 			e.Graphics.DrawString(printDive.Weight + sWeight, myFont, myBrush, x + 15, y + 25);
@@ -1343,18 +1344,15 @@ namespace Selmerix.DiveAssistant
 			    if (listDiveLog.SelectedIndices.Count > 0)
 			    {
 				    Dive selectedDive = (Dive)listDiveLog.SelectedItems[0].Tag;
-                    // The number is taken from the current diver's collection before the dialog
-                    // opens.
-                    diveNo = formMain.dives.getNextDiveNo();
-
                     formDiveDuplicateDiver formDuplicateDiver = new formDiveDuplicateDiver();
                     
 				    result = formDuplicateDiver.ShowDialog(this);
                     			    
                     if(result == DialogResult.OK)
                     {
-                        // The copy is made from the selected dive, then its DiverId is switched to
-                        // the chosen diver before saving.
+                        // The copy is made from the selected dive and numbered after the chosen
+                        // diver's dives, then its DiverId is switched to that diver before saving.
+                        diveNo = new Dives(formDuplicateDiver.diver.ID).getNextDiveNo();
                         Dive diveDuplicateDiver = selectedDive.Duplicate(diveNo);
                         diveDuplicateDiver.DiverId = formDuplicateDiver.diver.ID;
                         // The copy is not added to formMain.dives, so this list and its statistics

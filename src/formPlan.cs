@@ -1532,7 +1532,11 @@ namespace Selmerix.DiveAssistant
 				DialogResult res;
 				res = MessageBox.Show("Do you want to save the Plan?", "Save Plan", MessageBoxButtons.YesNo, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 				if (res == DialogResult.Yes)
+				{
+					// The caller copies the plan only on OK, so a saved plan closes with OK.
 					SavePlan();
+					DialogResult = DialogResult.OK;
+				}
 			}
 		}
 		#endregion
@@ -2552,8 +2556,7 @@ namespace Selmerix.DiveAssistant
 
 		private void listViewNitrox_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			// Selecting a row rebuilds the list, which also removes the selection.
-			CalculateNitrox();
+			// Selecting a row only selects it; rebuilding the list here would clear it.
 		}
 		#endregion
 

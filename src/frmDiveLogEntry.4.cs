@@ -384,6 +384,8 @@ namespace Selmerix.DiveAssistant
 				textTimeInMinutes.Text = divePlan.TimeInMinutes.ToString();
 				textBottomHours.Text = divePlan.BottomTimeHours.ToString();
 				textBottomMinutes.Text = divePlan.BottomTimeMinutes.ToString();
+				textTimeOutHours.Text = divePlan.TimeOutHours.ToString();
+				textTimeOutMinutes.Text = divePlan.TimeOutMinutes.ToString();
 				// Called after all the plan's values are in the boxes so CalcPG sees the new start
 				// group, depth and times together.
 				CalcPG();
@@ -600,10 +602,10 @@ namespace Selmerix.DiveAssistant
 				bMetric = false;
 			Font myFont = new Font(FontFamily.GenericSansSerif, 10);
 			SolidBrush myBrush = new SolidBrush( System.Drawing.Color.Black );
-			Bitmap imageProfile = new Bitmap(formMain.ApplicationDirectory + "\\images\\profile1.png");
+			Bitmap imageProfile = new Bitmap(formMain.ApplicationDirectory + "/images/profile1.png");
 			Pen myPen = new Pen(myBrush, 2);
 			e.Graphics.DrawImage(imageProfile, 170,90,270,80);
-			Bitmap imageLogo = new Bitmap(formMain.ApplicationDirectory + "\\images\\logo.gif");
+			Bitmap imageLogo = new Bitmap(formMain.ApplicationDirectory + "/images/logo.gif");
 			e.Graphics.DrawImage(imageLogo, 435,15,90,64);
 			PrintMain(e, myFont, myPen, myBrush);
 			e.Graphics.DrawString("Dive No: " + aDive.DiveNo, myFont, myBrush, 70,15);

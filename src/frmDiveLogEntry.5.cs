@@ -90,13 +90,13 @@ namespace Selmerix.DiveAssistant
             // The image is loaded from the images folder under formMain.ApplicationDirectory on
             // every print call. If the file cannot be opened, the Bitmap constructor throws out of
             // the print handler.
-            bitmap1 = new Bitmap(formMain.ApplicationDirectory + @"\images\temperature.gif" );
+            bitmap1 = new Bitmap(formMain.ApplicationDirectory + @"/images/temperature.gif" );
 
             e.Graphics.DrawString(aDive.TemperatureAir + " Air", myFont, myBrush, x + 5, y + 25);
             // The graphic is stretched to 78 by 6 pixels and placed between the Air row and the
             // Surface row.
             e.Graphics.DrawImage(bitmap1, x + 5, y + 39, 78, 6 );
-            e.Graphics.DrawString(aDive.TemperatureBottom + " Surface", myFont, myBrush, x + 5, y + 40);
+            e.Graphics.DrawString(aDive.TemperatureSurface + " Surface", myFont, myBrush, x + 5, y + 40);
             e.Graphics.DrawString(aDive.TemperatureBottom + " Bottom", myFont, myBrush, x + 5, y + 55);            
         }
 
@@ -127,19 +127,19 @@ namespace Selmerix.DiveAssistant
             
             // Each row has a small icon at the left edge, the value at x+15 and a caption at x+75.
             // The rows are at y+25, y+40 and y+55, 15 pixels apart to match the icon height.
-            bitmap1 = new Bitmap(formMain.ApplicationDirectory + @"\images\pressfull.bmp" );
+            bitmap1 = new Bitmap(formMain.ApplicationDirectory + @"/images/pressfull.bmp" );
             
             e.Graphics.DrawImage(bitmap1, x + 6, y + 25, 5, 15);
             e.Graphics.DrawString( aDive.PressureStart + pressureunits , myFont, myBrush, x + 15, y + 25);
             e.Graphics.DrawString( "Start" , myFont, myBrush, x + 75, y + 25);           
 
-            bitmap1 = new Bitmap(formMain.ApplicationDirectory + @"\images\pressempty.bmp" );
+            bitmap1 = new Bitmap(formMain.ApplicationDirectory + @"/images/pressempty.bmp" );
             
             e.Graphics.DrawImage(bitmap1, x + 6, y + 40, 5, 15);
             e.Graphics.DrawString( aDive.PressureEnd + pressureunits, myFont, myBrush, x + 15, y + 40);
             e.Graphics.DrawString( "End" , myFont, myBrush, x + 75, y + 40);
             
-            bitmap1 = new Bitmap(formMain.ApplicationDirectory + @"\images\air.gif" );
+            bitmap1 = new Bitmap(formMain.ApplicationDirectory + @"/images/air.gif" );
             
             e.Graphics.DrawImage(bitmap1, x + 3, y + 55, 10, 15);
             e.Graphics.DrawString( aDive.TankSize + volumeunits, myFont, myBrush, x + 15, y + 55);
@@ -169,7 +169,7 @@ namespace Selmerix.DiveAssistant
 
             e.Graphics.DrawRectangle(myPen, x, y, 345, 45);
             e.Graphics.DrawString("Visibility", myFont,   myBrush, x + 5, y + 5 );
-            bitmap1 = new Bitmap(formMain.ApplicationDirectory + @"\images\visibility.gif" );
+            bitmap1 = new Bitmap(formMain.ApplicationDirectory + @"/images/visibility.gif" );
             e.Graphics.DrawImage(bitmap1, x+2, y+29, 15, 9 );
             e.Graphics.DrawString( aDive.Visibility , myFont, myBrush, x + 15, y + 25 );
          }
@@ -188,7 +188,7 @@ namespace Selmerix.DiveAssistant
                 weightunit = " lbs";
             e.Graphics.DrawRectangle(myPen, x, y, 115, 45);
             e.Graphics.DrawString("Weight", myFont, myBrush, x + 5, y + 5);
-            bitmap1 = new Bitmap(formMain.ApplicationDirectory + @"\images\weight.gif");
+            bitmap1 = new Bitmap(formMain.ApplicationDirectory + @"/images/weight.gif");
             e.Graphics.DrawImage(bitmap1, x + 2, y + 25, 15, 15);
             e.Graphics.DrawString( aDive.Weight + weightunit, myFont, myBrush, x + 15, y + 25 );
         }
@@ -533,20 +533,20 @@ namespace Selmerix.DiveAssistant
         }
 
         /// <summary>
-        /// Menu items at positions 1 and 2 are enabled only while a row is selected, and item 0 is
-        /// always left alone. The positions depend on the order of items in the menu.
+        /// Edit and Delete (positions 2 and 3, after the separator) are enabled only while a row is
+        /// selected and the dive is not locked, and item 0 is always left alone.
         /// </summary>
         private void contextMenuDecoStop_Popup(object sender, System.EventArgs e)
         {
             if (listViewDecoStop.SelectedIndices.Count == 0)
             {
-                contextMenuDecoStop.MenuItems[1].Enabled = false;
                 contextMenuDecoStop.MenuItems[2].Enabled = false;
+                contextMenuDecoStop.MenuItems[3].Enabled = false;
             }
             else
             {
-                contextMenuDecoStop.MenuItems[1].Enabled = true;
-                contextMenuDecoStop.MenuItems[2].Enabled = true;
+                contextMenuDecoStop.MenuItems[2].Enabled = !aDive.Locked;
+                contextMenuDecoStop.MenuItems[3].Enabled = !aDive.Locked;
             }
         }
 
@@ -675,13 +675,13 @@ namespace Selmerix.DiveAssistant
         {
             if (listViewAir.SelectedIndices.Count == 0)
             {
-                contextMenuTanks.MenuItems[1].Enabled = false;
                 contextMenuTanks.MenuItems[2].Enabled = false;
+                contextMenuTanks.MenuItems[3].Enabled = false;
             }
             else
             {
-                contextMenuTanks.MenuItems[1].Enabled = true;
-                contextMenuTanks.MenuItems[2].Enabled = true;
+                contextMenuTanks.MenuItems[2].Enabled = !aDive.Locked;
+                contextMenuTanks.MenuItems[3].Enabled = !aDive.Locked;
             }
         }
 
@@ -885,20 +885,20 @@ namespace Selmerix.DiveAssistant
 
 
         /// <summary>
-        /// As with the other list menus, items 1 and 2 are enabled only while a profile row is
-        /// selected.
+        /// As with the other list menus, Edit and Delete (items 2 and 3) are enabled only while a
+        /// profile row is selected.
         /// </summary>
         private void contextMenuProfile_Popup(object sender, System.EventArgs e)
         {
 			if (listViewProfile.SelectedIndices.Count == 0)
             {
-                contextMenuProfile.MenuItems[1].Enabled = false;
                 contextMenuProfile.MenuItems[2].Enabled = false;
+                contextMenuProfile.MenuItems[3].Enabled = false;
             }
             else
             {
-                contextMenuProfile.MenuItems[1].Enabled = true;
                 contextMenuProfile.MenuItems[2].Enabled = true;
+                contextMenuProfile.MenuItems[3].Enabled = true;
             }
         }
 

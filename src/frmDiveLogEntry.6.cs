@@ -182,14 +182,14 @@
                        }
 
                        /// <summary>
-                       /// Brings forward an open FormWeightingTable found among this form's
-                       /// MdiChildren. If none is found, it creates one with the same MDI parent as
+                       /// Brings forward an open FormWeightingTable found among the MDI parent's
+                       /// children. If none is found, it creates one with the same MDI parent as
                        /// this window.
                        /// </summary>
                        private void buttonWeight_Click(object sender, System.EventArgs e)
                        {
                                FormWeightingTable aFormWeightingTable = null;
-                               foreach (Form myForm in this.MdiChildren)
+                               foreach (Form myForm in this.MdiParent.MdiChildren)
                                {
                                        if (myForm is FormWeightingTable)
                                        {
