@@ -524,6 +524,8 @@ namespace Selmerix.DiveAssistant
 		private void ReloadMaxIds()
 		{
 			Dives.LoadMaxId();
+			Divers.LoadMaxId();
+			Qualifications.LoadMaxId();
 			DiveQualifications.LoadMaxId();
 			Buddies.LoadMaxId();
 			Locations.LoadMaxId();
@@ -557,7 +559,7 @@ namespace Selmerix.DiveAssistant
 				{
 					// After a finished run, open MDI children that show locations, buddies or
 					// dives reload their lists; errors are only logged, so closing still happens.
-					foreach(System.Windows.Forms.Form f in this.MdiParent.MdiChildren)
+					foreach(System.Windows.Forms.Form f in mParent.MdiChildren)
 					{
 						if(f is FormDiveSites)
 						{
