@@ -255,6 +255,7 @@ namespace Selmerix.DiveAssistant
 				InsertDive();
 			else
 				UpdateDive();
+			pSignature.Save();
 		}
 
 		///<summary>Creates a new record in the database and sets this object's primary key (the id field)</summary>

@@ -53,6 +53,17 @@ namespace Selmerix.DiveAssistant
 
         public SignatureControl()
         {
+            _lines = new ArrayList();
+            _points = new ArrayList();
+            _pen = new Pen(Color.Black);
+        }
+
+        /// <summary>
+        /// The strokes as the stored point text: the loaded signature plus every finished stroke.
+        /// </summary>
+        public string Signature
+        {
+            get { return strSignature; }
         }
 
         /// <summary>
@@ -121,6 +132,13 @@ namespace Selmerix.DiveAssistant
                 }
 
                 _lines.Add(line);
+
+                // The stroke joins the point text, so it is stored and redrawn on every paint.
+                string stroke = "";
+                foreach (Point pt in line)
+                    stroke += (stroke == "" ? "" : "*") + pt.X + "," + pt.Y;
+                strSignature = (strSignature == null || strSignature == "") ? stroke : strSignature + "|" + stroke;
+                Invalidate();
 
                 // Clear our points array for the next line.
                 _points.Clear();

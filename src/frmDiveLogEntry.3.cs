@@ -94,6 +94,10 @@ namespace Selmerix.DiveAssistant {
       if(radioButtonUnitImperial.Checked) aDive.Unit = "imperial";
       else aDive.Unit = "metric";
       aDive.LastUpdated = DateTime.Now;
+      if(aDive.signature.DiveSignature != _signature.Signature) {
+        aDive.signature.DiveSignature = _signature.Signature;
+        aDive.signature.LastUpdated = DateTime.Now;
+      }
       // Both branches save, but only a new dive is added to the shared formMain.dives list, which
       // keeps an edited dive from appearing twice.
       if(bModeEdit == false) {
