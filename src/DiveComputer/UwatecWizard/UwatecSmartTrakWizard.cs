@@ -1,0 +1,58 @@
+/*
+ * The Uwatec SmartTrak Wizard window. It has no embedded resources; when TSWizards raises LoadSteps it
+ * registers its steps under the names their NextStep and PreviousStep settings refer to, starting
+ * at Step1.
+ */
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using TSWizards;
+
+namespace Selmerix.DiveAssistant.DiveComputer.UwatecWizard
+{
+	public class UwatecSmartTrakWizard : TSWizards.BaseWizard
+	{
+
+		public UwatecSmartTrakWizard()
+		{
+			// Required for designer support
+			InitializeComponent();
+		}
+
+		#region Windows Form Designer generated code
+		void InitializeComponent() 
+		{
+			this.wizardTop.Name = "wizardTop";
+			this.wizardTop.Size = new System.Drawing.Size(490, 64);
+			this.cancel.Location = new System.Drawing.Point(30, 8);
+			this.cancel.Name = "cancel";
+			this.back.Location = new System.Drawing.Point(300, 8);
+			this.back.Name = "back";
+			this.next.Location = new System.Drawing.Point(396, 8);
+			this.next.Name = "next";
+			this.panelStep.BackColor = System.Drawing.SystemColors.Control;
+			this.panelStep.DockPadding.All = 8;
+			this.panelStep.Location = new System.Drawing.Point(0, 66);
+			this.panelStep.Name = "panelStep";
+			this.panelStep.Size = new System.Drawing.Size(490, 251);
+			this.AllowClose = TSWizards.AllowClose.False;
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.ClientSize = new System.Drawing.Size(490, 357);
+			this.FirstStepName = "Step1";
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "UwatecSmartTrakWizard";
+			this.ShowInTaskbar = false;
+			this.Text = "Uwatec SmartTrak Wizard";
+
+			this.LoadSteps += new EventHandler(this.UwatecSmartTrakWizard_LoadSteps);
+
+		}
+		#endregion
+
+		private void UwatecSmartTrakWizard_LoadSteps(object sender, EventArgs e)
+		{
+			AddStep("Step1", new Step1());
+		}
+	}
+}
