@@ -1,8 +1,8 @@
 /*
  * Shows the disclaimer that must be accepted before the logbook is used. formMain shows it modally
  * on a start where the registry does not yet record the disclaimer as accepted, and writes that
- * record itself once the dialog closes. The form holds no state and touches no data: it shows the
- * text and closes with OK when the agree button is pressed, which is its only way out.
+ * record itself once the dialog closes, whatever the dialog returned. The form holds no state and
+ * touches no data: it shows the text and closes with OK when the agree button is pressed.
  */
 using System;
 using System.Drawing;
@@ -90,7 +90,6 @@ namespace Selmerix.DiveAssistant
 			this.AcceptButton = this.buttonOK;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(352, 240);
-			this.ControlBox = false;
 			this.Controls.Add(this.buttonOK);
 			this.Controls.Add(this.textBoxDisclaimer);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
