@@ -61,6 +61,14 @@ namespace Selmerix.DiveAssistant
 
     #endregion
 
+    public GPSCoordinate() {}
+
+    public GPSCoordinate(int coordinateId, int aDiveId)
+    {
+      mDiveId = aDiveId;
+      Construct(coordinateId);
+    }
+
     protected override void doLoad()
 		{
 			// Get the data for this GPS coordinate
