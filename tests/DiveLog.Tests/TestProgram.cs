@@ -1,0 +1,59 @@
+/*
+ * Shared set-up for the tests: the test runner runs from the test output folder, which holds the
+ * databases, logs and images that the program's build lays out (test.sh copies them there), so
+ * formMain.appPath and Connection's connection strings point at them as in the program. Fresh()
+ * empties both databases (Database_tab keeps its version row) and builds the main window's shared
+ * data the way the program's own start does, by constructing formMain.
+ */
+using System;
+using System.IO;
+using Mono.Data.Sqlite;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Selmerix.DiveAssistant.Tests
+{
+	public static class TestProgram
+	{
+		public static string Folder
+		{
+			get { return formMain.ApplicationDirectory; }
+		}
+
+		public static formMain Fresh()
+		{
+			foreach (string db in new string[] { "data.mdb", "tables.mdb" })
+			{
+				using (SqliteConnection conn = new SqliteConnection("Data Source=" + Path.Combine(Folder, "data/" + db)))
+				{
+					conn.Open();
+					System.Collections.ArrayList tables = new System.Collections.ArrayList();
+					using (SqliteCommand list = new SqliteCommand("SELECT name FROM sqlite_master WHERE type='table' AND name<>'Database_tab'", conn))
+					using (SqliteDataReader r = list.ExecuteReader())
+						while (r.Read())
+							tables.Add(r.GetString(0));
+					foreach (string table in tables)
+						new SqliteCommand("DELETE FROM " + table, conn).ExecuteNonQuery();
+				}
+			}
+			Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey("SOFTWARE\\Selmerix\\Dive Assistant");
+			key.SetValue("CurrentDiver", "-1");
+			return new formMain();
+		}
+
+		/// <summary>A diver added and made current as the diver setup does, with the given unit.</summary>
+		public static Diver AddDiver(string name, string unit)
+		{
+			Diver diver = new Diver(-1);
+			diver.ProvideNewID(Divers.getNextId());
+			diver.DiverName = name;
+			diver.Unit = unit;
+			formMain.DiverList.addDiver(diver);
+			diver.SaveToDatabase(false);
+			formMain.DiverList.setCurrentDiver(diver.ID);
+			formMain.LoadData();
+			return diver;
+		}
+	}
+}
