@@ -53,6 +53,10 @@ namespace Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManager16Wizard
 		private void SuuntoDiveManager16Wizard_LoadSteps(object sender, EventArgs e)
 		{
 			AddStep("Step1", new Step1());
+			AddStep("Step2", new Step2());
+			AddStep("Step3", new Step3());
+			AddStep("Step4", new Step4());
+			AddStep("Step5", new Step5());
 		}
 	}
 }
