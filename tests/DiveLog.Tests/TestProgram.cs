@@ -42,15 +42,18 @@ namespace Selmerix.DiveAssistant.Tests
 			return new formMain();
 		}
 
-		/// <summary>A diver added and made current as the diver setup does, with the given unit.</summary>
+		/// <summary>A diver saved, added and made current as the diver details window does.</summary>
 		public static Diver AddDiver(string name, string unit)
 		{
 			Diver diver = new Diver(-1);
 			diver.ProvideNewID(Divers.getNextId());
 			diver.DiverName = name;
 			diver.Unit = unit;
+			// The insert writes fixed settings; the second save writes the diver's own.
+			diver.Save();
+			diver.LastUpdated = DateTime.Now;
+			diver.Save();
 			formMain.DiverList.addDiver(diver);
-			diver.SaveToDatabase(false);
 			formMain.DiverList.setCurrentDiver(diver.ID);
 			formMain.LoadData();
 			return diver;
