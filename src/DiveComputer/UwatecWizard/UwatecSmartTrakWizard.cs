@@ -1,7 +1,7 @@
 /*
  * The Uwatec SmartTrak Wizard window. It has no embedded resources; when TSWizards raises LoadSteps it
  * registers its steps under the names their NextStep and PreviousStep settings refer to, starting
- * at Step1.
+ * at Step1: welcome, log file, dives to import, import, finish.
  */
 using System;
 using System.Drawing;
@@ -53,6 +53,10 @@ namespace Selmerix.DiveAssistant.DiveComputer.UwatecWizard
 		private void UwatecSmartTrakWizard_LoadSteps(object sender, EventArgs e)
 		{
 			AddStep("Step1", new Step1());
+			AddStep("Step2", new Step2());
+			AddStep("Step3", new Step3());
+			AddStep("Step4", new Step4());
+			AddStep("Step5", new Step5());
 		}
 	}
 }

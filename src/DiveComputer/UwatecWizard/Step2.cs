@@ -1,0 +1,146 @@
+/*
+ * File-selection step: the user picks the SmartTrak log (.slg) with the browse button, and
+ * Next is enabled only when UwatecProcessor.IsValidFile accepts the path. The path is probed again
+ * each time the step is shown. Step3 reads the chosen path through GetFilename.
+ */
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using TSWizards;
+
+namespace Selmerix.DiveAssistant.DiveComputer.UwatecWizard
+{
+	public class Step2 : TSWizards.BaseStep
+	{
+		private Button buttonLookup;
+		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.OpenFileDialog openFileDialog1;
+		private TextBox textBoxFilename;
+
+		/// <summary>
+		/// Required designer variable.
+		/// </summary>
+		private System.ComponentModel.Container components = null;
+
+		public Step2()
+		{
+			// Required for designer support
+			InitializeComponent();
+
+		}
+
+
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if (components != null) 
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
+		#region Component Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify 
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.label1 = new System.Windows.Forms.Label();
+			this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
+			this.buttonLookup = new System.Windows.Forms.Button();
+			this.textBoxFilename = new System.Windows.Forms.TextBox();
+			this.SuspendLayout();
+			// 
+			// Description
+			// 
+			this.Description.Name = "Description";
+			this.Description.Text = "Select the SmartTrak log you want to import";
+			// 
+			// label1
+			// 
+			this.label1.Location = new System.Drawing.Point(96, 8);
+			this.label1.Name = "label1";
+			this.label1.Size = new System.Drawing.Size(288, 32);
+			this.label1.TabIndex = 2;
+			this.label1.Text = "Select the SmartTrak log you want to import. The wizard will only import slg files. ";
+			// 
+			// buttonLookup
+			// 
+			this.buttonLookup.Location = new System.Drawing.Point(352, 48);
+			this.buttonLookup.Name = "buttonLookup";
+			this.buttonLookup.Size = new System.Drawing.Size(24, 23);
+			this.buttonLookup.TabIndex = 10;
+			this.buttonLookup.Text = "...";
+			this.buttonLookup.Click += new System.EventHandler(this.buttonLookup_Click);
+			// 
+			// textBoxFilename
+			// 
+			this.textBoxFilename.Location = new System.Drawing.Point(96, 48);
+			this.textBoxFilename.Name = "textBoxFilename";
+			this.textBoxFilename.Size = new System.Drawing.Size(248, 20);
+			this.textBoxFilename.TabIndex = 11;
+			this.textBoxFilename.Text = "";
+			// 
+			// Step2
+			// 
+			this.BackColor = System.Drawing.SystemColors.Control;
+			this.Controls.Add(this.textBoxFilename);
+			this.Controls.Add(this.buttonLookup);
+			this.Controls.Add(this.label1);
+			this.Name = "Step2";
+			this.NextStep = "Step3";
+			this.PreviousStep = "Step1";
+			this.StepDescription = "Select the SmartTrak log you want to import";
+			this.StepTitle = "Import File";
+			this.ShowStep += new TSWizards.ShowStepEventHandler(this.Step2_ShowStep);
+			this.Controls.SetChildIndex(this.label1, 0);
+			this.Controls.SetChildIndex(this.buttonLookup, 0);
+			this.Controls.SetChildIndex(this.textBoxFilename, 0);
+			this.Controls.SetChildIndex(this.Description, 0);
+			this.ResumeLayout(false);
+
+		}
+		#endregion
+
+		#region Event handlers
+
+		private void buttonLookup_Click(object sender, System.EventArgs e)
+		{
+			// The file is probed by opening it, so the extension alone decides nothing.
+			openFileDialog1.Filter = "SmartTrak log (*.slg)|*.slg|All files (*.*)|*.*";
+			if (openFileDialog1.ShowDialog() == DialogResult.OK)
+			{
+				textBoxFilename.Text = openFileDialog1.FileName;
+				base.Wizard.NextEnabled = CheckValidFile();
+			}
+		}
+
+		public string GetFilename()
+		{
+			return textBoxFilename.Text;
+		}
+
+		#endregion
+
+		private void Step2_ShowStep(object sender, TSWizards.ShowStepEventArgs e)
+		{
+			if (textBoxFilename.Text == "") base.Wizard.NextEnabled = false;
+			else base.Wizard.NextEnabled = CheckValidFile();
+		}
+
+		private bool CheckValidFile()
+		{
+			UwatecProcessor processor = new UwatecProcessor();
+			return processor.IsValidFile(textBoxFilename.Text);
+		}
+	}
+}
