@@ -56,5 +56,6 @@ namespace System.Data.OleDb
 		public double GetDouble(int i) { return Convert.ToDouble(NotNull(i)); }
 		public bool GetBoolean(int i) { return Convert.ToBoolean(NotNull(i)); }
 		public DateTime GetDateTime(int i) { return Convert.ToDateTime(NotNull(i)); }
+		public object GetValue(int i) { return Value(i); }
 	}
 }
