@@ -403,7 +403,7 @@ namespace Selmerix.DiveAssistant
 
 		/// <summary>
 		/// Deletes the selected location after confirmation. Its dive sites are deleted one by one
-		/// first, since Locations.DeleteLocation does not remove them.
+		/// first, so each also leaves the handheld its delete mark.
 		/// </summary>
 		private void buttonDelete_Click(object sender, System.EventArgs e)
 		{
