@@ -1,0 +1,110 @@
+/*
+ * The handheld sync as formSync runs it: DesktopSync.ProcessPocketPC on a pocketpc.xml laid out as
+ * the Sync* readers read it, then DesktopSync.SyncData writing desktop.xml.
+ */
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using Mono.Data.Sqlite;
+using Xunit;
+
+namespace Selmerix.DiveAssistant.Tests
+{
+	public class SyncTests
+	{
+		/// <summary>Rows of a query on data/&lt;db&gt;: columns joined by ',', rows by ';'.</summary>
+		public static string Q(string db, string sql)
+		{
+			string s = "";
+			using (SqliteConnection conn = new SqliteConnection("Data Source=" + Path.Combine(TestProgram.Folder, "data/" + db)))
+			{
+				conn.Open();
+				using (SqliteDataReader r = new SqliteCommand(sql, conn).ExecuteReader())
+					while (r.Read())
+					{
+						for (int i = 0; i < r.FieldCount; i++)
+							s += (i > 0 ? "," : "") + r.GetValue(i);
+						s += ";";
+					}
+			}
+			return s;
+		}
+
+		// <tag><a>1</a>...</tag> from "a=1 b=2".
+		static string Item(string tag, string fields)
+		{
+			return "<" + tag + ">" + Regex.Replace(fields, @"(\w+)=(\S*)\s*", "<$1>$2</$1>") + "</" + tag + ">";
+		}
+
+		static void Buddy(int id, int diver, string name, string updated, int ppcId)
+		{
+			Buddy b = new Buddy(-1, diver);
+			b.ProvideNewID(id);
+			b.firstName = name;
+			b.LastUpdated = DateTime.Parse(updated);
+			b.Save();
+			if (ppcId > 0)
+				Q("data.mdb", "INSERT INTO SynchronizeBuddies_tab VALUES(" + id + "," + ppcId + ",'2020-01-01 00:00:00')");
+		}
+
+		[Fact]
+		public void HandheldChangesMergeAndDesktopChangesSinceLastSyncGoBack()
+		{
+			formMain main = TestProgram.Fresh();
+			int d = TestProgram.AddDiver("Desk", "metric").ID;
+			Microsoft.Win32.Registry.LocalMachine.CreateSubKey("SOFTWARE\\Selmerix\\Dive Assistant")
+				.SetValue("LastSynchronized", Connection.DateString(new DateTime(2020, 6, 1, 12, 0, 0)));
+			Buddy(1, d, "Gone", "2020-01-01", 9);
+			Buddy(2, d, "Early", "2020-01-01", 0);
+			Buddy(3, d, "Late", "2021-01-01", 0);
+			Buddy(4, d, "DeskOld", "2021-01-01", 7);
+			Buddy(5, d, "DeskNew", "2023-01-01", 8);
+
+			const string t = "2022-01-01T10:00:00";
+			string buddy = "diver_id=1 last_name= organisation= qualification= membershipnumber= lastupdated=" + t;
+			string dive = "diveId=3 diverId=1 diveNo=1 diveDate=" + t + " depth=18 bottomtime_minutes=30 unit=metric LastUpdated=" + t + " "
+				+ Regex.Replace("safetystop exposure_shorty exposure_swimsuit exposure_wetsuit exposure_semidry exposure_drysuit exposure_gloves exposure_boots exposure_hood conditions_fresh conditions_salt conditions_shore conditions_boat conditions_waves conditions_current conditions_surf conditions_surge verifier_buddy verifier_master verifier_instructor locked", @"\w+", "$0=false")
+				+ Regex.Replace(" divesite divelocation sihours siminutes pg_in pg_out bottomtime_hours timein_hours timein_minutes timeout_hours timeout_minutes comments rating weight temperature_air temperature_surface temperature_bottom pressure_start pressure_end tank_size visibility operator operator_rating divebuddy rnt abt tbt weather divetype", @"\w+", "$0=0");
+			string xml = "<divelog><deletes><delete><type>Buddy</type><id>9</id></delete></deletes>"
+				+ "<max_diverid>1</max_diverid><divers>" + Item("diver", "id=1 name=Pat unit=metric table= autocalc=true deco=false gas=false alert=0 alertdays=7 alertdaily=true supportlock=false divetime=0 dives=0 lastupdated=" + t) + "</divers>"
+				+ "<emergencies/><max_buddyid>9</max_buddyid><buddies>" + Item("b", "buddy_id=4 first_name=Newbie " + buddy)
+				+ Item("b", "buddy_id=7 first_name=PdaNew " + buddy) + Item("b", "buddy_id=8 first_name=PdaOld " + buddy) + "</buddies>"
+				+ "<max_locationid>0</max_locationid><locations/><max_divesiteid>0</max_divesiteid><divesites/>"
+				+ "<max_diverqualificationId>0</max_diverqualificationId><diver_qualifications/><max_kitid>0</max_kitid><kits/>"
+				+ "<max_serviceid>0</max_serviceid><kit_services/><max_diveid>3</max_diveid><dives>" + Item("dive", dive) + "</dives>"
+				+ "<max_decostopid>2</max_decostopid><decostops>" + Item("s", "StopId=2 DiveId=3 depth=5 time=3 LastUpdated=" + t) + "</decostops>"
+				+ "<signatures/><max_profileid>0</max_profileid><profiles/><max_mixid>0</max_mixid><mixes/>"
+				+ "<max_weightid>0</max_weightid><weights/><max_gpsid>0</max_gpsid><gpss/></divelog>";
+			string file = Path.Combine(TestProgram.Folder, "sync/pocketpc.xml");
+			File.WriteAllText(file, xml);
+
+			DesktopSync sync = new DesktopSync();
+			sync.ProcessPocketPC(file);
+			sync.SyncData(file);
+
+			// New handheld records: fresh desktop ids, parents translated, pairs stored.
+			Assert.Equal(d + 1 + ";", Q("data.mdb", "SELECT DiverId FROM Divers_tab WHERE DiverName='Pat'"));
+			Assert.Equal(d + ",2;" + (d + 1) + ",1;", Q("data.mdb", "SELECT Desktop, PocketPC FROM SynchronizeDivers_tab ORDER BY Desktop"));
+			Assert.Equal("6," + (d + 1) + ";", Q("data.mdb", "SELECT Id, DiverId FROM BuddyList_tab WHERE FirstName='Newbie'"));
+			Assert.Equal("6;", Q("data.mdb", "SELECT Desktop FROM SynchronizeBuddies_tab WHERE PocketPC=4"));
+			Assert.Equal("1," + (d + 1) + ";", Q("data.mdb", "SELECT DiveId, DiverId FROM Dives_tab"));
+			Assert.Equal("1;", Q("data.mdb", "SELECT Desktop FROM SynchronizeDives_tab WHERE PocketPC=3"));
+			Assert.Equal("1,1;", Q("data.mdb", "SELECT Id, DiveId FROM DecoStops_tab"));
+			// Changed on both sides: the later LastUpdated wins; the handheld delete removes the row.
+			Assert.Equal("PdaNew;DeskNew;", Q("data.mdb", "SELECT FirstName FROM BuddyList_tab WHERE Id IN (4,5) ORDER BY Id"));
+			Assert.Equal("", Q("data.mdb", "SELECT * FROM BuddyList_tab WHERE Id=1") + Q("data.mdb", "SELECT * FROM SynchronizeBuddies_tab WHERE PocketPC=9"));
+
+			System.Xml.XmlDocument back = new System.Xml.XmlDocument();
+			back.Load(Path.Combine(TestProgram.Folder, "sync/desktop.xml"));
+			Assert.Contains("Desk", back.SelectSingleNode("divelog/divers/new").InnerText);
+			Assert.Contains("Late", back.SelectSingleNode("divelog/buddies/new").InnerText);
+			Assert.Equal("8", back.SelectSingleNode("divelog/buddies/update/buddy[first_name='DeskNew']/buddy_id").InnerText);
+			Assert.DoesNotContain("Early", back.OuterXml);
+			Assert.DoesNotContain("PdaOld", back.OuterXml);
+
+			// formSync's completion reloads the id counters, so the next new diver follows Pat.
+			TableTests.Call(new formSync(null, main), "ReloadMaxIds");
+			Assert.Equal(d + 2, Divers.getNextId());
+		}
+	}
+}
