@@ -108,12 +108,13 @@ namespace Selmerix.DiveAssistant
 		
 		/// <summary>
 		/// Returns one above the highest DiveNo: numbers 3, 7 and 5 give 8, and an empty list gives
-		/// 1. It reads ListContents without calling EnsureLoaded.
+		/// 1. The list is loaded first, so a diver's new Dives list counts that diver's dives.
 		/// </summary>
 		public int getNextDiveNo()
 		{
 			int i;
 			int highestId = 0;
+			EnsureLoaded();
 			try
 			{
 				for (i=0;i<ListContents.Count;i++)
