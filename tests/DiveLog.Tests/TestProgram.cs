@@ -39,7 +39,10 @@ namespace Selmerix.DiveAssistant.Tests
 			}
 			Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey("SOFTWARE\\Selmerix\\Dive Assistant");
 			key.SetValue("CurrentDiver", "-1");
-			return new formMain();
+			formMain main = new formMain();
+			// The start reads the diver list before any diver is added, as formMain_Load does.
+			int divers = formMain.DiverList.Count;
+			return main;
 		}
 
 		/// <summary>A diver saved, added and made current as the diver details window does.</summary>
