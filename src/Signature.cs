@@ -73,13 +73,14 @@ namespace Selmerix.DiveAssistant
 
         /// <summary>
         /// Reads origSignature through its getters, so EnsureLoaded runs on it. It then assigns
-        /// this object's fields directly without setting isDirty, and writes them under this
-        /// object's own ID through the inherited Save.
+        /// this object's fields directly and marks them dirty, so the inherited Save writes them
+        /// under this object's own ID even when the copy's save has already stored its row.
         /// </summary>
         public void Duplicate(Signature origSignature)
         {
             this.m_signature = origSignature.DiveSignature;
             this.m_LastUpdated = origSignature.LastUpdated;
+            isDirty = true;
             this.Save();
             return;
         }

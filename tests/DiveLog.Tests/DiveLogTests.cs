@@ -1,0 +1,198 @@
+/*
+ * The dive log and the dive entry window: a new dive with its signature, the clones, the entry's
+ * deco-stop and cylinder menus, the printed page and deleting a dive, run through the program's
+ * own forms (their handlers called by reflection) and classes.
+ */
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Selmerix.DiveAssistant.Tests
+{
+	public class DiveLogTests
+	{
+		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+		internal static object Field(object o, string name) { return o.GetType().GetField(name, Any).GetValue(o); }
+
+		internal static void Call(object o, string name, params object[] args) { o.GetType().GetMethod(name, Any).Invoke(o, args); }
+
+		/// <summary>Opens an MDI child: Mono raises no Load for a child of the unshown main window.</summary>
+		internal static void Open(Form form, formMain main)
+		{
+			form.MdiParent = main;
+			Call(form, form.GetType().Name + "_Load", null, EventArgs.Empty);
+		}
+
+		/// <summary>Mono sorts and selects only in a list whose window exists.</summary>
+		internal static ListView ListWithHandle(Form form, string name)
+		{
+			ListView list = (ListView)Field(form, name);
+			list.Handle.ToString();
+			return list;
+		}
+
+		/// <summary>A dive saved for the diver, read back and loaded as the log's list holds it.</summary>
+		internal static Dive SavedDive(int diverId, int no, string depth, string unit)
+		{
+			Dive dive = new Dive(-1, diverId);
+			dive.ProvideNewID(Dives.getNextId());
+			dive.DiveNo = no;
+			dive.Depth = depth;
+			dive.Unit = unit;
+			dive.Save();
+			return Read(dive);
+		}
+
+		/// <summary>The dive with a deco stop, a cylinder and a signature stored, read back.</summary>
+		static Dive WithChildren(Dive dive)
+		{
+			DecoStop stop = new DecoStop(-1, dive.ID);
+			stop.ProvideNewID(DecoStops.getNextId());
+			stop.Depth = 5;
+			stop.Save();
+			Tank tank = new Tank(-1, dive.ID);
+			tank.ProvideNewID(Tanks.getNextId());
+			tank.Size = "12";
+			tank.Save();
+			// Read before it is set, as the entry's SaveDive does.
+			dive.signature.EnsureLoaded();
+			dive.signature.DiveSignature = "1,1*2,2";
+			dive.signature.Save();
+			return Read(dive);
+		}
+
+		static Dive Read(Dive dive)
+		{
+			Dive read = new Dive(dive.ID, dive.DiverId);
+			read.EnsureLoaded();
+			return read;
+		}
+
+		[Fact]
+		public void NewDiveOfAMetricDiverIsStoredMetricWithItsSignature()
+		{
+			formMain main = TestProgram.Fresh();
+			Diver diver = TestProgram.AddDiver("Mia", "metric");
+			formDiveLogs logs = new formDiveLogs(main) { MdiParent = main };
+			Call(logs, "buttonNew_Click", null, EventArgs.Empty);
+			frmDiveLogEntry entry = main.MdiChildren.OfType<frmDiveLogEntry>().Single();
+			Open(entry, main);
+			Control pad = (Control)Field(entry, "_signature");
+			Call(pad, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+			Call(pad, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 20, 15, 0));
+			Call(pad, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 20, 15, 0));
+			Call(entry, "buttonOK_Click", null, EventArgs.Empty);
+
+			Dive stored = new Dives(diver.ID).getDive(0);
+			Assert.Equal("metric", stored.Unit);
+			Assert.Equal("10,10*20,15", stored.signature.DiveSignature);
+			frmDiveLogEntry again = new frmDiveLogEntry(logs, true, stored);
+			Open(again, main);
+			Assert.Equal("10,10*20,15", ((SignatureControl)Field(again, "_signature")).Signature);
+		}
+
+		[Fact]
+		public void CloneCopiesTheDiveWithItsStopsCylindersAndSignature()
+		{
+			TestProgram.Fresh();
+			Diver diver = TestProgram.AddDiver("Mia", "metric");
+			Dive copy = Read(WithChildren(SavedDive(diver.ID, 1, "18", "metric")).Duplicate(2));
+			Assert.Equal(new object[] { 2, "18", "metric", 1, "12", "1,1*2,2" },
+				new object[] { copy.DiveNo, copy.Depth, copy.Unit, copy.decostops.Count, copy.tanks.getTank(0).Size, copy.signature.DiveSignature });
+		}
+
+		[Fact]
+		public void CloneToDiverIsNumberedAfterTheTargetDiversDives()
+		{
+			TestProgram.Fresh();
+			Diver target = TestProgram.AddDiver("Ben", "metric");
+			for (int no = 1; no <= 3; no++)
+				SavedDive(target.ID, no, "10", "metric");
+			Diver diver = TestProgram.AddDiver("Mia", "metric");
+			// As "Clone To Diver" does once the target diver is picked.
+			Dive copy = SavedDive(diver.ID, 7, "10", "metric").Duplicate(new Dives(target.ID).MaxDiveNo + 1);
+			copy.DiverId = target.ID;
+			copy.Save();
+			Dives targets = new Dives(target.ID);
+			Assert.Equal(new[] { 1, 2, 3, 4 }, Enumerable.Range(0, targets.Count).Select(i => targets.getDive(i).DiveNo));
+		}
+
+		[Fact]
+		public void StopAndCylinderMenusOfferEditAndDeleteOnlyForASelectedRowOfAnUnlockedDive()
+		{
+			formMain main = TestProgram.Fresh();
+			Diver diver = TestProgram.AddDiver("Mia", "metric");
+			Dive dive = WithChildren(SavedDive(diver.ID, 1, "18", "metric"));
+			frmDiveLogEntry entry = new frmDiveLogEntry(null, true, dive);
+			Open(entry, main);
+			foreach (string[] menu in new[] { new[] { "DecoStop", "listViewDecoStop" }, new[] { "Tanks", "listViewAir" } })
+			{
+				Func<string> offered = () =>
+				{
+					Call(entry, "contextMenu" + menu[0] + "_Popup", null, EventArgs.Empty);
+					return ((MenuItem)Field(entry, "menuItem" + menu[0] + "Update")).Enabled + " " + ((MenuItem)Field(entry, "menuItem" + menu[0] + "Delete")).Enabled;
+				};
+				dive.Locked = false;
+				Assert.Equal("False False", offered());
+				ListWithHandle(entry, menu[1]).Items[0].Selected = true;
+				Assert.Equal("True True", offered());
+				dive.Locked = true;
+				Assert.Equal("False False", offered());
+			}
+		}
+
+		[Fact]
+		public void PrintedPagesShowTheEndGroupAndTheSurfaceTemperature()
+		{
+			formMain main = TestProgram.Fresh();
+			Diver diver = TestProgram.AddDiver("Mia", "metric");
+			formDiveLogs logs = new formDiveLogs(main);
+			logs.GetType().GetField("printDiver", Any).SetValue(logs, diver);
+			frmDiveLogEntry entry = new frmDiveLogEntry(logs, true, SavedDive(diver.ID, 1, "10", "metric"));
+			foreach (Form form in new Form[] { logs, entry })
+			{
+				// The page drawn into a bitmap for a dive with the given end group and surface
+				// temperature; the start group and bottom temperature stay the same.
+				Func<string, string, byte[]> page = (groupOut, surface) =>
+				{
+					Dive dive = new Dive(-1, diver.ID) { PressureGroupIn = "A", PressureGroupOut = groupOut, TemperatureBottom = "20", TemperatureSurface = surface };
+					form.GetType().GetField(form == logs ? "printDive" : "aDive", Any).SetValue(form, dive);
+					using (Bitmap bitmap = new Bitmap(560, 820))
+					using (MemoryStream png = new MemoryStream())
+					{
+						using (Graphics g = Graphics.FromImage(bitmap))
+							Call(form, "printDocument1_PrintPage", null, new PrintPageEventArgs(g, Rectangle.Empty, Rectangle.Empty, null));
+						bitmap.Save(png, ImageFormat.Png);
+						return png.ToArray();
+					}
+				};
+				Assert.NotEqual(page("A", "20"), page("D", "20"));
+				Assert.NotEqual(page("A", "20"), page("A", "27"));
+			}
+		}
+
+		[Fact]
+		public void DeletingADiveRemovesItAndItsChildrenAndKeepsTheOthers()
+		{
+			formMain main = TestProgram.Fresh();
+			Diver diver = TestProgram.AddDiver("Mia", "metric");
+			SavedDive(diver.ID, 1, "10", "metric");
+			Dive gone = WithChildren(SavedDive(diver.ID, 2, "20", "metric"));
+			formDiveLogs logs = new formDiveLogs(main);
+			Open(logs, main);
+			// As the Delete button does once the deletion is confirmed.
+			formMain.dives.DeleteDive(gone.ID);
+			logs.LoadDives();
+			ListView list = (ListView)Field(logs, "listDiveLog");
+			Assert.Equal(1, ((Dive)list.Items.Cast<ListViewItem>().Single().Tag).DiveNo);
+			Assert.Equal(new[] { 1, 0, 0 }, new[] { new Dives(diver.ID).Count, new DecoStops(gone.ID).Count, new Tanks(gone.ID).Count });
+		}
+	}
+}
