@@ -1352,7 +1352,7 @@ namespace Selmerix.DiveAssistant
                     {
                         // The copy is made from the selected dive and numbered after the chosen
                         // diver's dives, then its DiverId is switched to that diver before saving.
-                        diveNo = new Dives(formDuplicateDiver.diver.ID).MaxDiveNo + 1;
+                        diveNo = new Dives(formDuplicateDiver.diver.ID).getNextDiveNo();
                         Dive diveDuplicateDiver = selectedDive.Duplicate(diveNo);
                         diveDuplicateDiver.DiverId = formDuplicateDiver.diver.ID;
                         // The copy is not added to formMain.dives, so this list and its statistics
