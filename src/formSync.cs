@@ -557,8 +557,10 @@ namespace Selmerix.DiveAssistant
 			{
 				try
 				{
-					// After a finished run, open MDI children that show locations, buddies or
-					// dives reload their lists; errors are only logged, so closing still happens.
+					// After a finished run, the main lists are reloaded from the database, then open
+					// MDI children that show locations, buddies or dives reload their lists from them;
+					// errors are only logged, so closing still happens.
+					formMain.LoadData();
 					foreach(System.Windows.Forms.Form f in mParent.MdiChildren)
 					{
 						if(f is FormDiveSites)
@@ -581,6 +583,7 @@ namespace Selmerix.DiveAssistant
 						{
 							formDiveLogs fr = (formDiveLogs) f;
 							fr.LoadDives();
+							fr.LoadStatistics();
 						}
 					}					
 				}

@@ -106,5 +106,26 @@ namespace Selmerix.DiveAssistant.Tests
 			TableTests.Call(new formSync(null, main), "ReloadMaxIds");
 			Assert.Equal(d + 2, Divers.getNextId());
 		}
+
+		// Closing formSync after a completed sync: an open dive log lists and counts the dives merged meanwhile.
+		[Fact]
+		public void ClosingAfterSyncRefreshesTheOpenDiveLog()
+		{
+			formMain main = TestProgram.Fresh();
+			int d = TestProgram.AddDiver("Desk", "metric").ID;
+			formDiveLogs logs = new formDiveLogs(main);
+			logs.MdiParent = main;
+			logs.LoadDives();
+			Dive dive = new Dive(-1, d);
+			dive.ProvideNewID(1);
+			dive.DiveNo = 1;
+			dive.Save();
+			formSync sync = new formSync(null, main);
+			System.Reflection.BindingFlags f = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+			typeof(formSync).GetField("completed", f).SetValue(sync, true);
+			TableTests.Call(sync, "buttonSyncCancel_Click", null, EventArgs.Empty);
+			Assert.Equal(1, ((System.Windows.Forms.ListView)typeof(formDiveLogs).GetField("listDiveLog", f).GetValue(logs)).Items.Count);
+			Assert.Equal("1", ((System.Windows.Forms.Label)typeof(formDiveLogs).GetField("labelTotalDives", f).GetValue(logs)).Text);
+		}
 	}
 }
