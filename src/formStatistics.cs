@@ -120,6 +120,8 @@ namespace Selmerix.DiveAssistant
 				{
 					bool metric = aDiver.Unit == "metric";
 					string depthUnit = metric ? " m" : " ft";
+					// The totals read the list as loaded, so it is loaded first.
+					formMain.dives.EnsureLoaded();
 					int minutes = formMain.dives.totalDiveTime();
 
 					diver = aDiver.DiverName;
