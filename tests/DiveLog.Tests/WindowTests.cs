@@ -143,6 +143,22 @@ namespace Selmerix.DiveAssistant.Tests
 		}
 
 		[Fact]
+		public void StatisticsPanelTotalsTheDiveTimeOfAFreshlyLoadedLog()
+		{
+			TestProgram.Fresh();
+			Diver diver = TestProgram.AddDiver("Anna", "metric");
+			Dive dive = new Dive(-1, diver.ID);
+			dive.ProvideNewID(Dives.getNextId());
+			dive.TimeInHours = "10"; dive.TimeInMinutes = "0";
+			dive.TimeOutHours = "10"; dive.TimeOutMinutes = "45";
+			dive.Save();
+			formMain.LoadData();
+			formStatistics panel = new formStatistics();
+			panel.LoadStatistics();
+			Assert.Equal("0 hrs 45 mins", Priv.Get<ListView>(panel, "listViewStatistics").Items[3].SubItems[1].Text);
+		}
+
+		[Fact]
 		public void ExportHoldsTheChosenDiverAndParts()
 		{
 			TestProgram.Fresh();
