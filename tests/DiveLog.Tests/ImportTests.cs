@@ -1,8 +1,8 @@
 /*
- * The four file imports (UDCF, Dive Manager 2.x and 1.x, Sensus Pro): each reader on a small file
- * made here, with every field it maps; a malformed file refused by IsValidFile; and the wizard run
- * as the user runs it (Next through Step2 to Step5, all dives ticked, "Import Locations" on), the
- * dives and profiles read back from the database for the current diver.
+ * The five file imports (UDCF, Dive Manager 2.x and 1.x, Sensus Pro, SmartTrak): each reader on a
+ * small file made here, with every field it maps; a malformed file refused by IsValidFile; and the
+ * wizard run as the user runs it (Next through Step2 to Step5, all dives ticked, "Import
+ * Locations" on), the dives and profiles read back from the database for the current diver.
  */
 using System;
 using System.IO;
@@ -14,6 +14,7 @@ using Selmerix.DiveAssistant.DiveComputer.ReefNetSensusProManagerWizard;
 using Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManager16Wizard;
 using Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManagerWizard;
 using Selmerix.DiveAssistant.DiveComputer.UDCFWizard;
+using Selmerix.DiveAssistant.DiveComputer.UwatecWizard;
 using TSWizards;
 using Xunit;
 
@@ -253,6 +254,61 @@ namespace Selmerix.DiveAssistant.Tests
 			Diver diver = Start();
 			Dive d = Import(diver, new SensusProWizard(), Download()).getDive(0);
 			Assert.Equal("1|imperial|60|30:12 60:60 90:7", S(d.DiveNo, d.Unit, d.Depth, Points(d)));
+		}
+
+		// A SmartTrak log: a Smart Pro dive (absolute depth 500 at the surface, +50, two repeats,
+		// absolute 1100, -1), a Galileo dive (absolute 500, +25, two repeats) and a dive whose
+		// Log is too short for its Profile to be read.
+		static string SmartTrakLog(string sql)
+		{
+			string file = Files("log.slg", "");
+			using (SqliteConnection c = new SqliteConnection("Data Source=" + file))
+			{
+				c.Open();
+				new SqliteCommand("CREATE TABLE Dives (Idx, Date, InTime, Intval, Duration, MaxDepth, Visibility, Weight, PStart1, PEnd1, "
+					+ "AirTemp, MinWaterTemp, MaxWaterTemp, Remarks, DCModel, Log, Profile, SiteIdx, TankIdx1); CREATE TABLE Site (Idx, Text, "
+					+ "LocationIdx); CREATE TABLE Location (Idx, Text); CREATE TABLE Tank (Idx, Size);" + sql, c).ExecuteNonQuery();
+			}
+			return file;
+		}
+
+		const string SmartTrakRows = "CREATE TABLE Buddy (Idx, Text); CREATE TABLE BuddyRelation (DiveIdx, Idx);"
+			+ "INSERT INTO Dives VALUES (1, '2005-06-07', '1899-12-30 23:30:00', '1899-12-30 01:40:00', '1899-12-30 00:45:00', 12.5, 15, "
+			+ "6, 200.4, 50, 25, 19, 22, 'Calm', 272, zeroblob(20), X'FC01F432C2FC044C7F', 3, 4);"
+			+ "INSERT INTO Dives (Idx, Date, InTime, DCModel, Log, Profile) VALUES (2, '2005-06-09', '1899-12-30 10:00:00', 17, "
+			+ "zeroblob(20), X'F101F419C2'), (3, '2005-06-10', '1899-12-30 10:00:00', 16, X'00', X'FC01F4');"
+			+ "INSERT INTO Site VALUES (3, 'Arch', 2); INSERT INTO Location VALUES (2, 'Reef'); INSERT INTO Tank VALUES (4, 12.5);"
+			+ "INSERT INTO Buddy VALUES (7, 'Carl'), (8, 'Bob'); INSERT INTO BuddyRelation VALUES (1, 7), (1, 8), (2, 7);";
+
+		[Fact]
+		public void SmartTrakReaderMapsEveryField()
+		{
+			Start();
+			Dive[] d = new UwatecProcessor().LoadFile(SmartTrakLog(SmartTrakRows)).Cast<Dive>().ToArray();
+			Assert.Equal("2005-06-07|23|30|1|40|0|15|0|45|45|45|12.5|15|6|200|50|12|25|19|22|Calm|Arch|Reef|Bob, Carl|0:0 4:1 8:1 12:1 16:12 20:11.98",
+				S(d[0].DiveDate.ToString("yyyy-MM-dd"), d[0].TimeInHours, d[0].TimeInMinutes, d[0].SurfaceIntervalHours,
+				d[0].SurfaceIntervalMinutes, d[0].TimeOutHours, d[0].TimeOutMinutes, d[0].TimeBottomHours, d[0].TimeBottomMinutes,
+				d[0].ABT, d[0].TBT, d[0].Depth, d[0].Visibility, d[0].Weight, d[0].PressureStart, d[0].PressureEnd, d[0].TankSize,
+				d[0].TemperatureAir, d[0].TemperatureBottom, d[0].TemperatureSurface, d[0].Comment, d[0].Site, d[0].Location,
+				d[0].DiveBuddy, Points(d[0])));
+			Assert.Equal("10|0||Carl|0:0 4:0.5 8:0.5 12:0.5|0", S(d[1].TimeInHours, d[1].TimeInMinutes, d[1].Location, d[1].DiveBuddy,
+				Points(d[1]), d[2].profile.Count));
+		}
+
+		[Fact]
+		public void SmartTrakReaderRefusesLogWithoutBuddies()
+		{
+			Assert.False(new UwatecProcessor().IsValidFile(SmartTrakLog("")));
+			Assert.False(new UwatecProcessor().IsValidFile(Files("log.slg", "not a database")));
+		}
+
+		[Fact]
+		public void SmartTrakWizardImportsDivesAndProfiles()
+		{
+			Diver diver = Start();
+			Dive d = Import(diver, new UwatecSmartTrakWizard(), SmartTrakLog(SmartTrakRows)).getDive(0);
+			Assert.Equal("1|Reef|metric|0:0 4:1 8:1 12:1 16:12 20:11.98", S(d.DiveNo, d.Location, d.Unit, Points(d)));
+			Assert.True(new Locations(diver.ID).LocationExists("Reef"));
 		}
 	}
 }
