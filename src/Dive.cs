@@ -934,7 +934,8 @@ namespace Selmerix.DiveAssistant
 				int pe = this.DiverPressureEnd("metric");
 				amac = ps - pe;
 				amac = amac * diverTankSize;
-				amac = amac / this.DiveTime;
+				// No time out gives no dive time and, as in the imperial version, no rate.
+				amac = this.DiveTime == 0 ? -1 : amac / this.DiveTime;
 			}
 			catch(Exception exc)
 			{

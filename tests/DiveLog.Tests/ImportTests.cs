@@ -77,6 +77,9 @@ namespace Selmerix.DiveAssistant.Tests
 			w.Dispose();
 			Dives dives = new Dives(diver.ID);
 			Assert.Equal(dives.Count, formMain.dives.Count);
+			// The dive entry window charts the profile of the dive held in formMain.dives.
+			for (int i = 0; i < dives.Count; i++)
+				Assert.Equal(Points(dives.getDive(i)), Points(formMain.dives.getDive(i)));
 			return dives;
 		}
 

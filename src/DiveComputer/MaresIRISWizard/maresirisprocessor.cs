@@ -203,15 +203,15 @@ namespace Selmerix.DiveAssistant.DiveComputer.MaresIRISWizard
 					else dive.SafetyStop = false;
 
 					// TANK VOLUME
-					int tank_volume = Connection.getInt16(rows, 55);
+					int tank_volume = Connection.getInt16(rows, 54);
 					dive.TankSize = tank_volume.ToString();
 
 					// START TANK PRESSURE
-					int start_tank_pressure = Connection.getInt16(rows, 58);
+					int start_tank_pressure = Connection.getInt16(rows, 57);
 					dive.PressureStart  = start_tank_pressure.ToString();
 
 					// STOP TANK PRESSURE
-					int stop_tank_pressure = Connection.getInt16(rows, 59);
+					int stop_tank_pressure = Connection.getInt16(rows, 58);
 					dive.PressureEnd  = stop_tank_pressure.ToString();
 
 					dive.LastUpdated = DateTime.Now;
