@@ -35,6 +35,16 @@ namespace Selmerix.DiveAssistant
 			// there. A list is never new, so Load always reaches doLoad whatever the ID.
 			isNewObject = false;
 		}
+
+		/// <summary>
+		/// A list restricted to its owner's id follows the owner's new id, so a later load reads
+		/// the rows saved under it.
+		/// </summary>
+		protected override void IdChanged()
+		{
+			if (restricted)
+				RestrictionValue = ID;
+		}
 	
 		public void Add(LoadableObject anObject)
 		{

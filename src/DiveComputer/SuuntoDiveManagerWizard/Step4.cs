@@ -142,9 +142,6 @@ namespace Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManagerWizard
 					// Saving the dive does not save its children; the profile points are new and
 					// are inserted by saving the profile.
 					dive.Save();
-					// Marked loaded while still new, so the entry window's chart reads these points
-					// rather than reloading them by the dive id the list was created with (-1).
-					dive.profile.EnsureLoaded();
 					dive.profile.Save();
 					formMain.dives.Add(dive);
 					iImported++;
