@@ -725,7 +725,6 @@ namespace Selmerix.DiveAssistant
 			// 
 			// buttonOK
 			// 
-			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.buttonOK.Location = new System.Drawing.Point(144, 296);
 			this.buttonOK.Name = "buttonOK";
 			this.buttonOK.TabIndex = 10;
@@ -734,7 +733,6 @@ namespace Selmerix.DiveAssistant
 			// 
 			// buttonCancel
 			// 
-			this.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.buttonCancel.Location = new System.Drawing.Point(224, 296);
 			this.buttonCancel.Name = "buttonCancel";
 			this.buttonCancel.TabIndex = 11;
@@ -1989,10 +1987,11 @@ namespace Selmerix.DiveAssistant
 
 		private void buttonOK_Click(object sender, System.EventArgs e)
 		{
-			// The button's DialogResult closes the form after this handler; setting buttonExit
-			// stops the closing prompt from offering to save a second time.
+			// buttonExit is set before DialogResult closes the form, so the closing prompt does
+			// not offer to save a second time (a button's own DialogResult closes it first on Mono).
 			SavePlan();
 			buttonExit = true;
+			DialogResult = DialogResult.OK;
 		}
 
 		private void SavePlan()
@@ -2065,6 +2064,7 @@ namespace Selmerix.DiveAssistant
 		private void buttonCancel_Click(object sender, System.EventArgs e)
 		{
 			buttonExit = true;
+			DialogResult = DialogResult.Cancel;
 		}
 		#endregion
 
