@@ -19,10 +19,10 @@ namespace Selmerix.DiveAssistant.DiveComputer.ReefNetSensusProManagerWizard
 {
 
 	/// <summary>
-	/// Holds no state; each call reads the whole file again, so callers create a fresh instance
-	/// per use, as the wizard steps do.
+	/// Holds no state; each call reads the whole file again, so the wizard's pages share one
+	/// instance.
 	/// </summary>
-	public class SensusProProcessor
+	public class SensusProProcessor : IDiveFileReader
 	{
 		// Handshake packet (10 bytes) and PC clock (4 bytes) come before the memory image.
 		private const int FileHeaderSize = 14;

@@ -1,7 +1,9 @@
 /*
  * The ReefNet Sensus Pro Manager Wizard window. It has no embedded resources; when TSWizards raises
- * LoadSteps it registers the five steps under the names their NextStep and PreviousStep settings
- * refer to, starting at Step1.
+ * LoadSteps it registers the shared import pages under the names their NextStep and PreviousStep
+ * settings refer to, starting at Step1, with its texts and one SensusProProcessor. The download file
+ * has no fixed extension; its dives are stored with the imperial unit (the reader keeps the
+ * device's feet and degrees Fahrenheit).
  */
 using System;
 using System.Drawing;
@@ -52,11 +54,16 @@ namespace Selmerix.DiveAssistant.DiveComputer.ReefNetSensusProManagerWizard
 
 		private void SensusProWizard_LoadSteps(object sender, EventArgs e)
 		{
-			AddStep("Step1", new Step1());
-			AddStep("Step2", new Step2());
-			AddStep("Step3", new Step3());
-			AddStep("Step4", new Step4());
-			AddStep("Step5", new Step5());
+			SensusProProcessor reader = new SensusProProcessor();
+			AddStep("Step1", new WelcomeStep("Welcome to the ReefNet Sensus Pro Manager Wizard!",
+				"This wizard will take you through the process of importing data from the ReefNet Sensus Pro Manager " +
+				"dive log application. "));
+			AddStep("Step2", new FileStep("Select the file you want to import",
+				"Select the Sensus Pro data file you want to import.",
+				"All files (*.*)|*.*", reader, false));
+			AddStep("Step3", new DiveListStep(reader, true));
+			AddStep("Step4", new ImportStep("imperial"));
+			AddStep("Step5", new FinishStep());
 		}
 	}
 }

@@ -19,9 +19,9 @@ namespace Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManager16Wizard
 {
 
 	/// <summary>
-	/// Holds no state, so callers create a fresh instance per use, as the wizard steps do.
+	/// Holds no state, so the wizard's pages share one instance.
 	/// </summary>
-	public class SuuntoDiveManager16Processor
+	public class SuuntoDiveManager16Processor : IDiveFileReader
 	{
 
 		public SuuntoDiveManager16Processor()

@@ -1,7 +1,8 @@
 /*
  * The Suunto Dive Manager 1.x Wizard window. It has no embedded resources; when TSWizards raises LoadSteps it
- * registers its steps under the names their NextStep and PreviousStep settings refer to, starting
- * at Step1.
+ * registers the shared import pages under the names their NextStep and PreviousStep settings refer
+ * to, starting at Step1, with its texts and one SuuntoDiveManager16Processor. The file page checks
+ * a typed path too; the dives keep the unit the reader took from the file.
  */
 using System;
 using System.Drawing;
@@ -52,11 +53,16 @@ namespace Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManager16Wizard
 
 		private void SuuntoDiveManager16Wizard_LoadSteps(object sender, EventArgs e)
 		{
-			AddStep("Step1", new Step1());
-			AddStep("Step2", new Step2());
-			AddStep("Step3", new Step3());
-			AddStep("Step4", new Step4());
-			AddStep("Step5", new Step5());
+			SuuntoDiveManager16Processor reader = new SuuntoDiveManager16Processor();
+			AddStep("Step1", new WelcomeStep("Welcome to the Suunto Dive Manager 1.x Wizard!",
+				"This wizard will take you through the process of importing data from the Suunto Dive Manager 1.x " +
+				"dive log application. "));
+			AddStep("Step2", new FileStep("Select the file you want to import",
+				"Select the MyDives.CSV file of your export. Its $PRO and $NOT files must be in the same folder.",
+				"CSV (*.csv)|*.csv|All files (*.*)|*.*", reader, true));
+			AddStep("Step3", new DiveListStep(reader, false));
+			AddStep("Step4", new ImportStep(null));
+			AddStep("Step5", new FinishStep());
 		}
 	}
 }

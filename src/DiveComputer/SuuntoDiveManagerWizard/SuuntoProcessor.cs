@@ -16,10 +16,10 @@ namespace Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManagerWizard
 {
 
 	/// <summary>
-	/// Holds no state; each call opens and closes its own connection, so callers create a fresh
-	/// instance per use, as the wizard steps do.
+	/// Holds no state; each call opens and closes its own connection, so the wizard's pages share
+	/// one instance.
 	/// </summary>
-	public class SuuntoProcessor
+	public class SuuntoProcessor : IDiveFileReader
 	{
 		// Columns are read by ordinal, so each index in LoadFile is a position in this list.
 		private const string diveQuery = "SELECT ItemID, StartTime, DiveTime, Memo, t_custom3, t_custom4, t_custom8, "

@@ -1,7 +1,9 @@
 /*
  * The Suunto Dive Manager 2.x Wizard window. It has no embedded resources; when TSWizards raises LoadSteps it
- * registers its five steps under the names their NextStep and PreviousStep settings refer to,
- * starting at Step1: welcome, database file, dives to import, import, finish.
+ * registers the shared import pages under the names their NextStep and PreviousStep settings refer
+ * to, starting at Step1: welcome, database file, dives to import, import, finish, with its texts
+ * and one SuuntoProcessor. The dives get the metric unit (the Dive Manager log keeps metres and
+ * seconds).
  */
 using System;
 using System.Drawing;
@@ -52,11 +54,16 @@ namespace Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManagerWizard
 
 		private void SuuntoWizard_LoadSteps(object sender, EventArgs e)
 		{
-			AddStep("Step1", new Step1());
-			AddStep("Step2", new Step2());
-			AddStep("Step3", new Step3());
-			AddStep("Step4", new Step4());
-			AddStep("Step5", new Step5());
+			SuuntoProcessor reader = new SuuntoProcessor();
+			AddStep("Step1", new WelcomeStep("Welcome to the Suunto Dive Manager 2.x Wizard!",
+				"This wizard will take you through the process of importing data from the Suunto Dive Manager 2.x " +
+				"dive log application. "));
+			AddStep("Step2", new FileStep("Select the Dive Manager database you want to import",
+				"Select the Dive Manager 2.x database you want to import. The wizard will only import mdb files. ",
+				"MDB (*.mdb)|*.mdb|All files (*.*)|*.*", reader, false));
+			AddStep("Step3", new DiveListStep(reader, true));
+			AddStep("Step4", new ImportStep("metric"));
+			AddStep("Step5", new FinishStep());
 		}
 	}
 }

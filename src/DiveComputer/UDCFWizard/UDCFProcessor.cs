@@ -17,10 +17,9 @@ namespace Selmerix.DiveAssistant.DiveComputer.UDCFWizard
 {
 
 	/// <summary>
-	/// Holds no state; each call reads the file again, so callers create a fresh instance per use,
-	/// as the wizard steps do.
+	/// Holds no state; each call reads the file again, so the wizard's pages share one instance.
 	/// </summary>
-	public class UDCFProcessor
+	public class UDCFProcessor : IDiveFileReader
 	{
 
 		public UDCFProcessor()

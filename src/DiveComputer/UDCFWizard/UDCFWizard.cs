@@ -1,7 +1,8 @@
 /*
  * The Universal Dive Computer Format Wizard window. It has no embedded resources; when TSWizards raises LoadSteps it
- * registers its five steps under the names their NextStep and PreviousStep settings refer to,
- * starting at Step1.
+ * registers the shared import pages under the names their NextStep and PreviousStep settings refer
+ * to, starting at Step1, with its texts and one UDCFProcessor. The dives keep the unit the reader
+ * took from the file.
  */
 using System;
 using System.Drawing;
@@ -52,11 +53,16 @@ namespace Selmerix.DiveAssistant.DiveComputer.UDCFWizard
 
 		private void UDCFWizard_LoadSteps(object sender, EventArgs e)
 		{
-			AddStep("Step1", new Step1());
-			AddStep("Step2", new Step2());
-			AddStep("Step3", new Step3());
-			AddStep("Step4", new Step4());
-			AddStep("Step5", new Step5());
+			UDCFProcessor reader = new UDCFProcessor();
+			AddStep("Step1", new WelcomeStep("Welcome to the Universal Dive Computer Format Wizard!",
+				"This wizard will take you through the process of importing dives from a " +
+				"Universal Dive Computer Format file. "));
+			AddStep("Step2", new FileStep("Select the file you want to import",
+				"Select the file you want to import. The wizard will only import UDCF files. ",
+				"UDCF (*.udcf;*.xml)|*.udcf;*.xml|All files (*.*)|*.*", reader, false));
+			AddStep("Step3", new DiveListStep(reader, false));
+			AddStep("Step4", new ImportStep(null));
+			AddStep("Step5", new FinishStep());
 		}
 	}
 }

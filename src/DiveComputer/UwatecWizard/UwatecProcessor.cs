@@ -19,10 +19,10 @@ namespace Selmerix.DiveAssistant.DiveComputer.UwatecWizard
 {
 
 	/// <summary>
-	/// Holds no state; each call opens and closes its own connection, so callers create a fresh
-	/// instance per use, as the wizard steps do.
+	/// Holds no state; each call opens and closes its own connection, so the wizard's pages share
+	/// one instance.
 	/// </summary>
-	public class UwatecProcessor
+	public class UwatecProcessor : IDiveFileReader
 	{
 		// Columns are read by ordinal, so each index in LoadFile is a position in this list.
 		private const string diveQuery = "SELECT Dives.Idx, Dives.[Date], Dives.InTime, Dives.Intval, Dives.Duration, "

@@ -1,7 +1,9 @@
 /*
  * The Uwatec SmartTrak Wizard window. It has no embedded resources; when TSWizards raises LoadSteps it
- * registers its steps under the names their NextStep and PreviousStep settings refer to, starting
- * at Step1: welcome, log file, dives to import, import, finish.
+ * registers the shared import pages under the names their NextStep and PreviousStep settings refer
+ * to, starting at Step1: welcome, log file, dives to import, import, finish, with its texts and one
+ * UwatecProcessor. The dives get the metric unit (the SmartTrak log keeps metres, degrees Celsius,
+ * bar and litres).
  */
 using System;
 using System.Drawing;
@@ -52,11 +54,16 @@ namespace Selmerix.DiveAssistant.DiveComputer.UwatecWizard
 
 		private void UwatecSmartTrakWizard_LoadSteps(object sender, EventArgs e)
 		{
-			AddStep("Step1", new Step1());
-			AddStep("Step2", new Step2());
-			AddStep("Step3", new Step3());
-			AddStep("Step4", new Step4());
-			AddStep("Step5", new Step5());
+			UwatecProcessor reader = new UwatecProcessor();
+			AddStep("Step1", new WelcomeStep("Welcome to the Uwatec SmartTrak Wizard!",
+				"This wizard will take you through the process of importing data from the Uwatec SmartTrak " +
+				"dive log application. "));
+			AddStep("Step2", new FileStep("Select the SmartTrak log you want to import",
+				"Select the SmartTrak log you want to import. The wizard will only import slg files. ",
+				"SmartTrak log (*.slg)|*.slg|All files (*.*)|*.*", reader, false));
+			AddStep("Step3", new DiveListStep(reader, true));
+			AddStep("Step4", new ImportStep("metric"));
+			AddStep("Step5", new FinishStep());
 		}
 	}
 }

@@ -1,7 +1,7 @@
 /*
- * Finish page of the wizard: when shown it asks Step4 whether the import succeeded and how many
- * dives it saved, and says so in the page text and the step description. It has no PreviousStep,
- * so the import cannot be run a second time from here.
+ * Finish page of an import wizard: when shown it asks the import page (Step4) whether the import
+ * succeeded and how many dives it saved, and says so in the page text and the step description.
+ * It has no PreviousStep, so the import cannot be run a second time from here.
  */
 using System;
 using System.ComponentModel;
@@ -9,16 +9,16 @@ using System.Drawing;
 using System.Windows.Forms;
 using TSWizards;
 
-namespace Selmerix.DiveAssistant.DiveComputer.UwatecWizard
+namespace Selmerix.DiveAssistant.DiveComputer
 {
-	public class Step5 : TSWizards.BaseExteriorStep
+	public class FinishStep : TSWizards.BaseExteriorStep
 	{
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
-		public Step5()
+		public FinishStep()
 		{
 			// Required for designer support
 			InitializeComponent();
@@ -69,7 +69,7 @@ namespace Selmerix.DiveAssistant.DiveComputer.UwatecWizard
 
 		private void Step5_ShowStep(object sender, TSWizards.ShowStepEventArgs e)
 		{
-			Step4 step4 = base.Wizard.GetStep("Step4") as Step4;
+			ImportStep step4 = base.Wizard.GetStep("Step4") as ImportStep;
 
 			if (step4.IsSuccessful())
 			{

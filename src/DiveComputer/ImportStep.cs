@@ -1,11 +1,12 @@
 /*
- * Import step: when shown, it says how many of the dives ticked in Step3 will go into the current
- * diver's log, and Next is enabled only when there is at least one. Next runs the import: each
- * dive gets the next dive number, keeps the unit UDCFProcessor took from the file, is saved with
- * its profile and added to formMain.dives, and, when Step3 asks for it, a location the diver does
- * not have yet is created from the dive's location name. An unregistered copy stops at the same
- * ten-dive limit the dive log applies. Step5 reads the outcome through IsSuccessful and
- * ImportedCount.
+ * Import page of an import wizard: when shown, it says how many of the dives ticked on the dive
+ * list (Step3) will go into the current diver's log, and Next is enabled only when there is at
+ * least one. Next runs the import: each dive gets the next dive number and the wizard's unit (null
+ * keeps the unit the reader took from the file), is saved with its profile and added to
+ * formMain.dives, and, when the dive list asks for it, a location the diver does not have yet is
+ * created from the dive's location name. An unregistered copy stops at the same ten-dive limit
+ * the dive log applies. A wizard whose dive list is a page of its own overrides SelectedDives and
+ * ImportLocations. FinishStep reads the outcome through IsSuccessful and ImportedCount.
  */
 using System;
 using System.Collections;
@@ -14,9 +15,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using TSWizards;
 
-namespace Selmerix.DiveAssistant.DiveComputer.UDCFWizard
+namespace Selmerix.DiveAssistant.DiveComputer
 {
-	public class Step4 : TSWizards.BaseStep
+	public class ImportStep : TSWizards.BaseStep
 	{
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Label labelSummary;
@@ -31,11 +32,13 @@ namespace Selmerix.DiveAssistant.DiveComputer.UDCFWizard
 		/// </summary>
 		private bool bSuccess = true;
 		private int iImported = 0;
+		private string unit;
 
-		public Step4()
+		public ImportStep(string unit)
 		{
 			// Required for designer support
 			InitializeComponent();
+			this.unit = unit;
 		}
 
 
@@ -108,8 +111,7 @@ namespace Selmerix.DiveAssistant.DiveComputer.UDCFWizard
 
 		private void Step4_ShowStep(object sender, TSWizards.ShowStepEventArgs e)
 		{
-			Step3 step3 = base.Wizard.GetStep("Step3") as Step3;
-			int count = step3.SelectedDives.Count;
+			int count = SelectedDives.Count;
 			Diver diver = formMain.DiverList.getIdDiver(formMain.DiverList.getCurrentDiver());
 			labelSummary.Text = count + " dive(s) will be added to " + diver.DiverName + "'s log.";
 			base.Wizard.NextEnabled = count > 0;
@@ -117,15 +119,15 @@ namespace Selmerix.DiveAssistant.DiveComputer.UDCFWizard
 
 		/// <summary>
 		/// The import itself. e.Cancel is never set, so the wizard moves on to Step5, which reports
-		/// the result; an exception ends the import and is logged.
+		/// the result; an exception ends the import and is logged. Protected, so it is reached
+		/// through a wizard's own Step4 subclass too.
 		/// </summary>
-		private void Step4_ValidateStep(object sender, System.ComponentModel.CancelEventArgs e)
+		protected void Step4_ValidateStep(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			try
 			{
-				Step3 step3 = base.Wizard.GetStep("Step3") as Step3;
-				bool bLocations = step3.ImportLocations;
-				foreach (Dive dive in step3.SelectedDives)
+				bool bLocations = ImportLocations;
+				foreach (Dive dive in SelectedDives)
 				{
 					// Check if the diver is registered, as the dive log does before a new dive
 					if (!(formMain.registration.isRegistered() || formMain.dives.Count <= 10))
@@ -137,6 +139,7 @@ namespace Selmerix.DiveAssistant.DiveComputer.UDCFWizard
 
 					// The number is taken before Add, so each dive gets the one after the last.
 					dive.DiveNo = formMain.dives.getNextDiveNo();
+					if (unit != null) dive.Unit = unit;
 					dive.LastUpdated = DateTime.Now;
 					// Saving the dive does not save its children; the profile points are new and
 					// are inserted by saving the profile.
@@ -161,7 +164,26 @@ namespace Selmerix.DiveAssistant.DiveComputer.UDCFWizard
 			catch (Exception ex)
 			{
 				bSuccess = false;
-				Log.LogEntry("Exception:" + ex.Message, "Step4", "Step4_ValidateStep");
+				Log.LogEntry("Exception:" + ex.Message, "ImportStep", "Step4_ValidateStep");
+			}
+		}
+
+		/// <summary>
+		/// The dives ticked on the dive list.
+		/// </summary>
+		protected virtual ArrayList SelectedDives
+		{
+			get
+			{
+				return (base.Wizard.GetStep("Step3") as DiveListStep).SelectedDives;
+			}
+		}
+
+		protected virtual bool ImportLocations
+		{
+			get
+			{
+				return (base.Wizard.GetStep("Step3") as DiveListStep).ImportLocations;
 			}
 		}
 

@@ -1,15 +1,16 @@
 /*
- * Welcome page of the wizard: a fixed-text exterior step with no event handlers, whose only
- * navigation setting sends Next to "Step2".
+ * Welcome page of an import wizard: a fixed-text exterior step with no event handlers, whose only
+ * navigation setting sends Next to "Step2". The wizard gives its title (the page heading, step title
+ * and step description) and the text below it.
  */
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManager16Wizard
+namespace Selmerix.DiveAssistant.DiveComputer
 {
-	public class Step1 : TSWizards.BaseExteriorStep
+	public class WelcomeStep : TSWizards.BaseExteriorStep
 	{
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Label label2;
@@ -18,10 +19,14 @@ namespace Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManager16Wizard
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
-		public Step1()
+		public WelcomeStep(string title, string text)
 		{
 			// Required for designer support
 			InitializeComponent();
+			this.Description.Text = title;
+			this.StepDescription = title;
+			this.StepTitle = title;
+			this.label2.Text = text;
 		}
 
 
@@ -56,7 +61,6 @@ namespace Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManager16Wizard
 			this.Description.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, ((System.Drawing.FontStyle)(System.Drawing.FontStyle.Bold)), ((System.Drawing.GraphicsUnit)(System.Drawing.GraphicsUnit.Point)), ((System.Byte)(0)));
 			this.Description.Name = "Description";
 			this.Description.Size = new System.Drawing.Size(312, 48);
-			this.Description.Text = "Welcome to the Suunto Dive Manager 1.x Wizard!";
 			// 
 			// label1
 			// 
@@ -73,14 +77,10 @@ namespace Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManager16Wizard
 			this.label2.Name = "label2";
 			this.label2.Size = new System.Drawing.Size(280, 48);
 			this.label2.TabIndex = 3;
-			this.label2.Text = "This wizard will take you through the process of importing data from the Suunto Dive Manager 1.x " +
-				"dive log application. ";
 			this.Controls.Add(this.label2);
 			this.Controls.Add(this.label1);
 			this.Name = "Step1";
 			this.NextStep = "Step2";
-			this.StepDescription = "Welcome to the Suunto Dive Manager 1.x Wizard!";
-			this.StepTitle = "Welcome to the Suunto Dive Manager 1.x Wizard!";
 			this.Controls.SetChildIndex(this.label1, 0);
 			this.Controls.SetChildIndex(this.label2, 0);
 			this.Controls.SetChildIndex(this.Description, 0);

@@ -1,18 +1,21 @@
 /*
- * File-selection step: the user picks the Dive Manager log database with the browse button, and
- * Next is enabled only when SuuntoProcessor.IsValidFile accepts the path. The path is probed again
- * each time the step is shown. Step3 reads the chosen path through GetFilename.
+ * File page of an import wizard: the user picks the file with the browse button (the dialog offers
+ * the wizard's filter), and Next is enabled only when the path is not empty and the wizard's
+ * reader accepts it with IsValidFile; the reader probes the file itself, so the extension alone
+ * decides nothing. The path is probed again each time the step is shown, and, for a wizard that
+ * asks for it, each time its text changes, so a typed path counts too. The wizard gives the
+ * step description and the text on the page. DiveListStep reads the chosen path through
+ * GetFilename.
  */
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.IO;
 using System.Windows.Forms;
 using TSWizards;
 
-namespace Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManagerWizard
+namespace Selmerix.DiveAssistant.DiveComputer
 {
-	public class Step2 : TSWizards.BaseStep
+	public class FileStep : TSWizards.BaseStep
 	{
 		private Button buttonLookup;
 		private System.Windows.Forms.Label label1;
@@ -24,11 +27,19 @@ namespace Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManagerWizard
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
-		public Step2()
+		private string filter;
+		private IDiveFileReader reader;
+
+		public FileStep(string description, string text, string filter, IDiveFileReader reader, bool checkTypedPath)
 		{
 			// Required for designer support
 			InitializeComponent();
-
+			this.Description.Text = description;
+			this.StepDescription = description;
+			this.label1.Text = text;
+			this.filter = filter;
+			this.reader = reader;
+			if (checkTypedPath) this.textBoxFilename.TextChanged += new System.EventHandler(this.textBoxFilename_TextChanged);
 		}
 
 
@@ -63,7 +74,6 @@ namespace Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManagerWizard
 			// Description
 			// 
 			this.Description.Name = "Description";
-			this.Description.Text = "Select the Dive Manager database you want to import";
 			// 
 			// label1
 			// 
@@ -71,7 +81,6 @@ namespace Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManagerWizard
 			this.label1.Name = "label1";
 			this.label1.Size = new System.Drawing.Size(288, 32);
 			this.label1.TabIndex = 2;
-			this.label1.Text = "Select the Dive Manager 2.x database you want to import. The wizard will only import mdb files. ";
 			// 
 			// buttonLookup
 			// 
@@ -99,7 +108,6 @@ namespace Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManagerWizard
 			this.Name = "Step2";
 			this.NextStep = "Step3";
 			this.PreviousStep = "Step1";
-			this.StepDescription = "Select the Dive Manager database you want to import";
 			this.StepTitle = "Import File";
 			this.ShowStep += new TSWizards.ShowStepEventHandler(this.Step2_ShowStep);
 			this.Controls.SetChildIndex(this.label1, 0);
@@ -115,13 +123,17 @@ namespace Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManagerWizard
 
 		private void buttonLookup_Click(object sender, System.EventArgs e)
 		{
-			// The file is probed by opening it, so the extension alone decides nothing.
-			openFileDialog1.Filter = "MDB (*.mdb)|*.mdb|All files (*.*)|*.*";
+			openFileDialog1.Filter = filter;
 			if (openFileDialog1.ShowDialog() == DialogResult.OK)
 			{
 				textBoxFilename.Text = openFileDialog1.FileName;
 				base.Wizard.NextEnabled = CheckValidFile();
 			}
+		}
+
+		private void textBoxFilename_TextChanged(object sender, System.EventArgs e)
+		{
+			base.Wizard.NextEnabled = CheckValidFile();
 		}
 
 		public string GetFilename()
@@ -133,14 +145,13 @@ namespace Selmerix.DiveAssistant.DiveComputer.SuuntoDiveManagerWizard
 
 		private void Step2_ShowStep(object sender, TSWizards.ShowStepEventArgs e)
 		{
-			if (textBoxFilename.Text == "") base.Wizard.NextEnabled = false;
-			else base.Wizard.NextEnabled = CheckValidFile();
+			base.Wizard.NextEnabled = CheckValidFile();
 		}
 
 		private bool CheckValidFile()
 		{
-			SuuntoProcessor processor = new SuuntoProcessor();
-			return processor.IsValidFile(textBoxFilename.Text);
+			// An empty path is refused before any file is opened.
+			return textBoxFilename.Text != "" && reader.IsValidFile(textBoxFilename.Text);
 		}
 	}
 }

@@ -1,8 +1,10 @@
 /*
- * Dive-selection step: each time it is shown, it reads the path from Step2, loads every dive with
- * UDCFProcessor.LoadFile, and lists date, start time and location, storing the Dive object in
- * each row's Tag. Rows start unchecked, and the two buttons tick or clear them all. SelectedDives
- * and ImportLocations give later steps the user's choices by reading the controls directly.
+ * Dive-selection page of an import wizard: each time it is shown, it loads every dive of the file
+ * chosen on the file page (Step2) with the wizard's reader and lists its date, start time and
+ * location, keeping the Dive in the row's Tag. The start time shows the minutes padded to two
+ * digits for a wizard that asks for it, otherwise as the reader stores them (a 09:05 start as
+ * "9:5"). Rows start unchecked; Select All and Select None tick or clear them all. SelectedDives
+ * and ImportLocations hand the user's choices to ImportStep.
  */
 using System;
 using System.Collections;
@@ -11,9 +13,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using TSWizards;
 
-namespace Selmerix.DiveAssistant.DiveComputer.UDCFWizard
+namespace Selmerix.DiveAssistant.DiveComputer
 {
-	public class Step3 : TSWizards.BaseStep
+	public class DiveListStep : TSWizards.BaseStep
 	{
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.ListView listViewDives;
@@ -30,10 +32,15 @@ namespace Selmerix.DiveAssistant.DiveComputer.UDCFWizard
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
-		public Step3()
+		private IDiveFileReader reader;
+		private bool padMinutes;
+
+		public DiveListStep(IDiveFileReader reader, bool padMinutes)
 		{
 			// Required for designer support
 			InitializeComponent();
+			this.reader = reader;
+			this.padMinutes = padMinutes;
 		}
 
 
@@ -163,25 +170,18 @@ namespace Selmerix.DiveAssistant.DiveComputer.UDCFWizard
 
 		private void Step3_ShowStep(object sender, TSWizards.ShowStepEventArgs e)
 		{
-			// Dive list update code
-			Step2 step2 = base.Wizard.GetStep("Step2") as Step2;
+			FileStep step2 = base.Wizard.GetStep("Step2") as FileStep;
 			string filename = step2.GetFilename();
-			// Clearing first means moving back and forward rebuilds the list from the file instead
-			// of adding duplicates; earlier ticks are lost.
+			// Coming back to this step reads the file again; earlier ticks are lost.
 			listViewDives.Items.Clear();
-			UDCFProcessor udcf = new UDCFProcessor();
-			ArrayList dives = udcf.LoadFile(filename);
+			ArrayList dives = reader.LoadFile(filename);
 			foreach (Dive dive in dives)
 			{
-				// The empty first cell fills the narrow checkbox column, so the sub-items line up
-				// under Date, Time and Location.
+				// The empty first cell fills the narrow checkbox column.
 				ListViewItem item = new ListViewItem("");
 				item.SubItems.Add(dive.DiveDate.ToShortDateString());
-				// Shows the unpadded parts, so a 09:05 start appears as "9:5".
-				item.SubItems.Add(dive.TimeInHours + ":" + dive.TimeInMinutes);
+				item.SubItems.Add(dive.TimeInHours + ":" + (padMinutes ? dive.TimeInMinutes.PadLeft(2, '0') : dive.TimeInMinutes));
 				item.SubItems.Add(dive.Location);
-				// Tag carries the parsed Dive, so SelectedDives can return it without reading the
-				// file again.
 				item.Tag = dive;
 				listViewDives.Items.Add(item);
 			}
@@ -201,7 +201,6 @@ namespace Selmerix.DiveAssistant.DiveComputer.UDCFWizard
 		{
 			get
 			{
-				// Built fresh on each get, in list order; it is empty when nothing is ticked.
 				ArrayList dives = new ArrayList();
 				foreach (ListViewItem item in listViewDives.Items)
 				{
@@ -218,8 +217,5 @@ namespace Selmerix.DiveAssistant.DiveComputer.UDCFWizard
 				return checkBoxImportLocation.Checked;
 			}
 		}
-
-
-	
 	}
 }
