@@ -934,7 +934,8 @@ namespace Selmerix.DiveAssistant
 				int pe = this.DiverPressureEnd("metric");
 				amac = ps - pe;
 				amac = amac * diverTankSize;
-				amac = amac / this.DiveTime;
+				// Without a time out the dive time is 0; like the imperial figure, that gives -1.
+				amac = this.DiveTime == 0 ? -1 : amac / this.DiveTime;
 			}
 			catch(Exception exc)
 			{

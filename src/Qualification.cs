@@ -351,7 +351,7 @@ namespace Selmerix.DiveAssistant
 			
 				xChildNode = xDoc.CreateNode(XmlNodeType.Element, "qualificationId", null);
 				if (Id == -1)
-					xChildNode.InnerText = mQualificationId.ToString();
+					xChildNode.InnerText = ID.ToString();
 				else
 					xChildNode.InnerText = Id.ToString();
 

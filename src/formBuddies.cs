@@ -376,9 +376,11 @@ namespace Selmerix.DiveAssistant
 				
 				// The last name fills the first column and the first name becomes its subitem,
 				// matching the column headers.
-				ListViewItem item = listBuddies.Items.Add(buddy.lastName) ;
+				// The row goes in whole: with a sort column set, adding it sorts the list at once.
+				ListViewItem item = new ListViewItem(buddy.lastName) ;
 				item.Tag = buddy ;
 				item.SubItems.Add(buddy.firstName) ;
+				listBuddies.Items.Add(item) ;
 			}
 		}
 

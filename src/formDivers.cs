@@ -313,6 +313,10 @@ namespace Selmerix.DiveAssistant
             {
                 index = listDivers.SelectedIndices[0];
                 diver = (Diver)listDivers.SelectedItems[0].Tag;
+                // Deleting the current diver makes another one current, so Close reloads the
+                // main window's data as after Set Current.
+                if (diver.ID == formMain.DiverList.getCurrentDiver())
+                    diverChanged = true;
                 formMain.DiverList.deleteDiver(diver.ID);
                 loadDiverList();
                 // The cast requires this form to be shown as an MDI child of formMain.

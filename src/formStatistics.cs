@@ -120,10 +120,11 @@ namespace Selmerix.DiveAssistant
 				{
 					bool metric = aDiver.Unit == "metric";
 					string depthUnit = metric ? " m" : " ft";
-					int minutes = formMain.dives.totalDiveTime();
 
 					diver = aDiver.DiverName;
 					totalDives = formMain.dives.TotalDives.ToString();
+					// After TotalDives, whose Count loads the dives that totalDiveTime adds up.
+					int minutes = formMain.dives.totalDiveTime();
 					totalTime = (minutes / 60) + " hrs " + (minutes % 60) + " mins";
 					if (formMain.dives.Count > 0)
 					{

@@ -513,10 +513,12 @@ namespace Selmerix.DiveAssistant
 			for (int i = 0; i < formMain.kits.Count; i++)
 			{
 				DiveKit kit = formMain.kits.getDiveKit(i);
-				ListViewItem item = listViewKit.Items.Add(kit.type);
+				// Built whole before it is added: with a sort column set, adding sorts at once.
+				ListViewItem item = new ListViewItem(kit.type);
 				item.SubItems.Add(kit.brand);
 				item.SubItems.Add(kit.serviceDate.ToShortDateString());
 				item.Tag = kit;
+				listViewKit.Items.Add(item);
 			}
 			LoadHistory(null);
 		}
@@ -534,10 +536,11 @@ namespace Selmerix.DiveAssistant
 			for (int i = 0; i < histories.Count; i++)
 			{
 				KitServiceHistory history = histories.getHistory(i);
-				ListViewItem item = listViewHistory.Items.Add(history.ServiceDate.ToShortDateString());
+				ListViewItem item = new ListViewItem(history.ServiceDate.ToShortDateString());
 				item.SubItems.Add(history.Servicer);
 				item.SubItems.Add(history.ServiceDetails);
 				item.Tag = history;
+				listViewHistory.Items.Add(item);
 			}
 		}
 
