@@ -206,7 +206,8 @@ namespace Selmerix.DiveAssistant
 			{
 				table = formMain.Tables.getTable(i);
 			
-				lv = listDiveTables.Items.Add(table.Name);
+				// The row goes in whole: with a sort column set, adding it sorts the list at once.
+				lv = new ListViewItem(table.Name);
 				// loadTable and menuDelete_Click cast this Tag back to DiveTable instead of
 				// looking the table up by name.
 				lv.Tag = table;
@@ -215,6 +216,7 @@ namespace Selmerix.DiveAssistant
 				lv.SubItems.Add(table.Unit);
 				lv.SubItems.Add(table.Type);
 				lv.SubItems.Add(table.Version);
+				listDiveTables.Items.Add(lv);
 			}
 		}
 
