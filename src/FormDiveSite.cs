@@ -259,7 +259,8 @@ namespace Selmerix.DiveAssistant
 
     private void buttonOK_Click(object sender, System.EventArgs e)
     {
-      // Saves first, then refreshes every open FormDiveSites list so the change shows there.
+      // Saves first, then refreshes every open FormDiveSites list and dive entry site list so
+      // the change shows there.
       this.SaveDiveSite();
       FormDiveSites form = null;
       foreach (Form aform in this.MdiParent.MdiChildren)
@@ -269,6 +270,8 @@ namespace Selmerix.DiveAssistant
           form = (FormDiveSites)aform;
           form.LoadDiveSites();
         }
+        if (aform is frmDiveLogEntry)
+          ((frmDiveLogEntry)aform).LoadDiveSites();
       }
       buttonExit = true;
       this.Close();

@@ -133,11 +133,13 @@ namespace Selmerix.DiveAssistant
 
                 _lines.Add(line);
 
-                // The stroke joins the point text, so it is stored and redrawn on every paint.
+                // The stroke joins the point text, so it is stored, and drawn at once and on
+                // every paint.
                 string stroke = "";
                 foreach (Point pt in line)
                     stroke += (stroke == "" ? "" : "*") + pt.X + "," + pt.Y;
                 strSignature = (strSignature == null || strSignature == "") ? stroke : strSignature + "|" + stroke;
+                ShowSignature();
                 Invalidate();
 
                 // Clear our points array for the next line.
@@ -266,8 +268,10 @@ namespace Selmerix.DiveAssistant
 
         private void InitMemoryBitmap()
         {
-            // Uses the fixed background file "sign here.png" at the image's own size.
-            _bmp = LoadImage("sign here.png");
+            // Uses the fixed background file "sign here.png", stretched to the control, whose size
+            // changes when the form scales to its font; a bitmap of another size is replaced on
+            // every paint, which would drop what was drawn.
+            _bmp = new Bitmap(LoadImage("sign here.png"), Width, Height);
             _graphics = Graphics.FromImage(_bmp);
         }
 

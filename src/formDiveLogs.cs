@@ -671,10 +671,10 @@ namespace Selmerix.DiveAssistant
 					formMain.dives.DeleteDive(selectedDive.ID);
 					LoadDives();
 
-					// The main window's statistics panel is refreshed only when the form was
-					// opened with a parent.
+					// The statistics, this window's included, are refreshed only when the form
+					// was opened with a parent.
 					if (parent != null)
-						parent.fStatistics.LoadStatistics();
+						parent.loadStatistics();
 
 				}
 			 }   
@@ -756,12 +756,14 @@ namespace Selmerix.DiveAssistant
 					{
 						diveNo = formDuplicate.DiveNo;
 						// The copy gets the chosen number and is then saved, added to the shared
-						// collection and shown by rebuilding the list, in that order. Cancelling
+						// collection and shown by rebuilding the list and the statistics. Cancelling
 						// the dialog changes nothing.
 						Dive diveDuplicate = selectedDive.Duplicate(diveNo);
 						diveDuplicate.Save();
 						formMain.dives.Add(diveDuplicate);
 						LoadDives();					
+						if (parent != null)
+							parent.loadStatistics();
 					}
 				}
 			}
@@ -842,7 +844,12 @@ namespace Selmerix.DiveAssistant
 			else
 				isMetric = false;
 
-			Font myFont = new Font(FontFamily.GenericSansSerif, 10);
+			// The page is laid out in hundredths of an inch. libgdiplus places printed text in
+			// points whatever the page unit, so the page is drawn in points scaled to hundredths of
+			// an inch, with the font enlarged by as much to stay at 10 points.
+			e.Graphics.PageUnit = GraphicsUnit.Point;
+			e.Graphics.ScaleTransform(0.72f, 0.72f);
+			Font myFont = new Font(FontFamily.GenericSansSerif, 10 / 0.72f);
 			SolidBrush myBrush = new SolidBrush(Color.Black);
 			// Images are loaded from the images folder under the application directory for every
 			// page; a missing file makes the Bitmap constructor throw.

@@ -242,6 +242,9 @@ namespace Selmerix.DiveAssistant {
       LoadLocations();
       LoadDive();
       _signature.LoadSignature(aDive.signature.DiveSignature);
+      // Anchored once the form has scaled itself to its font: anchored in the constructor, Mono
+      // stretches the chart past the right edge of its tab page.
+      plotSurface.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
       this.Text = "Dive Log Entry - Dive " + aDive.DiveNo;
       // tableId is looked up once per form load; CalcPG and SetInPG both use it, and -1 means no
       // table was found.

@@ -600,7 +600,12 @@ namespace Selmerix.DiveAssistant
 				bMetric = true;
 			else
 				bMetric = false;
-			Font myFont = new Font(FontFamily.GenericSansSerif, 10);
+			// The page is laid out in hundredths of an inch. libgdiplus places printed text in
+			// points whatever the page unit, so the page is drawn in points scaled to hundredths of
+			// an inch, with the font enlarged by as much to stay at 10 points.
+			e.Graphics.PageUnit = GraphicsUnit.Point;
+			e.Graphics.ScaleTransform(0.72f, 0.72f);
+			Font myFont = new Font(FontFamily.GenericSansSerif, 10 / 0.72f);
 			SolidBrush myBrush = new SolidBrush( System.Drawing.Color.Black );
 			Bitmap imageProfile = new Bitmap(formMain.ApplicationDirectory + "/images/profile1.png");
 			Pen myPen = new Pen(myBrush, 2);

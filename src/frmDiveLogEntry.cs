@@ -343,8 +343,6 @@ namespace Selmerix.DiveAssistant
 			// The panel only marks the position; hiding it stops it drawing over or taking mouse
 			// input from the signature control.
 			areaSignature.Hide();
-			//
-			this.plotSurface.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right | System.Windows.Forms.AnchorStyles.Top;
 			//			
 			// Enable the AllowSelection flag to allow selection of the title, tick labels,
 			// and axis labels

@@ -179,6 +179,71 @@ namespace Selmerix.DiveAssistant.Tests
 		}
 
 		[Fact]
+		public void ThePadShowsTheLoadedAndTheDrawnStrokesAtTheSizeTheScaledFormGivesIt()
+		{
+			TestProgram.Fresh();
+			// Wider than its background image, as the entry's scaling to its font makes it.
+			SignatureControl pad = new SignatureControl { Size = new Size(341, 56) };
+			Func<Bitmap> paint = () =>
+			{
+				Bitmap shown = new Bitmap(341, 56);
+				using (Graphics g = Graphics.FromImage(shown))
+					Call(pad, "OnPaint", new PaintEventArgs(g, new Rectangle(0, 0, 341, 56)));
+				return shown;
+			};
+			pad.LoadSignature("10,10*300,10");
+			Call(pad, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 40, 0));
+			Call(pad, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 300, 40, 0));
+			// The pad repaints after each move, and once after the stroke ends.
+			paint().Dispose();
+			Call(pad, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 300, 40, 0));
+			using (Bitmap shown = paint())
+				Assert.Equal(new[] { Color.Black.ToArgb(), Color.Black.ToArgb() }, new[] { shown.GetPixel(290, 10).ToArgb(), shown.GetPixel(290, 40).ToArgb() });
+		}
+
+		[Fact]
+		public void TheProfileChartStaysInsideItsTabOnceTheEntryHasScaledItself()
+		{
+			TestProgram.Fresh();
+			Diver diver = TestProgram.AddDiver("Mia", "metric");
+			frmDiveLogEntry entry = new frmDiveLogEntry(null, true, SavedDive(diver.ID, 1, "10", "metric"));
+			entry.Show();
+			((TabControl)Field(entry, "tabControl")).SelectedIndex = 4;
+			Application.DoEvents();
+			Control chart = (Control)Field(entry, "plotSurface");
+			Assert.InRange(chart.Right, 1, chart.Parent.ClientSize.Width);
+			entry.GetType().GetField("buttonExit", Any).SetValue(entry, true);
+			entry.Close();
+		}
+
+		[Fact]
+		public void ASiteAddedFromTheEntryIsOfferedInTheEntrysSiteList()
+		{
+			formMain main = TestProgram.Fresh();
+			Diver diver = TestProgram.AddDiver("Mia", "metric");
+			Location reef = new Location(-1, diver.ID) { location = "Reef", State = "", Country = "" };
+			reef.ProvideNewID(Locations.getNextId());
+			reef.Save();
+			formMain.locations.Add(reef);
+			// The list may read itself from the database first, making its own object of the row.
+			reef = formMain.locations.getLocation(0);
+			// Mono selects only in a combo whose window exists.
+			Func<Form, string, ComboBox> combo = (form, name) => { ComboBox c = (ComboBox)Field(form, name); c.Handle.ToString(); return c; };
+			frmDiveLogEntry entry = new frmDiveLogEntry(null, true, SavedDive(diver.ID, 1, "10", "metric"));
+			Open(entry, main);
+			combo(entry, "comboBoxLocation").SelectedItem = reef;
+			// As the sites window's New opens the editor.
+			DiveSite site = new DiveSite(-1) { LocationId = -1, Name = "", Description = "" };
+			site.ProvideNewID(DiveSites.getNextId());
+			FormDiveSite editor = new FormDiveSite(site);
+			Open(editor, main);
+			combo(editor, "comboBoxLocation").SelectedItem = reef;
+			((TextBox)Field(editor, "textboxName")).Text = "Wall";
+			Call(editor, "buttonOK_Click", null, EventArgs.Empty);
+			Assert.Equal("Wall", ((ComboBox)Field(entry, "comboBoxDiveSites")).Items.Cast<DiveSite>().Single().Name);
+		}
+
+		[Fact]
 		public void DeletingADiveRemovesItAndItsChildrenAndKeepsTheOthers()
 		{
 			formMain main = TestProgram.Fresh();
