@@ -638,8 +638,10 @@ namespace Selmerix.DiveAssistant
 
         private void listViewDecoStop_DoubleClick(object sender, System.EventArgs e)
         {
-            // A double-click goes through the same path as the Update menu item.
-            menuItemDecoStopUpdate_Click(sender, e);
+            // A double-click goes through the same path as the Update menu item, which a locked
+            // dive does not offer.
+            if (!aDive.Locked)
+                menuItemDecoStopUpdate_Click(sender, e);
         }
 
         /// <summary>
@@ -800,7 +802,8 @@ namespace Selmerix.DiveAssistant
 
         private void listViewAir_DoubleClick(object sender, System.EventArgs e)
         {
-            menuItemTanksUpdate_Click(sender,e);
+            if (!aDive.Locked)
+                menuItemTanksUpdate_Click(sender,e);
         }
 
         private void contextMenuPopup_Popup(object sender, System.EventArgs e)

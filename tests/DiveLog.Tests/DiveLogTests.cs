@@ -145,6 +145,10 @@ namespace Selmerix.DiveAssistant.Tests
 				Assert.Equal("True True", offered());
 				dive.Locked = true;
 				Assert.Equal("False False", offered());
+				// Nor does a double-click open the row for editing.
+				entry.GetType().GetField("isEdit", Any).SetValue(entry, false);
+				Call(entry, menu[1] + "_DoubleClick", null, EventArgs.Empty);
+				Assert.False((bool)Field(entry, "isEdit"));
 			}
 		}
 
