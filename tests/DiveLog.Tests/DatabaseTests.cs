@@ -10,20 +10,6 @@ using Xunit;
 
 namespace Selmerix.DiveAssistant.Tests
 {
-	/// <summary>Reaches the private handlers and fields the program's windows use.</summary>
-	static class Priv
-	{
-		const BindingFlags All = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-		public static object Call(object o, string method, params object[] args)
-		{
-			return o.GetType().GetMethod(method, All).Invoke(o, args);
-		}
-		public static T Get<T>(object o, string field)
-		{
-			return (T)o.GetType().GetField(field, All).GetValue(o);
-		}
-	}
-
 	public class DatabaseTests
 	{
 		[Fact]

@@ -17,23 +17,17 @@ namespace Selmerix.DiveAssistant.Tests
 {
 	public class DiveLogTests
 	{
-		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-		internal static object Field(object o, string name) { return o.GetType().GetField(name, Any).GetValue(o); }
-
-		internal static void Call(object o, string name, params object[] args) { o.GetType().GetMethod(name, Any).Invoke(o, args); }
-
 		/// <summary>Opens an MDI child: Mono raises no Load for a child of the unshown main window.</summary>
 		internal static void Open(Form form, formMain main)
 		{
 			form.MdiParent = main;
-			Call(form, form.GetType().Name + "_Load", null, EventArgs.Empty);
+			Priv.Call(form, form.GetType().Name + "_Load", null, EventArgs.Empty);
 		}
 
 		/// <summary>Mono sorts and selects only in a list whose window exists.</summary>
 		internal static ListView ListWithHandle(Form form, string name)
 		{
-			ListView list = (ListView)Field(form, name);
+			ListView list = (ListView)Priv.Field(form, name);
 			list.Handle.ToString();
 			return list;
 		}
@@ -81,21 +75,21 @@ namespace Selmerix.DiveAssistant.Tests
 			formMain main = TestProgram.Fresh();
 			Diver diver = TestProgram.AddDiver("Mia", "metric");
 			formDiveLogs logs = new formDiveLogs(main) { MdiParent = main };
-			Call(logs, "buttonNew_Click", null, EventArgs.Empty);
+			Priv.Call(logs, "buttonNew_Click", null, EventArgs.Empty);
 			frmDiveLogEntry entry = main.MdiChildren.OfType<frmDiveLogEntry>().Single();
 			Open(entry, main);
-			Control pad = (Control)Field(entry, "_signature");
-			Call(pad, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
-			Call(pad, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 20, 15, 0));
-			Call(pad, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 20, 15, 0));
-			Call(entry, "buttonOK_Click", null, EventArgs.Empty);
+			Control pad = (Control)Priv.Field(entry, "_signature");
+			Priv.Call(pad, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+			Priv.Call(pad, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 20, 15, 0));
+			Priv.Call(pad, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 20, 15, 0));
+			Priv.Call(entry, "buttonOK_Click", null, EventArgs.Empty);
 
 			Dive stored = new Dives(diver.ID).getDive(0);
 			Assert.Equal("metric", stored.Unit);
 			Assert.Equal("10,10*20,15", stored.signature.DiveSignature);
 			frmDiveLogEntry again = new frmDiveLogEntry(logs, true, stored);
 			Open(again, main);
-			Assert.Equal("10,10*20,15", ((SignatureControl)Field(again, "_signature")).Signature);
+			Assert.Equal("10,10*20,15", ((SignatureControl)Priv.Field(again, "_signature")).Signature);
 		}
 
 		[Fact]
@@ -136,8 +130,8 @@ namespace Selmerix.DiveAssistant.Tests
 			{
 				Func<string> offered = () =>
 				{
-					Call(entry, "contextMenu" + menu[0] + "_Popup", null, EventArgs.Empty);
-					return ((MenuItem)Field(entry, "menuItem" + menu[0] + "Update")).Enabled + " " + ((MenuItem)Field(entry, "menuItem" + menu[0] + "Delete")).Enabled;
+					Priv.Call(entry, "contextMenu" + menu[0] + "_Popup", null, EventArgs.Empty);
+					return ((MenuItem)Priv.Field(entry, "menuItem" + menu[0] + "Update")).Enabled + " " + ((MenuItem)Priv.Field(entry, "menuItem" + menu[0] + "Delete")).Enabled;
 				};
 				dive.Locked = false;
 				Assert.Equal("False False", offered());
@@ -146,9 +140,9 @@ namespace Selmerix.DiveAssistant.Tests
 				dive.Locked = true;
 				Assert.Equal("False False", offered());
 				// Nor does a double-click open the row for editing.
-				entry.GetType().GetField("isEdit", Any).SetValue(entry, false);
-				Call(entry, menu[1] + "_DoubleClick", null, EventArgs.Empty);
-				Assert.False((bool)Field(entry, "isEdit"));
+				Priv.Set(entry, "isEdit", false);
+				Priv.Call(entry, menu[1] + "_DoubleClick", null, EventArgs.Empty);
+				Assert.False((bool)Priv.Field(entry, "isEdit"));
 			}
 		}
 
@@ -158,7 +152,7 @@ namespace Selmerix.DiveAssistant.Tests
 			formMain main = TestProgram.Fresh();
 			Diver diver = TestProgram.AddDiver("Mia", "metric");
 			formDiveLogs logs = new formDiveLogs(main);
-			logs.GetType().GetField("printDiver", Any).SetValue(logs, diver);
+			Priv.Set(logs, "printDiver", diver);
 			frmDiveLogEntry entry = new frmDiveLogEntry(logs, true, SavedDive(diver.ID, 1, "10", "metric"));
 			foreach (Form form in new Form[] { logs, entry })
 			{
@@ -167,12 +161,12 @@ namespace Selmerix.DiveAssistant.Tests
 				Func<string, string, byte[]> page = (groupOut, surface) =>
 				{
 					Dive dive = new Dive(-1, diver.ID) { PressureGroupIn = "A", PressureGroupOut = groupOut, TemperatureBottom = "20", TemperatureSurface = surface };
-					form.GetType().GetField(form == logs ? "printDive" : "aDive", Any).SetValue(form, dive);
+					Priv.Set(form, form == logs ? "printDive" : "aDive", dive);
 					using (Bitmap bitmap = new Bitmap(560, 820))
 					using (MemoryStream png = new MemoryStream())
 					{
 						using (Graphics g = Graphics.FromImage(bitmap))
-							Call(form, "printDocument1_PrintPage", null, new PrintPageEventArgs(g, Rectangle.Empty, Rectangle.Empty, null));
+							Priv.Call(form, "printDocument1_PrintPage", null, new PrintPageEventArgs(g, Rectangle.Empty, Rectangle.Empty, null));
 						bitmap.Save(png, ImageFormat.Png);
 						return png.ToArray();
 					}
@@ -192,15 +186,15 @@ namespace Selmerix.DiveAssistant.Tests
 			{
 				Bitmap shown = new Bitmap(341, 56);
 				using (Graphics g = Graphics.FromImage(shown))
-					Call(pad, "OnPaint", new PaintEventArgs(g, new Rectangle(0, 0, 341, 56)));
+					Priv.Call(pad, "OnPaint", new PaintEventArgs(g, new Rectangle(0, 0, 341, 56)));
 				return shown;
 			};
 			pad.LoadSignature("10,10*300,10");
-			Call(pad, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 40, 0));
-			Call(pad, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 300, 40, 0));
+			Priv.Call(pad, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 40, 0));
+			Priv.Call(pad, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 300, 40, 0));
 			// The pad repaints after each move, and once after the stroke ends.
 			paint().Dispose();
-			Call(pad, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 300, 40, 0));
+			Priv.Call(pad, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 300, 40, 0));
 			using (Bitmap shown = paint())
 				Assert.Equal(new[] { Color.Black.ToArgb(), Color.Black.ToArgb() }, new[] { shown.GetPixel(290, 10).ToArgb(), shown.GetPixel(290, 40).ToArgb() });
 		}
@@ -212,11 +206,11 @@ namespace Selmerix.DiveAssistant.Tests
 			Diver diver = TestProgram.AddDiver("Mia", "metric");
 			frmDiveLogEntry entry = new frmDiveLogEntry(null, true, SavedDive(diver.ID, 1, "10", "metric"));
 			entry.Show();
-			((TabControl)Field(entry, "tabControl")).SelectedIndex = 4;
+			((TabControl)Priv.Field(entry, "tabControl")).SelectedIndex = 4;
 			Application.DoEvents();
-			Control chart = (Control)Field(entry, "plotSurface");
+			Control chart = (Control)Priv.Field(entry, "plotSurface");
 			Assert.InRange(chart.Right, 1, chart.Parent.ClientSize.Width);
-			entry.GetType().GetField("buttonExit", Any).SetValue(entry, true);
+			Priv.Set(entry, "buttonExit", true);
 			entry.Close();
 		}
 
@@ -232,7 +226,7 @@ namespace Selmerix.DiveAssistant.Tests
 			// The list may read itself from the database first, making its own object of the row.
 			reef = formMain.locations.getLocation(0);
 			// Mono selects only in a combo whose window exists.
-			Func<Form, string, ComboBox> combo = (form, name) => { ComboBox c = (ComboBox)Field(form, name); c.Handle.ToString(); return c; };
+			Func<Form, string, ComboBox> combo = (form, name) => { ComboBox c = (ComboBox)Priv.Field(form, name); c.Handle.ToString(); return c; };
 			frmDiveLogEntry entry = new frmDiveLogEntry(null, true, SavedDive(diver.ID, 1, "10", "metric"));
 			Open(entry, main);
 			combo(entry, "comboBoxLocation").SelectedItem = reef;
@@ -242,9 +236,9 @@ namespace Selmerix.DiveAssistant.Tests
 			FormDiveSite editor = new FormDiveSite(site);
 			Open(editor, main);
 			combo(editor, "comboBoxLocation").SelectedItem = reef;
-			((TextBox)Field(editor, "textboxName")).Text = "Wall";
-			Call(editor, "buttonOK_Click", null, EventArgs.Empty);
-			Assert.Equal("Wall", ((ComboBox)Field(entry, "comboBoxDiveSites")).Items.Cast<DiveSite>().Single().Name);
+			((TextBox)Priv.Field(editor, "textboxName")).Text = "Wall";
+			Priv.Call(editor, "buttonOK_Click", null, EventArgs.Empty);
+			Assert.Equal("Wall", ((ComboBox)Priv.Field(entry, "comboBoxDiveSites")).Items.Cast<DiveSite>().Single().Name);
 		}
 
 		[Fact]
@@ -259,7 +253,7 @@ namespace Selmerix.DiveAssistant.Tests
 			// As the Delete button does once the deletion is confirmed.
 			formMain.dives.DeleteDive(gone.ID);
 			logs.LoadDives();
-			ListView list = (ListView)Field(logs, "listDiveLog");
+			ListView list = (ListView)Priv.Field(logs, "listDiveLog");
 			Assert.Equal(1, ((Dive)list.Items.Cast<ListViewItem>().Single().Tag).DiveNo);
 			Assert.Equal(new[] { 1, 0, 0 }, new[] { new Dives(diver.ID).Count, new DecoStops(gone.ID).Count, new Tanks(gone.ID).Count });
 		}

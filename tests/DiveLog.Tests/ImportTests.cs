@@ -22,7 +22,6 @@ namespace Selmerix.DiveAssistant.Tests
 {
 	public class ImportTests
 	{
-		const BindingFlags F = BindingFlags.NonPublic | BindingFlags.Instance;
 
 		// One SI file: a time-depth dive and a delta-mode dive (times in minutes).
 		const string Udcf = "<profile udcf='1'><units>SI</units><repgroup><dive><place>Blue Hole</place>"
@@ -62,16 +61,16 @@ namespace Selmerix.DiveAssistant.Tests
 		// Runs the wizard from Step1 to Step5 on file and reads the diver's dives back.
 		static Dives Import(Diver diver, BaseWizard w, string file)
 		{
-			Button next = (Button)typeof(BaseWizard).GetField("next", F).GetValue(w);
+			Button next = Priv.Get<Button>(w, "next");
 			w.Show();
 			BaseStep step = w.GetStep("Step2");
-			((TextBox)step.GetType().GetField("textBoxFilename", F).GetValue(step)).Text = file;
+			Priv.Get<TextBox>(step, "textBoxFilename").Text = file;
 			next.PerformClick();
 			Assert.True(next.Enabled);
 			next.PerformClick();
 			step = w.GetStep("Step3");
-			((CheckBox)step.GetType().GetField("checkBoxImportLocation", F).GetValue(step)).Checked = true;
-			((Button)step.GetType().GetField("buttonSelectAll", F).GetValue(step)).PerformClick();
+			Priv.Get<CheckBox>(step, "checkBoxImportLocation").Checked = true;
+			Priv.Get<Button>(step, "buttonSelectAll").PerformClick();
 			next.PerformClick();
 			next.PerformClick();
 			w.Dispose();

@@ -103,7 +103,7 @@ namespace Selmerix.DiveAssistant.Tests
 			Assert.DoesNotContain("PdaOld", back.OuterXml);
 
 			// formSync's completion reloads the id counters, so the next new diver follows Pat.
-			TableTests.Call(new formSync(null, main), "ReloadMaxIds");
+			Priv.Call(new formSync(null, main), "ReloadMaxIds");
 			Assert.Equal(d + 2, Divers.getNextId());
 		}
 
@@ -121,11 +121,10 @@ namespace Selmerix.DiveAssistant.Tests
 			dive.DiveNo = 1;
 			dive.Save();
 			formSync sync = new formSync(null, main);
-			System.Reflection.BindingFlags f = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-			typeof(formSync).GetField("completed", f).SetValue(sync, true);
-			TableTests.Call(sync, "buttonSyncCancel_Click", null, EventArgs.Empty);
-			Assert.Equal(1, ((System.Windows.Forms.ListView)typeof(formDiveLogs).GetField("listDiveLog", f).GetValue(logs)).Items.Count);
-			Assert.Equal("1", ((System.Windows.Forms.Label)typeof(formDiveLogs).GetField("labelTotalDives", f).GetValue(logs)).Text);
+			Priv.Set(sync, "completed", true);
+			Priv.Call(sync, "buttonSyncCancel_Click", null, EventArgs.Empty);
+			Assert.Equal(1, Priv.Get<System.Windows.Forms.ListView>(logs, "listDiveLog").Items.Count);
+			Assert.Equal("1", Priv.Get<System.Windows.Forms.Label>(logs, "labelTotalDives").Text);
 		}
 	}
 }

@@ -7,6 +7,7 @@
  */
 using System;
 using System.IO;
+using System.Reflection;
 using Mono.Data.Sqlite;
 using Xunit;
 
@@ -60,6 +61,28 @@ namespace Selmerix.DiveAssistant.Tests
 			formMain.DiverList.setCurrentDiver(diver.ID);
 			formMain.LoadData();
 			return diver;
+		}
+	}
+
+	/// <summary>Reaches the private handlers and fields the program's windows use.</summary>
+	static class Priv
+	{
+		const BindingFlags All = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+		public static object Call(object o, string method, params object[] args)
+		{
+			return o.GetType().GetMethod(method, All).Invoke(o, args);
+		}
+		public static T Get<T>(object o, string field)
+		{
+			return (T)o.GetType().GetField(field, All).GetValue(o);
+		}
+		public static object Field(object o, string field)
+		{
+			return Get<object>(o, field);
+		}
+		public static void Set(object o, string field, object value)
+		{
+			o.GetType().GetField(field, All).SetValue(o, value);
 		}
 	}
 }

@@ -39,9 +39,9 @@ namespace Selmerix.DiveAssistant.Tests
 			formBuddies form = new formBuddies();
 			DiveLogTests.Open(form, main);
 			ListView list = DiveLogTests.ListWithHandle(form, "listBuddies");
-			DiveLogTests.Call(form, "listBuddies_ColumnClick", list, new ColumnClickEventArgs(1));
+			Priv.Call(form, "listBuddies_ColumnClick", list, new ColumnClickEventArgs(1));
 			Assert.Equal("Zed", list.Items[0].Text);
-			DiveLogTests.Call(form, "listBuddies_ColumnClick", list, new ColumnClickEventArgs(1));
+			Priv.Call(form, "listBuddies_ColumnClick", list, new ColumnClickEventArgs(1));
 			Assert.Equal("Abel", list.Items[0].Text);
 		}
 
@@ -55,7 +55,7 @@ namespace Selmerix.DiveAssistant.Tests
 			// The main window's statistics panel reads it for the current diver.
 			formStatistics panel = new formStatistics();
 			panel.LoadStatistics();
-			ListView list = (ListView)DiveLogTests.Field(panel, "listViewStatistics");
+			ListView list = (ListView)Priv.Field(panel, "listViewStatistics");
 			Assert.Equal("30.48 m", list.Items[5].SubItems[1].Text);
 		}
 
@@ -69,7 +69,7 @@ namespace Selmerix.DiveAssistant.Tests
 			DiveLogTests.Open(form, main);
 			main.loadStatistics();
 			main.loadStatistics();
-			Assert.Equal(new[] { 0, 1, 0 }, ((ArrayList)DiveLogTests.Field(form, "DepthList")).Cast<int>().Take(3));
+			Assert.Equal(new[] { 0, 1, 0 }, ((ArrayList)Priv.Field(form, "DepthList")).Cast<int>().Take(3));
 		}
 
 		[Fact]
@@ -79,10 +79,10 @@ namespace Selmerix.DiveAssistant.Tests
 			Diver diver = TestProgram.AddDiver("Ann", "metric");
 			FormWeightingTable form = new FormWeightingTable();
 			DiveLogTests.Open(form, main);
-			((TextBox)DiveLogTests.Field(form, "textBoxType")).Text = "Wetsuit";
-			((TextBox)DiveLogTests.Field(form, "textBoxCondition")).Text = "Salt";
-			((TextBox)DiveLogTests.Field(form, "textBoxWeight")).Text = "6";
-			DiveLogTests.Call(form, "buttonAdd_Click", null, EventArgs.Empty);
+			((TextBox)Priv.Field(form, "textBoxType")).Text = "Wetsuit";
+			((TextBox)Priv.Field(form, "textBoxCondition")).Text = "Salt";
+			((TextBox)Priv.Field(form, "textBoxWeight")).Text = "6";
+			Priv.Call(form, "buttonAdd_Click", null, EventArgs.Empty);
 			Weighting stored = new Weightings(diver.ID).getWeighting(0);
 			Assert.Equal("Wetsuit Salt 6", stored.Type + " " + stored.Condition + " " + stored.Weight);
 			// As the Delete button does once the deletion is confirmed.
@@ -94,7 +94,7 @@ namespace Selmerix.DiveAssistant.Tests
 		public void ResetSyncDatesTheLastSynchronizationBackTo2000()
 		{
 			formMain main = TestProgram.Fresh();
-			DiveLogTests.Call(main, "menuItemResetSync_Click", null, EventArgs.Empty);
+			Priv.Call(main, "menuItemResetSync_Click", null, EventArgs.Empty);
 			Assert.Equal(Connection.DateString(new DateTime(2000, 1, 1)),
 				Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Selmerix\\Dive Assistant").GetValue("LastSynchronized"));
 		}

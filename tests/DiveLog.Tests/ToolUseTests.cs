@@ -21,15 +21,15 @@ namespace Selmerix.DiveAssistant.Tests
 			formBuddies buddies = new formBuddies();
 			DiveLogTests.Open(buddies, main);
 			ListView list = DiveLogTests.ListWithHandle(buddies, "listBuddies");
-			DiveLogTests.Call(buddies, "listBuddies_ColumnClick", list, new ColumnClickEventArgs(1));
+			Priv.Call(buddies, "listBuddies_ColumnClick", list, new ColumnClickEventArgs(1));
 			foreach (string first in new[] { "Zoe", "Adam" })
 			{
 				// As the buddy window's OK saves a new buddy.
 				Buddy buddy = new Buddy(-1, diver.ID);
 				buddy.ProvideNewID(Buddies.getNextId());
 				formBuddy edit = new formBuddy(buddies, buddy);
-				((TextBox)DiveLogTests.Field(edit, "textBoxFirstName")).Text = first;
-				DiveLogTests.Call(edit, "SaveBuddy");
+				((TextBox)Priv.Field(edit, "textBoxFirstName")).Text = first;
+				Priv.Call(edit, "SaveBuddy");
 			}
 			Assert.Equal(2, list.Items.Count);
 			Assert.Equal("Adam", list.Items[0].SubItems[1].Text);
@@ -38,21 +38,21 @@ namespace Selmerix.DiveAssistant.Tests
 			DiveLogTests.Open(kits, main);
 			ListView kitList = DiveLogTests.ListWithHandle(kits, "listViewKit");
 			ListView history = DiveLogTests.ListWithHandle(kits, "listViewHistory");
-			DiveLogTests.Call(kits, "listViewKit_ColumnClick", kitList, new ColumnClickEventArgs(2));
+			Priv.Call(kits, "listViewKit_ColumnClick", kitList, new ColumnClickEventArgs(2));
 			foreach (int days in new[] { 30, 3 })
 			{
-				((ComboBox)DiveLogTests.Field(kits, "comboBoxType")).Text = "Regulator";
-				((DateTimePicker)DiveLogTests.Field(kits, "dateTimePickerService")).Value = DateTime.Today.AddDays(days);
-				DiveLogTests.Call(kits, "buttonAdd_Click", null, EventArgs.Empty);
+				((ComboBox)Priv.Field(kits, "comboBoxType")).Text = "Regulator";
+				((DateTimePicker)Priv.Field(kits, "dateTimePickerService")).Value = DateTime.Today.AddDays(days);
+				Priv.Call(kits, "buttonAdd_Click", null, EventArgs.Empty);
 			}
 			Assert.Equal(2, kitList.Items.Count);
 			Assert.Equal(DateTime.Today.AddDays(3).ToShortDateString(), kitList.Items[0].SubItems[2].Text);
 			kitList.Items[0].Selected = true;
-			DiveLogTests.Call(kits, "listViewHistory_ColumnClick", history, new ColumnClickEventArgs(1));
+			Priv.Call(kits, "listViewHistory_ColumnClick", history, new ColumnClickEventArgs(1));
 			foreach (string servicer in new[] { "Zed", "Abe" })
 			{
-				((TextBox)DiveLogTests.Field(kits, "textBoxServicer")).Text = servicer;
-				DiveLogTests.Call(kits, "buttonAddHistory_Click", null, EventArgs.Empty);
+				((TextBox)Priv.Field(kits, "textBoxServicer")).Text = servicer;
+				Priv.Call(kits, "buttonAddHistory_Click", null, EventArgs.Empty);
 			}
 			Assert.Equal(2, history.Items.Count);
 			Assert.Equal("Abe", history.Items[0].SubItems[1].Text);
@@ -81,7 +81,7 @@ namespace Selmerix.DiveAssistant.Tests
 			formMain.LoadData();
 			formStatistics panel = new formStatistics();
 			panel.LoadStatistics();
-			ListView list = (ListView)DiveLogTests.Field(panel, "listViewStatistics");
+			ListView list = (ListView)Priv.Field(panel, "listViewStatistics");
 			Assert.Equal("0 hrs 40 mins", list.Items[3].SubItems[1].Text);
 			// 160 bar of a 10 l tank over 40 minutes at 2 bar.
 			Assert.Equal("20 l/min", list.Items[7].SubItems[1].Text);
