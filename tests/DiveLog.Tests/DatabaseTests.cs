@@ -5,7 +5,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Reflection;
 using Xunit;
 
 namespace Selmerix.DiveAssistant.Tests

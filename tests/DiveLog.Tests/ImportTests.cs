@@ -7,7 +7,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Mono.Data.Sqlite;
 using Selmerix.DiveAssistant.DiveComputer.ReefNetSensusProManagerWizard;
