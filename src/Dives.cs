@@ -356,6 +356,8 @@ namespace Selmerix.DiveAssistant
 			Dive aDive;
 			int total = 0;
 
+			// The list is loaded first, so a freshly built list totals its dives too.
+			EnsureLoaded();
 			try
 			{
 				// Prior dive minutes stored as text on the diver start the total, and missing or

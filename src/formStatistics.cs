@@ -120,8 +120,6 @@ namespace Selmerix.DiveAssistant
 				{
 					bool metric = aDiver.Unit == "metric";
 					string depthUnit = metric ? " m" : " ft";
-					// The totals read the list as loaded, so it is loaded first.
-					formMain.dives.EnsureLoaded();
 					int minutes = formMain.dives.totalDiveTime();
 
 					diver = aDiver.DiverName;
