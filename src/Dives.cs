@@ -224,6 +224,55 @@ namespace Selmerix.DiveAssistant
 			return new Dive(anId, this.ID);
 		}
 
+		/// <summary>
+		/// Removes the dive's profile, deco stops, cylinders, photos and GPS positions, as deleting
+		/// the dive does and as cancelling a new dive's entry does.
+		/// </summary>
+		public static void DeleteChildren(int diveId)
+		{
+			// First remove the dive's depth profile
+			Profile theProfile = new Profile(diveId);
+			int i2;                   
+			ProfilePoint profilePoint;
+			for (i2 = theProfile.Count - 1; i2 >= 0; i2--)
+			{
+				profilePoint = theProfile.getProfilePoint(i2);
+				theProfile.DeleteDiveProfile(profilePoint.ID);
+			}
+			
+			// Remove the dive's decostops
+			DecoStops theDecoStops = new DecoStops(diveId);
+			int counter;                   					
+			DecoStop aDecoStop;
+			for (counter = theDecoStops.Count - 1; counter >= 0; counter--)
+			{
+				aDecoStop = theDecoStops.getDecoStop(counter);
+				theDecoStops.DeleteDecoStop(aDecoStop.ID);
+			}
+
+			Tanks theTanks = new Tanks(diveId);
+			int counter2;                   					
+			Tank aTank;
+			for (counter2 = theTanks.Count - 1; counter2 >= 0; counter2--)
+			{
+				aTank = theTanks.getTank(counter2);
+				theTanks.DeleteTank(aTank.ID);
+			}
+			
+			// Remove the dive's photos
+			Photos photos = new Photos(diveId);
+			for (int counter4 = photos.Count - 1; counter4 >= 0; counter4--)
+			{
+				Photo photo = photos.getPhoto(counter4);
+				photos.DeletePhoto(photo.ID);
+			}
+
+			// Remove the dive's GPS positions
+			GPS gps = new GPS(diveId);
+			for (int counter5 = gps.Count - 1; counter5 >= 0; counter5--)
+				gps.DeleteCoordinate(gps.getCoordinate(counter5).ID);
+		}
+
 		public void DeleteDive(int DiveId)
 		{
 			int i;
@@ -239,42 +288,7 @@ namespace Selmerix.DiveAssistant
 				{
 					aDive = getDive(i);
 
-					// First remove the dive's depth profile
-					Profile theProfile = new Profile(aDive.ID);
-					int i2;                   
-					ProfilePoint profilePoint;
-					for (i2 = theProfile.Count - 1; i2 >= 0; i2--)
-					{
-						profilePoint = theProfile.getProfilePoint(i2);
-						theProfile.DeleteDiveProfile(profilePoint.ID);
-					}
-					
-					// Remove the dive's decostops
-					DecoStops theDecoStops = new DecoStops(aDive.ID);
-					int counter;                   					
-					DecoStop aDecoStop;
-					for (counter = theDecoStops.Count - 1; counter >= 0; counter--)
-					{
-						aDecoStop = theDecoStops.getDecoStop(counter);
-						theDecoStops.DeleteDecoStop(aDecoStop.ID);
-					}
-
-					Tanks theTanks = new Tanks(aDive.ID);
-					int counter2;                   					
-					Tank aTank;
-					for (counter2 = theTanks.Count - 1; counter2 >= 0; counter2--)
-					{
-						aTank = theTanks.getTank(counter2);
-						theTanks.DeleteTank(aTank.ID);
-					}
-					
-					// Remove the dive's photos
-					Photos photos = new Photos(aDive.ID);
-					for (int counter4 = photos.Count - 1; counter4 >= 0; counter4--)
-					{
-						Photo photo = photos.getPhoto(counter4);
-						photos.DeletePhoto(photo.ID);
-					}
+					DeleteChildren(aDive.ID);
 
 					base.Remove(aDive);
 					aDive = null;

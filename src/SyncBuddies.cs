@@ -491,7 +491,10 @@ namespace Selmerix.DiveAssistant
                 desktopBuddy.DiverId = ppcDiverId;
 
                 // save to xml with the ppc id
-				desktopBuddy.SaveToXML(ppcId, xDoc, updateNode);
+				if(desktopBuddy.SaveToXML(ppcId, xDoc, updateNode))
+					results.AddResult(true, desktopId, "PPCID:" + ppcId + " DesktopID:" + desktopId, "Buddy", "Update", "Upload");
+				else
+					results.AddResult(false, desktopId, "PPCID:" + ppcId + " DesktopID:" + desktopId, "Buddy", "Update", "Upload");
 			}
 		}
 

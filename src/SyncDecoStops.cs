@@ -582,11 +582,11 @@ namespace Selmerix.DiveAssistant
 
 				if (decoStop.SaveToXML(PPCId, xDoc, xNode))
 				{
-					results.AddResult(true, PPCId, "PPCID:" + PPCId + " DesktopID:" + decoStop.ID, "DecoStop", "Update", "Download");
+					results.AddResult(true, PPCId, "PPCID:" + PPCId + " DesktopID:" + decoStop.ID, "DecoStop", "Update", "Upload");
 				}
 				else
 				{
-					results.AddResult(false, PPCId, "PPCID:" + PPCId + " DesktopID:" + decoStop.ID, "DecoStop", "Update", "Download");
+					results.AddResult(false, PPCId, "PPCID:" + PPCId + " DesktopID:" + decoStop.ID, "DecoStop", "Update", "Upload");
 				}
 			}
 		}

@@ -511,7 +511,7 @@ namespace Selmerix.DiveAssistant
 			}
 
 			// These are desktop changes with no competing handheld change, sent to the handheld
-			// under the paired handheld kit ID. The result is recorded with direction "Download".
+			// under the paired handheld kit ID. The result is recorded with direction "Upload".
 			for(i=0; i < desktopDiveKitUpdated.Count; i ++)
 			{			
 				//Get dKit to write
@@ -525,9 +525,9 @@ namespace Selmerix.DiveAssistant
 
 				//Save
 				if (desktopKit.SaveToXML(tempId, xDoc, xUpdate))
-					results.AddResult(true, tempId, "PPCID:" + tempId + " DesktopID:" + desktopKit.ID, "Kit", "Update", "Download");
+					results.AddResult(true, tempId, "PPCID:" + tempId + " DesktopID:" + desktopKit.ID, "Kit", "Update", "Upload");
 				else
-					results.AddResult(false, tempId, "PPCID:" + tempId + " DesktopID:" + desktopKit.ID, "Kit", "Update", "Download");
+					results.AddResult(false, tempId, "PPCID:" + tempId + " DesktopID:" + desktopKit.ID, "Kit", "Update", "Upload");
 			}
 		}
 

@@ -504,13 +504,13 @@ namespace Selmerix.DiveAssistant
 				{
 					results.AddResult(true,ppcTxnId,"PPCID:" + ppcTxnId.ToString()
 						+ " DesktopID:" + desktopTxnId.ToString(),
-						"KitHistory","Update","Download");
+						"KitHistory","Update","Upload");
 				}
 				else
 				{
 					results.AddResult(false,ppcTxnId,"PPCID:" + ppcTxnId.ToString()
 						+ " DesktopID:" + desktopTxnId.ToString(),
-						"KitHistory","Update","Download");
+						"KitHistory","Update","Upload");
 				}
 			}
 		}

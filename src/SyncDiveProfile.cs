@@ -502,13 +502,13 @@ namespace Selmerix.DiveAssistant
 				{
 					results.AddResult(true, PocketPCId, 
 						"PPCID:" + PocketPCId + " DesktopID:" + updatedDesktop.ID,
-						"Profile", "Update", "Download");
+						"Profile", "Update", "Upload");
 				}
 				else
 				{
 					results.AddResult(false, PocketPCId, 
 						"PPCID:" + PocketPCId + " DesktopID:" + updatedDesktop.ID,
-						"Profile", "Update", "Download");
+						"Profile", "Update", "Upload");
 				}
 			}
 		}

@@ -313,9 +313,9 @@ namespace Selmerix.DiveAssistant
                 Signature deskSignature = (Signature)desktopSignatureUpdated[i];
                 int ppcId = diveSync.GetPocketPCId( deskSignature.ID );
                 if( deskSignature.SaveToXML( ppcId ,xDoc, xUpdate)  ) {
-                    results.AddResult( true, ppcId , "PPCID:" + ppcId  + " DesktopID:" + deskSignature.ID, "Signature", "Update", "Download" );
+                    results.AddResult( true, ppcId , "PPCID:" + ppcId  + " DesktopID:" + deskSignature.ID, "Signature", "Update", "Upload" );
                 } else {
-                    results.AddResult( false, ppcId , "PPCID:" + ppcId  + " DesktopID:" + deskSignature.ID, "Signature", "Update", "Download" );
+                    results.AddResult( false, ppcId , "PPCID:" + ppcId  + " DesktopID:" + deskSignature.ID, "Signature", "Update", "Upload" );
                 }
             } //for each update
         }

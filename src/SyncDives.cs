@@ -593,9 +593,9 @@ namespace Selmerix.DiveAssistant
 				int newDiverId = diverSync.GetPocketPCId(oldDiverId);
 				thePDA.DiverId = newDiverId;
 				if(thePDA.SaveToXML(divePPCMax, xDoc, childNode))
-					results.AddResult(true, divePPCMax, "PPCID:" + divePPCMax + " DesktopID:" + thePDA.ID, "Dive", "Update", "Download");
+					results.AddResult(true, divePPCMax, "PPCID:" + divePPCMax + " DesktopID:" + thePDA.ID, "Dive", "Update", "Upload");
 				else
-					results.AddResult(false, divePPCMax, "PPCID:" + divePPCMax + " DesktopID:" + thePDA.ID, "Dive", "Update", "Download");
+					results.AddResult(false, divePPCMax, "PPCID:" + divePPCMax + " DesktopID:" + thePDA.ID, "Dive", "Update", "Upload");
 				ndx++;
 			}
 		}

@@ -156,11 +156,6 @@ namespace Selmerix.DiveAssistant
 					TimeSpan ts = new TimeSpan(today.Ticks - lastAlert.Ticks);
 					if (ts.Days == 0)
 						flag = false;
-
-					// if we have not entries then flag=false
-					// this should never really happen
-					if (listViewKit.Items.Count == 0)
-						flag = false;
 				}
 				else
 				{
@@ -168,6 +163,10 @@ namespace Selmerix.DiveAssistant
 					strSQL = "INSERT INTO DiveAlert_tab VALUES(" + formMain.DiverList.getCurrentDiver() + ", '1-jan-2002')";
 					Connection.RunStatement(strSQL);
 				}
+
+				// if we have not entries then flag=false
+				if (listViewKit.Items.Count == 0)
+					flag = false;
 			}
 			catch (Exception ex){
 				Log.LogEntry("Exception:" + ex.Message, "FormAlert", "CanShow");

@@ -319,9 +319,11 @@ namespace Selmerix.DiveAssistant
                     diverChanged = true;
                 formMain.DiverList.deleteDiver(diver.ID);
                 loadDiverList();
-                // The cast requires this form to be shown as an MDI child of formMain.
+                // Shown as the first start's dialog the form has no MDI parent, and the main
+                // window loads its statistics after the dialog.
                 formMain main = (formMain)this.MdiParent;
-                main.loadStatistics();
+                if (main != null)
+                    main.loadStatistics();
             }
         }
     }

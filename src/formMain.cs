@@ -547,7 +547,7 @@ namespace Selmerix.DiveAssistant
         static void Main()
         {
             // Only allow one instance running
-            Process[] processes = Process.GetProcessesByName("Dive Assistant - Desktop Edition");
+            Process[] processes = Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName);
             // The current process is counted too, so a count above one means another copy with
             // this process name is already running. In that case Application.Run is never reached
             // and Main returns after the message.
@@ -631,9 +631,12 @@ namespace Selmerix.DiveAssistant
                 // Login in to for the first time
                 formLogin fLogin = new formLogin();
                 DialogResult drLogin = fLogin.ShowDialog(this);
-                // Any result other than OK from the login asks the application to exit.
+                // Any result other than OK from the login ends the program without loading.
                 if (drLogin != DialogResult.OK)
-                    Application.Exit();
+                {
+                    Application.ExitThread();
+                    return;
+                }
             }
             // Runs after the setup or login dialog, so the per-diver collections are built for
             // whichever diver getCurrentDiver reports at that point.
@@ -725,7 +728,8 @@ namespace Selmerix.DiveAssistant
         }
         private void mnuFileExit_Click(object sender, System.EventArgs e)
         {
-            Application.Exit();
+            // Closing the main window asks each open entry to save first, then ends the program.
+            this.Close();
         }
 
         /// <summary>

@@ -493,6 +493,8 @@ namespace Selmerix.DiveAssistant {
     }
 
     private void buttonCancel_Click(object sender, EventArgs e) {
+      // A new dive is not stored, so the child rows stored while it was entered go too.
+      if(bModeEdit == false) Dives.DeleteChildren(aDive.ID);
       buttonExit = true;
       Close();
     }

@@ -500,7 +500,7 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// Copies every control into aDive, overwriting values set by the leave handlers. int.Parse
+		/// Copies every control and the signature pad into aDive, overwriting values set by the leave handlers. int.Parse
 		/// throws when the dive number box is blank or not a whole number, so callers need a valid
 		/// number there. RNT, ABT and TBT come from the labels filled by the calculation code, not
 		/// from user input.
@@ -558,6 +558,12 @@ namespace Selmerix.DiveAssistant
 			aDive.RNT					= labelRNT.Text;
 			aDive.ABT					= labelABT.Text;
 			aDive.TBT					= labelTBT.Text;
+			// The pad as SaveDive copies it, so a printed page shows what the pad shows.
+			if (aDive.signature.DiveSignature != _signature.Signature)
+			{
+				aDive.signature.DiveSignature = _signature.Signature;
+				aDive.signature.LastUpdated = DateTime.Now;
+			}
 		}
 
 		/// <summary>

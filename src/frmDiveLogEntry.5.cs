@@ -900,8 +900,8 @@ namespace Selmerix.DiveAssistant
             }
             else
             {
-                contextMenuProfile.MenuItems[2].Enabled = true;
-                contextMenuProfile.MenuItems[3].Enabled = true;
+                contextMenuProfile.MenuItems[2].Enabled = !aDive.Locked;
+                contextMenuProfile.MenuItems[3].Enabled = !aDive.Locked;
             }
         }
 

@@ -85,7 +85,9 @@
                        /// </summary>
                        private void listViewProfile_DoubleClick(object sender, System.EventArgs e)
                        {
-                               menuItemUpdate_Click(sender, e);
+                               // As the profile menu's Update, which a locked dive does not offer.
+                               if (!aDive.Locked)
+                                       menuItemUpdate_Click(sender, e);
 
                        }
 
@@ -168,7 +170,8 @@
 
                        /// <summary>
                        /// Asks whether to save unless the buttonExit flag is set. Only Yes calls
-                       /// SaveDive. No closes without saving. With only Yes and No offered, the
+                       /// SaveDive. No closes without saving, removing a new dive's stored child
+                       /// rows as Cancel does. With only Yes and No offered, the
                        /// close can never be cancelled from here.
                        /// </summary>
                        private void frmDiveLogEntry_Closing(object sender, System.ComponentModel.CancelEventArgs e)
@@ -178,6 +181,8 @@
                                        DialogResult dResult = MessageBox.Show("Do you want to save the Dive?", "Save Dive", MessageBoxButtons.YesNo, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                                        if (dResult == DialogResult.Yes)
                                                SaveDive();
+                                       else if (bModeEdit == false)
+                                               Dives.DeleteChildren(aDive.ID);
                                }
                        }
 

@@ -47,6 +47,9 @@ namespace System.Data.OleDb
 						// text it cannot parse; such a value is kept as text.
 						try { row[i] = reader.GetValue(i); }
 						catch (FormatException) { row[i] = reader.GetString(i); }
+						// A column declared REAL comes back as float; SQLite holds a double, as Jet
+						// hands back a Double.
+						if (row[i] is float) row[i] = reader.GetDouble(i);
 					}
 					rows.Add(row);
 				}

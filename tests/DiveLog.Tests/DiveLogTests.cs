@@ -43,8 +43,8 @@ namespace Selmerix.DiveAssistant.Tests
 			return Read(dive);
 		}
 
-		/// <summary>The dive with a deco stop, a cylinder and a signature stored, read back.</summary>
-		static Dive WithChildren(Dive dive)
+		/// <summary>A deco stop, a cylinder, a profile point and a GPS position stored for the dive.</summary>
+		static void StoreChildren(Dive dive)
 		{
 			DecoStop stop = new DecoStop(-1, dive.ID);
 			stop.ProvideNewID(DecoStops.getNextId());
@@ -54,6 +54,18 @@ namespace Selmerix.DiveAssistant.Tests
 			tank.ProvideNewID(Tanks.getNextId());
 			tank.Size = "12";
 			tank.Save();
+			ProfilePoint point = new ProfilePoint(-1, dive.ID);
+			point.ID = Profile.getNextId();
+			point.Depth = 10;
+			point.LastUpdated = DateTime.Now;
+			point.Save();
+			WindowTests.AddPoint(dive);
+		}
+
+		/// <summary>The dive with its children and a signature stored, read back.</summary>
+		static Dive WithChildren(Dive dive)
+		{
+			StoreChildren(dive);
 			// Read before it is set, as the entry's SaveDive does.
 			dive.signature.EnsureLoaded();
 			dive.signature.DiveSignature = "1,1*2,2";
@@ -118,29 +130,30 @@ namespace Selmerix.DiveAssistant.Tests
 		}
 
 		[Fact]
-		public void StopAndCylinderMenusOfferEditAndDeleteOnlyForASelectedRowOfAnUnlockedDive()
+		public void StopCylinderAndProfileMenusOfferEditAndDeleteOnlyForASelectedRowOfAnUnlockedDive()
 		{
 			formMain main = TestProgram.Fresh();
 			Diver diver = TestProgram.AddDiver("Mia", "metric");
 			Dive dive = WithChildren(SavedDive(diver.ID, 1, "18", "metric"));
 			frmDiveLogEntry entry = new frmDiveLogEntry(null, true, dive);
 			Open(entry, main);
-			foreach (string[] menu in new[] { new[] { "DecoStop", "listViewDecoStop" }, new[] { "Tanks", "listViewAir" } })
+			// The menu, its items' infix and the list.
+			foreach (string[] menu in new[] { new[] { "DecoStop", "DecoStop", "listViewDecoStop" }, new[] { "Tanks", "Tanks", "listViewAir" }, new[] { "Profile", "", "listViewProfile" } })
 			{
 				Func<string> offered = () =>
 				{
 					Priv.Call(entry, "contextMenu" + menu[0] + "_Popup", null, EventArgs.Empty);
-					return ((MenuItem)Priv.Field(entry, "menuItem" + menu[0] + "Update")).Enabled + " " + ((MenuItem)Priv.Field(entry, "menuItem" + menu[0] + "Delete")).Enabled;
+					return ((MenuItem)Priv.Field(entry, "menuItem" + menu[1] + "Update")).Enabled + " " + ((MenuItem)Priv.Field(entry, "menuItem" + menu[1] + "Delete")).Enabled;
 				};
 				dive.Locked = false;
 				Assert.Equal("False False", offered());
-				ListWithHandle(entry, menu[1]).Items[0].Selected = true;
+				ListWithHandle(entry, menu[2]).Items[0].Selected = true;
 				Assert.Equal("True True", offered());
 				dive.Locked = true;
 				Assert.Equal("False False", offered());
 				// Nor does a double-click open the row for editing.
 				Priv.Set(entry, "isEdit", false);
-				Priv.Call(entry, menu[1] + "_DoubleClick", null, EventArgs.Empty);
+				Priv.Call(entry, menu[2] + "_DoubleClick", null, EventArgs.Empty);
 				Assert.False((bool)Priv.Field(entry, "isEdit"));
 			}
 		}
@@ -254,7 +267,53 @@ namespace Selmerix.DiveAssistant.Tests
 			logs.LoadDives();
 			ListView list = (ListView)Priv.Field(logs, "listDiveLog");
 			Assert.Equal(1, ((Dive)list.Items.Cast<ListViewItem>().Single().Tag).DiveNo);
-			Assert.Equal(new[] { 1, 0, 0 }, new[] { new Dives(diver.ID).Count, new DecoStops(gone.ID).Count, new Tanks(gone.ID).Count });
+			Assert.Equal(new[] { 1, 0, 0, 0, 0 }, new[] { new Dives(diver.ID).Count, new DecoStops(gone.ID).Count, new Tanks(gone.ID).Count,
+				new Profile(gone.ID).Count, new GPS(gone.ID).Count });
+		}
+
+		[Fact]
+		public void CancellingANewDiveRemovesTheRowsStoredForItAndCancellingAnEditKeepsThem()
+		{
+			formMain main = TestProgram.Fresh();
+			Diver diver = TestProgram.AddDiver("Mia", "metric");
+			formDiveLogs logs = new formDiveLogs(main) { MdiParent = main };
+			Func<Dive, string> stored = dive => new DecoStops(dive.ID).Count + " " + new Tanks(dive.ID).Count + " " + new Profile(dive.ID).Count + " " + new GPS(dive.ID).Count;
+			// Cancel, and No at the closing question.
+			foreach (Action<frmDiveLogEntry> close in new Action<frmDiveLogEntry>[] {
+				entry => Priv.Call(entry, "buttonCancel_Click", null, EventArgs.Empty),
+				entry => Person.Answers(() => Priv.Call(entry, "frmDiveLogEntry_Closing", null, new System.ComponentModel.CancelEventArgs()), DialogResult.No) })
+			{
+				Priv.Call(logs, "buttonNew_Click", null, EventArgs.Empty);
+				frmDiveLogEntry entry = main.MdiChildren.OfType<frmDiveLogEntry>().Single();
+				Open(entry, main);
+				Dive dive = Priv.Get<Dive>(entry, "aDive");
+				StoreChildren(dive);
+				close(entry);
+				entry.Dispose();
+				Assert.Equal("0 0 0 0", stored(dive));
+			}
+			Dive saved = WithChildren(SavedDive(diver.ID, 1, "18", "metric"));
+			frmDiveLogEntry edit = new frmDiveLogEntry(logs, true, saved);
+			Open(edit, main);
+			Priv.Call(edit, "buttonCancel_Click", null, EventArgs.Empty);
+			Assert.Equal("1 1 1 1", stored(saved));
+		}
+
+		[Fact]
+		public void PrintingFromTheEntryPrintsTheSignatureDrawnInThisEdit()
+		{
+			formMain main = TestProgram.Fresh();
+			Diver diver = TestProgram.AddDiver("Mia", "metric");
+			Dive dive = SavedDive(diver.ID, 1, "10", "metric");
+			frmDiveLogEntry entry = new frmDiveLogEntry(null, true, dive);
+			Open(entry, main);
+			Control pad = (Control)Priv.Field(entry, "_signature");
+			Priv.Call(pad, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+			Priv.Call(pad, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 20, 15, 0));
+			Priv.Call(pad, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 20, 15, 0));
+			// As Print fills the dive before the printer is chosen.
+			Priv.Call(entry, "PopulateDiveObject");
+			Assert.Equal("10,10*20,15", dive.signature.DiveSignature);
 		}
 	}
 }

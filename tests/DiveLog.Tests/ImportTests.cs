@@ -86,8 +86,8 @@ namespace Selmerix.DiveAssistant.Tests
 		{
 			Start();
 			Dive[] d = new UDCFProcessor().LoadFile(Files("a.udcf", Udcf)).Cast<Dive>().ToArray();
-			Assert.Equal("2005-06-07|9|5|Blue Hole|17|12|200|50|metric|12.5|1|15|75|75", S(d[0].DiveDate.ToString("yyyy-MM-dd"),
-				d[0].TimeInHours, d[0].TimeInMinutes, d[0].Location, d[0].TemperatureBottom, d[0].TankSize, d[0].PressureStart,
+			Assert.Equal("2005-06-07|9|5|10|20|Blue Hole|17|12|200|50|metric|12.5|1|15|75|75", S(d[0].DiveDate.ToString("yyyy-MM-dd"),
+				d[0].TimeInHours, d[0].TimeInMinutes, d[0].TimeOutHours, d[0].TimeOutMinutes, d[0].Location, d[0].TemperatureBottom, d[0].TankSize, d[0].PressureStart,
 				d[0].PressureEnd, d[0].Unit, d[0].Depth, d[0].TimeBottomHours, d[0].TimeBottomMinutes, d[0].ABT, d[0].TBT));
 			Assert.Equal("0:0 30:12.5 4500:0", Points(d[0]));
 			Assert.Equal("Wreck|14|30|8|1", S(d[1].Location, d[1].TimeInHours, d[1].TimeInMinutes, d[1].Depth, d[1].ABT));
@@ -119,13 +119,13 @@ namespace Selmerix.DiveAssistant.Tests
 			{
 				c.Open();
 				new SqliteCommand("CREATE TABLE Items (ItemID, Type, StartTime, DiveTime, Memo, t_custom3, t_custom4, t_custom8, t_custom10, "
-					+ "t_custom11, d_custom1, d_custom9, d_custom11, i_custom4);" + sql, c).ExecuteNonQuery();
+					+ "t_custom11, d_custom1, d_custom9 REAL, d_custom11, i_custom4);" + sql, c).ExecuteNonQuery();
 			}
 			return file;
 		}
 
 		const string SuuntoRows = "INSERT INTO Items VALUES (5, 33, '2005-06-07 09:05:00', 2730, 'Calm', 'Reef', 'Arch', 'Bob', "
-			+ "'15 m', 'Sunny', 5400, 18.5, 12, 20), (6, 21, '2005-01-01 00:00:00', 0, '', 'Gear', '', '', '', '', 0, 0, 0, 0);"
+			+ "'15 m', 'Sunny', 5400, 19.6, 12, 20), (6, 21, '2005-01-01 00:00:00', 0, '', 'Gear', '', '', '', '', 0, 0, 0, 0);"
 			+ "CREATE TABLE Samples (ItemID, SampleNo, Depth); INSERT INTO Samples VALUES (5, 2, 10.5), (5, 1, 3), (5, 3, 0), (6, 1, 9);";
 
 		[Fact]
@@ -134,7 +134,7 @@ namespace Selmerix.DiveAssistant.Tests
 			Start();
 			Dive[] d = new SuuntoProcessor().LoadFile(SuuntoLog(SuuntoRows)).Cast<Dive>().ToArray();
 			Assert.Single(d);
-			Assert.Equal("2005-06-07|9|5|9|50|0|45|45|45|Calm|Reef|Arch|Bob|15 m|Sunny|1|30|18.5|12|20:3 40:10.5 60:0", S(
+			Assert.Equal("2005-06-07|9|5|9|50|0|45|45|45|Calm|Reef|Arch|Bob|15 m|Sunny|1|30|19.6|12|20:3 40:10.5 60:0", S(
 				d[0].DiveDate.ToString("yyyy-MM-dd"), d[0].TimeInHours, d[0].TimeInMinutes, d[0].TimeOutHours, d[0].TimeOutMinutes,
 				d[0].TimeBottomHours, d[0].TimeBottomMinutes, d[0].ABT, d[0].TBT, d[0].Comment, d[0].Location, d[0].Site, d[0].DiveBuddy,
 				d[0].Visibility, d[0].Weather, d[0].SurfaceIntervalHours, d[0].SurfaceIntervalMinutes, d[0].Depth, d[0].TankSize, Points(d[0])));

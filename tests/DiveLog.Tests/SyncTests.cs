@@ -4,6 +4,7 @@
  */
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 using Xunit;
@@ -52,8 +53,7 @@ namespace Selmerix.DiveAssistant.Tests
 		{
 			formMain main = TestProgram.Fresh();
 			int d = TestProgram.AddDiver("Desk", "metric").ID;
-			Microsoft.Win32.Registry.LocalMachine.CreateSubKey("SOFTWARE\\Selmerix\\Dive Assistant")
-				.SetValue("LastSynchronized", Connection.DateString(new DateTime(2020, 6, 1, 12, 0, 0)));
+			DesktopRegistry.setDAValue("LastSynchronized", Connection.DateString(new DateTime(2020, 6, 1, 12, 0, 0)));
 			Buddy(1, d, "Gone", "2020-01-01", 9);
 			Buddy(2, d, "Early", "2020-01-01", 0);
 			Buddy(3, d, "Late", "2021-01-01", 0);
@@ -105,6 +105,40 @@ namespace Selmerix.DiveAssistant.Tests
 			// formSync's completion reloads the id counters, so the next new diver follows Pat.
 			Priv.Call(new formSync(null, main), "ReloadMaxIds");
 			Assert.Equal(d + 2, Divers.getNextId());
+		}
+
+		[Fact]
+		public void DesktopChangesSentToTheHandheldCountAsSent()
+		{
+			TestProgram.Fresh();
+			int d = TestProgram.AddDiver("Desk", "metric").ID;
+			DesktopRegistry.setDAValue("LastSynchronized", Connection.DateString(new DateTime(2020, 6, 1, 12, 0, 0)));
+			// A buddy, a dive and its deco stop paired by an earlier sync and changed on the desktop since.
+			Q("data.mdb", "INSERT INTO SynchronizeDivers_tab VALUES(" + d + ",1,'2020-01-01 00:00:00')");
+			Buddy(1, d, "Desk", "2021-01-01", 4);
+			Dive dive = new Dive(-1, d);
+			dive.ProvideNewID(1);
+			dive.DiveNo = 1;
+			dive.LastUpdated = new DateTime(2021, 1, 1);
+			dive.Save();
+			DecoStop stop = new DecoStop(-1, 1);
+			stop.ProvideNewID(1);
+			stop.Depth = 5;
+			stop.LastUpdated = new DateTime(2021, 1, 1);
+			stop.Save();
+			Q("data.mdb", "INSERT INTO SynchronizeDives_tab VALUES(1,3,'2020-01-01 00:00:00');INSERT INTO SynchronizeDecoStops_tab VALUES(1,2,'2020-01-01 00:00:00')");
+			// The handheld changed nothing.
+			string file = Path.Combine(TestProgram.Folder, "sync/pocketpc.xml");
+			File.WriteAllText(file, "<divelog><deletes/>" + Regex.Replace("max_diverid divers emergencies max_buddyid buddies max_locationid locations "
+				+ "max_divesiteid divesites max_diverqualificationId diver_qualifications max_kitid kits max_serviceid kit_services max_diveid dives "
+				+ "max_decostopid decostops signatures max_profileid profiles max_mixid mixes max_weightid weights max_gpsid gpss",
+				@"\S+", m => m.Value.StartsWith("max_") ? "<" + m + ">0</" + m + ">" : "<" + m + "/>") + "</divelog>");
+			DesktopSync sync = new DesktopSync();
+			sync.ProcessPocketPC(file);
+			sync.SyncData(file);
+			// Sent/received, as the Summary shows them.
+			Assert.Equal("Buddy 1/0 DecoStop 1/0 Dive 1/0", string.Join(" ", sync.Results.Summary.Cast<SyncResultSummary>()
+				.Where(r => new[] { "Buddy", "DecoStop", "Dive" }.Contains(r.Type)).OrderBy(r => r.Type).Select(r => r.Type + " " + r.UploadSuccess + "/" + r.DownloadSuccess)));
 		}
 
 		// Closing formSync after a completed sync: an open dive log lists and counts the dives merged meanwhile.

@@ -6,8 +6,11 @@
  * data the way the program's own start does, by constructing formMain.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using Mono.Data.Sqlite;
 using Xunit;
 
@@ -38,8 +41,7 @@ namespace Selmerix.DiveAssistant.Tests
 						new SqliteCommand("DELETE FROM " + table, conn).ExecuteNonQuery();
 				}
 			}
-			Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey("SOFTWARE\\Selmerix\\Dive Assistant");
-			key.SetValue("CurrentDiver", "-1");
+			DesktopRegistry.setDAValue("CurrentDiver", "-1");
 			formMain main = new formMain();
 			// The start reads the diver list before any diver is added, as formMain_Load does.
 			int divers = formMain.DiverList.Count;
@@ -61,6 +63,42 @@ namespace Selmerix.DiveAssistant.Tests
 			formMain.DiverList.setCurrentDiver(diver.ID);
 			formMain.LoadData();
 			return diver;
+		}
+	}
+
+	/// <summary>Answers message boxes and dialogs as a person would.</summary>
+	static class Person
+	{
+		/// <summary>
+		/// Runs action while each modal window that it opens is answered with the next answer; a
+		/// run that still goes on 20 s later is ended. Returns the windows answered.
+		/// </summary>
+		public static List<Form> Answers(Action action, params DialogResult[] answers)
+		{
+			List<Form> answered = new List<Form>();
+			DateTime end = DateTime.Now.AddSeconds(20);
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += (s, e) =>
+			{
+				foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+					if (form.Modal && !answered.Contains(form) && answered.Count < answers.Length)
+					{
+						answered.Add(form);
+						form.DialogResult = answers[answered.Count - 1];
+					}
+				// Each tick ends the innermost loop, down to the outermost.
+				if (DateTime.Now > end)
+					Application.ExitThread();
+			};
+			timer.Start();
+			try { action(); }
+			finally
+			{
+				timer.Dispose();
+				// Takes up the quit that an exit leaves for the next message loop.
+				Application.DoEvents();
+			}
+			return answered;
 		}
 	}
 

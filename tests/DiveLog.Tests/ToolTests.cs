@@ -24,6 +24,22 @@ namespace Selmerix.DiveAssistant.Tests
 		}
 
 		[Fact]
+		public void TheFirstStartsDiversDialogDeletesADiverAndStaysOpen()
+		{
+			TestProgram.Fresh();
+			TestProgram.AddDiver("Ann", "metric");
+			TestProgram.AddDiver("Temp", "metric");
+			// Shown by formMain_Load as a dialog, with no MDI parent.
+			formDivers dialog = new formDivers();
+			Priv.Call(dialog, "formDivers_Load", null, EventArgs.Empty);
+			ListView list = DiveLogTests.ListWithHandle(dialog, "listDivers");
+			list.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == "Temp").Selected = true;
+			Person.Answers(() => Priv.Call(dialog, "buttonDelete_Click", null, EventArgs.Empty), DialogResult.Yes);
+			Assert.Equal("Ann", list.Items.Cast<ListViewItem>().Single().SubItems[1].Text);
+			Assert.False(dialog.IsDisposed);
+		}
+
+		[Fact]
 		public void BuddiesSortOnTheClickedColumnAndReverseOnASecondClick()
 		{
 			formMain main = TestProgram.Fresh();
@@ -96,7 +112,7 @@ namespace Selmerix.DiveAssistant.Tests
 			formMain main = TestProgram.Fresh();
 			Priv.Call(main, "menuItemResetSync_Click", null, EventArgs.Empty);
 			Assert.Equal(Connection.DateString(new DateTime(2000, 1, 1)),
-				Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Selmerix\\Dive Assistant").GetValue("LastSynchronized"));
+				DesktopRegistry.getDAValue("LastSynchronized"));
 		}
 	}
 }

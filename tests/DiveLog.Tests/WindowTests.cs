@@ -108,8 +108,8 @@ namespace Selmerix.DiveAssistant.Tests
 			Assert.Equal(reef.ID, new DiveSites(bay.ID).getDiveSite(0).ID);
 		}
 
-		[Fact]
-		public void NotificationsListKitDueWithinTheAlertWindow()
+		/// <summary>A new diver whose alert window is seven days, as the panels read it.</summary>
+		static Diver AlertingDiver()
 		{
 			TestProgram.Fresh();
 			TestProgram.AddDiver("Anna", "metric");
@@ -117,10 +117,14 @@ namespace Selmerix.DiveAssistant.Tests
 			Diver diver = formMain.DiverList.getIdDiver(formMain.DiverList.getCurrentDiver());
 			diver.EnsureLoaded();
 			diver.AlertDays = "7";
-			int[] due = { 3, 30, -1 };
+			return diver;
+		}
+
+		/// <summary>Kit serviced in the given numbers of days, as the kit window adds it.</summary>
+		static void AddKit(Diver diver, params int[] due)
+		{
 			foreach (int days in due)
 			{
-				// As the kit window adds a kit.
 				DiveKit kit = new DiveKit(-1, diver.ID);
 				kit.ProvideNewID(DiveKits.getNextId());
 				kit.type = "Kit" + days;
@@ -131,6 +135,13 @@ namespace Selmerix.DiveAssistant.Tests
 				kit.Save();
 			}
 			formMain.LoadData();
+		}
+
+		[Fact]
+		public void NotificationsListKitDueWithinTheAlertWindow()
+		{
+			Diver diver = AlertingDiver();
+			AddKit(diver, 3, 30, -1);
 			formNotification panel = new formNotification();
 			ListView list = Priv.Get<ListView>(panel, "listViewNotifications");
 			panel.LoadNotifications();
@@ -140,6 +151,18 @@ namespace Selmerix.DiveAssistant.Tests
 			diver.Alert = 1;
 			panel.LoadNotifications();
 			Assert.Equal(0, list.Items.Count);
+		}
+
+		[Fact]
+		public void AlertWindowShowsOnlyWhenKitIsDue()
+		{
+			Diver diver = AlertingDiver();
+			// The first check finds no alert row and stores one, with nothing due; the next finds it.
+			Assert.False(new FormAlert().CanShow());
+			AddKit(diver, 0);
+			FormAlert alert = new FormAlert();
+			Assert.True(alert.CanShow());
+			Assert.Equal("Kit0", Priv.Get<ListView>(alert, "listViewKit").Items[0].Text);
 		}
 
 		[Fact]
@@ -205,15 +228,15 @@ namespace Selmerix.DiveAssistant.Tests
 			Dives dives = new Dives(diver.ID);
 			Assert.Equal(1, dives.Count);
 			Dive dive = dives.getDive(0);
-			Assert.Equal(new object[] { 1, "Reef", "18.5", "45", "Ben", "metric", new DateTime(2024, 6, 1) },
-				new object[] { dive.DiveNo, dive.Location, dive.Depth, dive.TBT, dive.DiveBuddy, dive.Unit, dive.DiveDate });
+			Assert.Equal(new object[] { 1, "Reef", "18.5", "45", "9", "50", "Ben", "metric", new DateTime(2024, 6, 1) },
+				new object[] { dive.DiveNo, dive.Location, dive.Depth, dive.TBT, dive.TimeOutHours, dive.TimeOutMinutes, dive.DiveBuddy, dive.Unit, dive.DiveDate });
 			Profile profile = new Profile(dive.ID);
 			Assert.Equal(2, profile.Count);
 			Assert.Equal(18f, profile.getProfilePoint(1).Depth);
 			Assert.NotNull(new Locations(diver.ID).getIDLocation(formMain.locations.getLocation(0).ID));
 		}
 
-		static GPSCoordinate AddPoint(Dive dive)
+		internal static GPSCoordinate AddPoint(Dive dive)
 		{
 			// As the dive entry's GPS panel adds a point.
 			GPSCoordinate point = new GPSCoordinate(-1, dive.ID);

@@ -184,6 +184,10 @@ namespace Selmerix.DiveAssistant.DiveComputer.MaresIRISWizard
 					dive.TimeBottomMinutes = (time % 60).ToString();
 					dive.ABT = time.ToString();
 					dive.TBT = time.ToString();
+					// Time out is time in plus DIVE_TIME.
+					DateTime end = dt.AddMinutes(time);
+					dive.TimeOutHours = end.Hour.ToString();
+					dive.TimeOutMinutes = end.Minute.ToString();
 					
 					// MAX_DEPTH
 					float depth = Connection.getFloat(rows, 16);

@@ -119,6 +119,10 @@ namespace Selmerix.DiveAssistant.DiveComputer.UDCFWizard
 					dive.TimeBottomMinutes = (minutes % 60).ToString();
 					dive.ABT = minutes.ToString();
 					dive.TBT = minutes.ToString();
+					// Time out is time in plus the dive's length, as the other readers give it.
+					int timeOut = (int.Parse(dive.TimeInHours) * 60 + int.Parse(dive.TimeInMinutes) + minutes) % (24 * 60);
+					dive.TimeOutHours = (timeOut / 60).ToString();
+					dive.TimeOutMinutes = (timeOut % 60).ToString();
 
 					dive.LastUpdated = DateTime.Now;
 
