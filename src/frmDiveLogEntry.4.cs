@@ -500,9 +500,9 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// Copies every control and the signature pad into aDive, overwriting values set by the leave handlers. int.Parse
-		/// throws when the dive number box is blank or not a whole number, so callers need a valid
-		/// number there. RNT, ABT and TBT come from the labels filled by the calculation code, not
+		/// Copies every control and the signature pad into aDive, overwriting values set by the leave
+		/// handlers. int.Parse throws when the dive number box is blank or not a whole number, so
+		/// callers need a valid number there. RNT, ABT and TBT come from the labels filled by the calculation code, not
 		/// from user input.
 		/// </summary>
 		private void PopulateDiveObject()
