@@ -241,8 +241,8 @@
                        /// <summary>
                        /// Marks the dive as locked and disables every field, check box, radio
                        /// button and signature control that can change it, plus the tank and
-                       /// deco-stop menu entries. UnlockDive enables the same list, so a control
-                       /// added to one method must be added to the other.
+                       /// deco-stop menu entries and the profile's New. UnlockDive enables the
+                       /// same list, so a control added to one method must be added to the other.
                        /// </summary>
                        private void LockDive()
                        {
@@ -301,6 +301,7 @@
                                menuItemDecoStopDelete.Enabled = false;
                                menuItemDecoStopNew.Enabled = false;
                                menuItemDecoStopUpdate.Enabled = false;
+                               menuItem3.Enabled = false;
                        }
 
 
@@ -365,6 +366,7 @@
                                menuItemDecoStopDelete.Enabled = true;
                                menuItemDecoStopNew.Enabled = true;
                                menuItemDecoStopUpdate.Enabled = true;
+                               menuItem3.Enabled = true;
                        }
 
                        private void tabNotes_Click(object sender, System.EventArgs e)

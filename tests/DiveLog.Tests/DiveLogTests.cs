@@ -156,6 +156,9 @@ namespace Selmerix.DiveAssistant.Tests
 				Priv.Call(entry, menu[2] + "_DoubleClick", null, EventArgs.Empty);
 				Assert.False((bool)Priv.Field(entry, "isEdit"));
 			}
+			// Locking takes New from each menu, the profile's included.
+			Priv.Call(entry, "LockDive");
+			Assert.Equal("False False False", string.Join(" ", new[] { "menuItemDecoStopNew", "menuItemTanksNew", "menuItem3" }.Select(n => ((MenuItem)Priv.Field(entry, n)).Enabled)));
 		}
 
 		[Fact]
