@@ -547,11 +547,21 @@ namespace Selmerix.DiveAssistant
         static void Main()
         {
             // Only allow one instance running
-            Process[] processes = Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName);
-            // The current process is counted too, so a count above one means another copy with
-            // this process name is already running. In that case Application.Run is never reached
-            // and Main returns after the message.
-            if (processes.Length > 1)
+            Process current = Process.GetCurrentProcess();
+            Process[] processes = Process.GetProcessesByName(current.ProcessName);
+            int running = processes.Length;
+            // Under Mono every other copy is a process of the runtime, named after it, whose
+            // command line names the exe.
+            foreach (Process process in Process.GetProcessesByName(Path.GetFileNameWithoutExtension(current.MainModule.FileName)))
+            {
+                string commandLine = "/proc/" + process.Id + "/cmdline";
+                if (process.Id != current.Id && File.Exists(commandLine) && File.ReadAllText(commandLine).Contains(Path.GetFileName(Application.ExecutablePath)))
+                    running++;
+            }
+            // The current process is counted too, so a count above one means another copy is
+            // already running. In that case Application.Run is never reached and Main returns
+            // after the message.
+            if (running > 1)
             {
                 MessageBox.Show("An instance of the Dive Assistant is already running.");
                 Application.Exit();

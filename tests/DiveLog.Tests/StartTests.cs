@@ -75,12 +75,13 @@ namespace Selmerix.DiveAssistant.Tests
 		public void ASecondCopyOfTheProgramSaysSoAndEnds()
 		{
 			TestProgram.Fresh();
-			// Another process of this one's name, as a copy of the program already running is.
+			// Another process of the runtime's name whose command line names this exe, as a copy of
+			// the program already running under Mono is.
 			string other = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 			Directory.CreateDirectory(other);
-			other = Path.Combine(other, Process.GetCurrentProcess().ProcessName);
-			File.Copy("/bin/sleep", other);
-			using (Process running = Process.Start(other, "30"))
+			other = Path.Combine(other, Path.GetFileName(Process.GetCurrentProcess().MainModule.FileName));
+			File.Copy("/bin/sh", other);
+			using (Process running = Process.Start(other, "-c 'sleep 30; true' " + Path.GetFileName(Application.ExecutablePath)))
 			{
 				MethodInfo main = typeof(formMain).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
 				Form said = Person.Answers(() => main.Invoke(null, null), DialogResult.OK).Single();
