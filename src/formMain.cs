@@ -548,14 +548,14 @@ namespace Selmerix.DiveAssistant
         {
             // Only allow one instance running
             Process current = Process.GetCurrentProcess();
-            Process[] processes = Process.GetProcessesByName(current.ProcessName);
-            int running = processes.Length;
+            int running = Process.GetProcessesByName(current.ProcessName).Length;
             // Under Mono every other copy is a process of the runtime, named after it, whose
             // command line names the exe.
+            string exe = Path.GetFileName(Application.ExecutablePath);
             foreach (Process process in Process.GetProcessesByName(Path.GetFileNameWithoutExtension(current.MainModule.FileName)))
             {
                 string commandLine = "/proc/" + process.Id + "/cmdline";
-                if (process.Id != current.Id && File.Exists(commandLine) && File.ReadAllText(commandLine).Contains(Path.GetFileName(Application.ExecutablePath)))
+                if (process.Id != current.Id && File.Exists(commandLine) && File.ReadAllText(commandLine).Contains(exe))
                     running++;
             }
             // The current process is counted too, so a count above one means another copy is

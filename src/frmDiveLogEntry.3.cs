@@ -94,10 +94,7 @@ namespace Selmerix.DiveAssistant {
       if(radioButtonUnitImperial.Checked) aDive.Unit = "imperial";
       else aDive.Unit = "metric";
       aDive.LastUpdated = DateTime.Now;
-      if(aDive.signature.DiveSignature != _signature.Signature) {
-        aDive.signature.DiveSignature = _signature.Signature;
-        aDive.signature.LastUpdated = DateTime.Now;
-      }
+      CopySignature();
       // Both branches save, but only a new dive is added to the shared formMain.dives list, which
       // keeps an edited dive from appearing twice.
       if(bModeEdit == false) {
@@ -108,6 +105,17 @@ namespace Selmerix.DiveAssistant {
       // update dive logs
       if(fLogs != null) fLogs.LoadDives();
       ((formMain)this.MdiParent).loadStatistics();
+    }
+
+    /// <summary>
+    /// Copies the pad into the dive's signature, stamping it only when the strokes changed; used by
+    /// SaveDive and, for the printed page, by PopulateDiveObject.
+    /// </summary>
+    private void CopySignature() {
+      if(aDive.signature.DiveSignature != _signature.Signature) {
+        aDive.signature.DiveSignature = _signature.Signature;
+        aDive.signature.LastUpdated = DateTime.Now;
+      }
     }
 
     /// <summary>

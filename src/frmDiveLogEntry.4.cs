@@ -559,11 +559,7 @@ namespace Selmerix.DiveAssistant
 			aDive.ABT					= labelABT.Text;
 			aDive.TBT					= labelTBT.Text;
 			// The pad as SaveDive copies it, so a printed page shows what the pad shows.
-			if (aDive.signature.DiveSignature != _signature.Signature)
-			{
-				aDive.signature.DiveSignature = _signature.Signature;
-				aDive.signature.LastUpdated = DateTime.Now;
-			}
+			CopySignature();
 		}
 
 		/// <summary>
