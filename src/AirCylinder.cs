@@ -166,6 +166,7 @@ namespace Selmerix.DiveAssistant
 				// return, so callers learn of errors only through the result.
 				Log.LogEntry(e.Message, "AirCylinder", "SaveToDatabase");
 				Console.WriteLine("Error: {0}", e.ToString());
+				conn.Close();
                 return false;
 			}
 			return true;
