@@ -94,19 +94,21 @@ namespace Selmerix.DiveAssistant
 		{
 			// SQL string to run
 			string mySQLSelect = "SELECT Max(Id) FROM BuddyList_tab";
+			OleDbConnection conn = null;
+			OleDbDataReader reader = null;
 
 			try 
 			{
 
 				// Open the database
-				OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+				conn = new OleDbConnection(Connection.logConnection);
 				conn.Open();
 			
 				// Command object
 				OleDbCommand command = new OleDbCommand(mySQLSelect, conn);
 
 				// Reader object
-				OleDbDataReader reader = command.ExecuteReader();
+				reader = command.ExecuteReader();
 
 				// read the highest id
 				reader.Read();
@@ -129,6 +131,13 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry(e.Message, "Buddies", "LoadMaxId");
 				string err = e.ToString();
+			}
+			finally
+			{
+				if(reader != null)
+					reader.Close();
+				if(conn != null)
+					conn.Close();
 			}
 		}
 		
@@ -161,9 +170,10 @@ namespace Selmerix.DiveAssistant
 			}
 
 			// delete the buddy from the database
+			OleDbConnection conn = null;
 			try
 			{
-				OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+				conn = new OleDbConnection(Connection.logConnection);
 				conn.Open();
 
 				// The table delete runs whether or not the buddy was found in memory.
@@ -223,6 +233,11 @@ namespace Selmerix.DiveAssistant
 				// earlier deletes in place; the error is only logged.
 				Log.LogEntry(e.Message, "Buddies", "DeleteBuddy");
 				Console.WriteLine("Error: {0}", e.ToString());
+			}
+			finally
+			{
+				if(conn != null)
+					conn.Close();
 			}
 		}
 		#endregion
