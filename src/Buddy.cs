@@ -47,7 +47,7 @@ namespace Selmerix.DiveAssistant
 		// Load the buddy data from the database
 		protected override void doLoad()
 		{					
-			OleDbConnection conn;
+			OleDbConnection conn = null;
 			OleDbCommand command;
 			OleDbDataReader reader;
 
@@ -88,6 +88,10 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry(e.Message, "Buddy", "doLoad");
 				string err = e.ToString();
 			}
+			finally
+			{
+				if(conn != null) conn.Close();
+			}
 		}
 		#endregion
 
@@ -102,6 +106,7 @@ namespace Selmerix.DiveAssistant
 
 		private void InsertBuddy()
 		{
+			OleDbConnection conn = null;
 			try 
 			{				
 				// Type, Buddy and oid are always written as 'USER', 1 and 'U'. Text values pass
@@ -113,7 +118,7 @@ namespace Selmerix.DiveAssistant
 					Connection.SQLFix(this.mOrganisation) + "', '" + Connection.SQLFix(this.mQualification) + "', '" + Connection.SQLFix(this.mMembershipNumber) + "', '" + Connection.DateString(this.LastUpdated) + "')";
 			
 				// Open the database
-				OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+				conn = new OleDbConnection(Connection.logConnection);
 				conn.Open();
 			
 				// Execute the com,mand
@@ -131,10 +136,15 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry(e.Message, "Buddy", "InsertBuddy");
 				Console.WriteLine("Error: {0}", e.ToString());
 			}
+			finally
+			{
+				if(conn != null) conn.Close();
+			}
 		}
 
 		private void UpdateBuddy()
 		{
+			OleDbConnection conn = null;
 			try 
 			{				
 				// The update matches on Id only and leaves DiverId and Type unchanged.
@@ -144,7 +154,7 @@ namespace Selmerix.DiveAssistant
 					"' WHERE Id=" + this.ID;
 			
 				// Open the database
-				OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+				conn = new OleDbConnection(Connection.logConnection);
 				conn.Open();
 			
 				// Execute the com,mand
@@ -159,6 +169,10 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry(e.Message, "Buddy", "UpdateBuddy");
 				Console.WriteLine("Error: {0}", e.ToString());
+			}
+			finally
+			{
+				if(conn != null) conn.Close();
 			}
 		}
 
@@ -211,6 +225,10 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry(e.Message, "Buddy", "SaveToDatabase");
 				Console.WriteLine("Error: {0}", e.ToString());
                 return false;
+			}
+			finally
+			{
+				conn.Close();
 			}
 			return true;
 		}
