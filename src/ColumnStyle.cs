@@ -66,13 +66,13 @@ namespace Selmerix.DiveAssistant
 		// Overridden Paint which does not take a background or foreground color
 		protected override void Paint(Graphics g, Rectangle Bounds, CurrencyManager Source, int RowNum)
 		{
-			// The white SolidBrush created here is replaced below in every case.
-			Brush		cellbrush = new SolidBrush(Color.White); //Color.White
+			// The white brush set here is replaced below in every case.
+			Brush		cellbrush = Brushes.White; //Color.White
 
 			object val = this.GetColumnValueAtRow(Source, RowNum);
-			// The direct cast accepts only string or null; any other value, including DBNull,
-			// throws InvalidCastException.
-			string str  = (string) val;
+			// The direct cast accepts only string or null; DBNull is read as null, and any other
+			// value throws InvalidCastException.
+			string str  = (val == DBNull.Value) ? null : (string) val;
 
 			if(str ==  null)
 				cellbrush = Brushes.Coral;
@@ -82,18 +82,18 @@ namespace Selmerix.DiveAssistant
 			// fill in the rectangle
 			g.FillRectangle(cellbrush, Bounds.X, Bounds.Y, Bounds.Width, Bounds.Height);
 
-			Font stringFont = new Font(FontFamily.GenericSansSerif, 8.25f);
-			g.DrawString(str.ToString(), stringFont, Brushes.Black, Bounds.X, Bounds.Y);
+			using (Font stringFont = new Font(FontFamily.GenericSansSerif, 8.25f))
+				g.DrawString(str == null ? "" : str, stringFont, Brushes.Black, Bounds.X, Bounds.Y);
 		}
 
 		// Overridden Paint which takes a single alignmenet boolean, ignored
 		protected override void Paint(Graphics g, Rectangle Bounds, CurrencyManager Source, int RowNum, bool AlignToRight)
 		{
-			Brush		cellbrush = new SolidBrush(Color.White); //Color.White
+			Brush		cellbrush = Brushes.White; //Color.White
 
 			object val = this.GetColumnValueAtRow(Source, RowNum);
 			// Same steps as the four-argument overload; AlignToRight is not used.
-			string str  = (string) val;
+			string str  = (val == DBNull.Value) ? null : (string) val;
 
 			if(str ==  null)
 				cellbrush = Brushes.Coral;
@@ -103,8 +103,8 @@ namespace Selmerix.DiveAssistant
 			// fill in the rectangle
 			g.FillRectangle(cellbrush, Bounds.X, Bounds.Y, Bounds.Width, Bounds.Height);
 
-			Font stringFont = new Font(FontFamily.GenericSansSerif, 8.25f);
-			g.DrawString(str.ToString(), stringFont, Brushes.Black, Bounds.X, Bounds.Y);
+			using (Font stringFont = new Font(FontFamily.GenericSansSerif, 8.25f))
+				g.DrawString(str == null ? "" : str, stringFont, Brushes.Black, Bounds.X, Bounds.Y);
 		}
 
 		// Overridden Paint which handles background and foreground colors
@@ -134,7 +134,7 @@ namespace Selmerix.DiveAssistant
 			 g.FillRectangle(BackBrush, Bounds.X, Bounds.Y, Bounds.Width, Bounds.Height);
  
 			 // Draw the string in the current cell bounds.
-			 Font stringFont = new Font(FontFamily.GenericSansSerif, 8.25f);
+			 using (Font stringFont = new Font(FontFamily.GenericSansSerif, 8.25f))
 			 g.DrawString(my_obj_as_string.ToString(), stringFont, Brushes.Black, Bounds.X, Bounds.Y);
 		}
 	}
