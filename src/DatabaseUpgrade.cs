@@ -156,6 +156,7 @@ namespace Selmerix.DiveAssistant
 					}
 				}
 			}
+			conn.Close();
 		}
 		private int GetCurrentVersion()
 		{
@@ -167,13 +168,14 @@ namespace Selmerix.DiveAssistant
 
 			// Initialise the connection //
 			OleDbConnection aConnection = new OleDbConnection(Connection.logConnection);
+			OleDbDataReader aReader = null;
 			
 			try
 			{
 				aConnection.Open();
 				strSQL = "SELECT MAX(Version) FROM Database_tab";
 				OleDbCommand aCommand = new OleDbCommand(strSQL, aConnection);
-				OleDbDataReader aReader = aCommand.ExecuteReader();
+				aReader = aCommand.ExecuteReader();
 			
 				while (aReader.Read())
 				{
@@ -186,6 +188,12 @@ namespace Selmerix.DiveAssistant
 			catch (Exception e)
 			{
 				string err = e.ToString();
+			}
+			finally
+			{
+				if (aReader != null)
+					aReader.Close();
+				aConnection.Close();
 			}
 			return version;
 		}
