@@ -123,6 +123,11 @@ namespace Selmerix.DiveAssistant.DiveComputer.MaresIRISWizard
 
 		private void Step2_ValidateStep(object sender, System.ComponentModel.CancelEventArgs e)
 		{
+			if (textBoxFilename.Text == "" || !CheckValidFile())
+			{
+				base.Wizard.NextEnabled = false;
+				e.Cancel = true;
+			}
 
 
 		}
@@ -137,7 +142,7 @@ namespace Selmerix.DiveAssistant.DiveComputer.MaresIRISWizard
 				textBoxFilename.Text = openFileDialog1.FileName;
 				if (textBoxFilename.Text != "")
 				{
-					if (CheckValidFile()) base.Wizard.NextEnabled = true;
+					base.Wizard.NextEnabled = CheckValidFile();
 					
 				}
 				else
