@@ -191,8 +191,8 @@ namespace Selmerix.DiveAssistant.DiveComputer.MaresIRISWizard
 				// under Date, Time and Location.
 				ListViewItem item = new ListViewItem("");
 				item.SubItems.Add(dive.DiveDate.ToShortDateString());
-				// Shows the unpadded parts, so a 09:05 start appears as "9:5".
-				item.SubItems.Add(dive.TimeInHours + ":" + dive.TimeInMinutes);
+				// Pads the minutes to two digits, so a 09:05 start appears as "9:05".
+				item.SubItems.Add(dive.TimeInHours + ":" + dive.TimeInMinutes.ToString().PadLeft(2, '0'));
 				item.SubItems.Add(dive.Location);
 				// Tag carries the parsed Dive, so SelectedDives can return it without reading the
 				// file again.
