@@ -59,7 +59,7 @@ namespace Selmerix.DiveAssistant
 		/// </summary>
 		private void LoadType() 
 		{
-			OleDbConnection myConnection;
+			OleDbConnection myConnection = null;
 			OleDbCommand	myCommand;
 			OleDbDataReader myReader;
 			
@@ -84,6 +84,11 @@ namespace Selmerix.DiveAssistant
 			{
                 Log.LogEntry( ex.Message, "DiveKitType", "LoadType");
                 Console.WriteLine("Error: {0}",ex.ToString());
+			}
+			finally
+			{
+				if (myConnection != null)
+					myConnection.Close();
 			}
 		}
 
@@ -114,10 +119,16 @@ namespace Selmerix.DiveAssistant
 					Connection.SQLFix(m_Type) + "')"; 
 
 				myConnection = new OleDbConnection(Connection.logConnection);
-				myConnection.Open();
-				myCommand = new OleDbCommand(sql, myConnection);
-				myCommand.ExecuteNonQuery();
-				myConnection.Close();
+				try
+				{
+					myConnection.Open();
+					myCommand = new OleDbCommand(sql, myConnection);
+					myCommand.ExecuteNonQuery();
+				}
+				finally
+				{
+					myConnection.Close();
+				}
 			}
 			catch (Exception ex)
 			{
@@ -139,10 +150,16 @@ namespace Selmerix.DiveAssistant
 					"' WHERE " + "id" + "=" + ID; 
 
 				myConnection = new OleDbConnection(Connection.logConnection);
-				myConnection.Open();
-				myCommand = new OleDbCommand(sql, myConnection);
-				myCommand.ExecuteNonQuery();
-				myConnection.Close();
+				try
+				{
+					myConnection.Open();
+					myCommand = new OleDbCommand(sql, myConnection);
+					myCommand.ExecuteNonQuery();
+				}
+				finally
+				{
+					myConnection.Close();
+				}
 			}
 			catch (Exception ex)
 			{
@@ -197,12 +214,16 @@ namespace Selmerix.DiveAssistant
 			{
 				Console.WriteLine("Error: {0}",ex.ToString());
 			}
+			finally
+			{
+				myConnection.Close();
+			}
 		}
 
 		/// <summary>
-		/// An Id of -1 writes the object's own ID as type_id; any other value replaces it. m_Type
-		/// is read without EnsureLoaded, so a null name makes ToString throw. The catch then logs
-		/// the ID and leaves a kit_type element holding only type_id.
+		/// An Id of -1 writes the object's own ID as type_id; any other value replaces it. The name
+		/// is read through Type, so it is loaded first. The kit_type element is appended only once
+		/// complete; on failure the catch logs the ID and nothing is added.
 		/// </summary>
 		public void SaveToXML(int Id, XmlDocument xDoc, XmlNode xKitTypesNode)
 		{
@@ -210,7 +231,6 @@ namespace Selmerix.DiveAssistant
 			{
 				XmlNode rootNode, mainNode;
 				rootNode = xDoc.CreateNode(XmlNodeType.Element, "kit_type", null);
-				xKitTypesNode.AppendChild(rootNode);
 
 				mainNode = xDoc.CreateNode(XmlNodeType.Element, "type_id", null);
 				if( Id == -1)
@@ -221,8 +241,9 @@ namespace Selmerix.DiveAssistant
 				rootNode.AppendChild(mainNode);
 
 				mainNode = xDoc.CreateNode(XmlNodeType.Element, "type_name", null);
-				mainNode.InnerText = m_Type.ToString();
+				mainNode.InnerText = Type;
 				rootNode.AppendChild(mainNode);
+				xKitTypesNode.AppendChild(rootNode);
 			}
 			catch
 			{
