@@ -24,11 +24,11 @@ namespace Selmerix.DiveAssistant
 			string sql;
 			sql = "SELECT Max(id) FROM KitTypes_tab";
 			
+			OleDbConnection myConnection = null;
+			OleDbCommand myCommand;
+			OleDbDataReader myReader = null;
 			try
 			{
-				OleDbConnection myConnection;
-				OleDbCommand myCommand;
-				OleDbDataReader myReader;
 				myConnection = new OleDbConnection(Connection.logConnection);
 				myConnection.Open();
 				myCommand = new OleDbCommand(sql, myConnection);
@@ -52,6 +52,8 @@ namespace Selmerix.DiveAssistant
 			}
 			finally
 			{
+				if(myReader != null) myReader.Close();
+				if(myConnection != null) myConnection.Close();
 			}
 		}
 		public DiveKitTypes()
