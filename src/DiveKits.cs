@@ -53,9 +53,9 @@ namespace Selmerix.DiveAssistant
 
 			sql = "SELECT Max(Id) FROM DiveKit_tab";
 			
+			OleDbConnection myConnection = null;
 			try
 			{
-				OleDbConnection myConnection;
 				OleDbCommand myCommand;
 				OleDbDataReader myReader;
 				myConnection = new OleDbConnection(Connection.logConnection);
@@ -78,6 +78,8 @@ namespace Selmerix.DiveAssistant
 			}
 			finally
 			{
+				if (myConnection != null)
+					myConnection.Close();
 			}
 		}
 
@@ -148,7 +150,7 @@ namespace Selmerix.DiveAssistant
 					found = true;
 				}
 			}
-			OleDbConnection myConnection;
+			OleDbConnection myConnection = null;
 			OleDbCommand	myCommand;
 			OleDbDataReader myReader;
 			
@@ -196,6 +198,11 @@ namespace Selmerix.DiveAssistant
 			{
                 Log.LogEntry( "ID:" + ID + ex.Message, "DiveKits", "DeleteDiveKit");
 				Console.WriteLine("Error: {0}", ex.ToString());
+			}
+			finally
+			{
+				if (myConnection != null)
+					myConnection.Close();
 			}
 		}
 
