@@ -2,8 +2,8 @@
  * Keeps the list of diving organisations from DiveOrganisations_tab, ordered by short_name, and
  * hands out new org_id values from a static counter. LoadMaxId seeds the counter from the table
  * and must run before getNextId, or ids restart at 1. Lookups go through the lazily loaded base
- * list. DeleteOrganisation removes an organisation from that list, then deletes its row and every
- * qualification row with the same org_id.
+ * list. DeleteOrganisation deletes an organisation's row and every qualification row with the
+ * same org_id, then removes the organisation from that list.
  */
 namespace Selmerix.DiveAssistant
 {
@@ -44,13 +44,15 @@ namespace Selmerix.DiveAssistant
 		public static void LoadMaxId() 
 		{
 			string strSQL = "SELECT Max(org_id) FROM DiveOrganisations_tab";
+			OleDbConnection cn = null;
+			OleDbDataReader sqlReader = null;
 
 			try	
 			{
-				OleDbConnection cn = new OleDbConnection(Connection.logConnection);
+				cn = new OleDbConnection(Connection.logConnection);
 				cn.Open();
 				OleDbCommand cmd = new OleDbCommand(strSQL, cn);
-				OleDbDataReader sqlReader = cmd.ExecuteReader();
+				sqlReader = cmd.ExecuteReader();
 				sqlReader.Read();
 				// An empty table gives a NULL maximum, so the counter starts at 0 and the first id
 				// handed out is 1.
@@ -66,6 +68,10 @@ namespace Selmerix.DiveAssistant
 			catch(Exception e) 
 			{
 				Log.LogEntry(e.ToString(),"DiveOrganisations","LoadMaxId");
+				if (sqlReader != null)
+					sqlReader.Close();
+				if (cn != null)
+					cn.Close();
 			}
 			finally 
 			{
@@ -113,21 +119,22 @@ namespace Selmerix.DiveAssistant
 				org = getOrganisation(i);
 				if (org.ID == OrgId)
 				{
-					Remove(org);
-					org = null;
 					found = true;
 				}
 			}
+			OleDbConnection cn = null;
+			OleDbTransaction tx = null;
 			// Delete the organisation and its dive qualification entries.
 			try 
 			{
-				OleDbConnection cn = new OleDbConnection(Connection.logConnection);
+				cn = new OleDbConnection(Connection.logConnection);
 				cn.Open();
+				tx = cn.BeginTransaction();
 
 				string sql = 
 					"DELETE FROM DiveOrganisations_tab WHERE org_id=" + OrgId;
 
-				OleDbCommand cmd = new OleDbCommand(sql, cn);
+				OleDbCommand cmd = new OleDbCommand(sql, cn, tx);
 
 				cmd.ExecuteNonQuery();
 
@@ -136,21 +143,35 @@ namespace Selmerix.DiveAssistant
 				// organisation was found in the list.
 				sql = "DELETE FROM DiveQualifications_tab WHERE org_id=" + OrgId;
 
-				cmd = new OleDbCommand(sql, cn);
+				cmd = new OleDbCommand(sql, cn, tx);
 
 				cmd.ExecuteNonQuery();
 
+				tx.Commit();
+				tx = null;
 				cn.Close();
+				if (found)
+					Remove(org);
 
 			}
 			catch(Exception e) 
 			{
+				if (tx != null)
+				{
+					try { tx.Rollback(); }
+					catch (Exception) { }
+				}
 				Log.LogEntry(
-					"OrganisationID:"+OrgId
+					"OrganisationID:"+OrgId+" "+e.ToString()
 					,"DiveOrganisations"
 					,"DeleteOrganisation"
 					);
 				Console.WriteLine ("Error: {0}", e.ToString());
+			}
+			finally
+			{
+				if (cn != null)
+					cn.Close();
 			}
 		}
 

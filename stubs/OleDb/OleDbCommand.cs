@@ -15,6 +15,7 @@ namespace System.Data.OleDb
 	{
 		public string CommandText { get; set; }
 		public OleDbConnection Connection { get; set; }
+		public OleDbTransaction Transaction { get; set; }
 		public OleDbParameterCollection Parameters { get; } = new OleDbParameterCollection();
 
 		public OleDbCommand()
@@ -25,6 +26,12 @@ namespace System.Data.OleDb
 		{
 			CommandText = cmdText;
 			Connection = connection;
+		}
+
+		public OleDbCommand(string cmdText, OleDbConnection connection, OleDbTransaction transaction)
+			: this(cmdText, connection)
+		{
+			Transaction = transaction;
 		}
 
 		public int ExecuteNonQuery()
@@ -61,6 +68,8 @@ namespace System.Data.OleDb
 			if (Connection == null || Connection.Sqlite == null)
 				throw new InvalidOperationException("The connection is not open.");
 			SqliteCommand cmd = new SqliteCommand(JetSql.ToSqlite(CommandText), Connection.Sqlite);
+			if (Transaction != null)
+				cmd.Transaction = Transaction.Sqlite;
 			foreach (object value in Parameters.Values)
 				cmd.Parameters.Add(new SqliteParameter { Value = value ?? DBNull.Value });
 			return cmd;

@@ -4,7 +4,8 @@
  * connection strings and opens the SQLite file named by their Data Source (backslashes turned
  * into slashes) through Mono.Data.Sqlite; Provider, User ID and Password are ignored. As with Jet,
  * a missing file fails on Open. Readers are read to the end when a command runs (OleDbCommand), so
- * connections and readers that are left open hold no lock on the file.
+ * connections and readers that are left open hold no lock on the file. BeginTransaction hands out
+ * a SQLite transaction, which the commands given it run in.
  */
 using Mono.Data.Sqlite;
 
@@ -36,11 +37,29 @@ namespace System.Data.OleDb
 			Sqlite = conn;
 		}
 
+		public OleDbTransaction BeginTransaction()
+		{
+			return new OleDbTransaction(Sqlite.BeginTransaction());
+		}
+
 		public void Close()
 		{
 			if (Sqlite != null)
 				Sqlite.Close();
 			Sqlite = null;
 		}
+	}
+
+	public class OleDbTransaction
+	{
+		internal SqliteTransaction Sqlite;
+
+		internal OleDbTransaction(SqliteTransaction transaction)
+		{
+			Sqlite = transaction;
+		}
+
+		public void Commit() { Sqlite.Commit(); }
+		public void Rollback() { Sqlite.Rollback(); }
 	}
 }
