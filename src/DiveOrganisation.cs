@@ -90,8 +90,8 @@ namespace Selmerix.DiveAssistant
 		}
 
         /// <summary>
-        /// The lookup happens before the DELETE. The list removal after the try runs even if the
-        /// SQL threw, because the catch only logs, so memory and database can then differ.
+        /// The lookup happens before the DELETE. The list entry is removed only after the DELETE
+        /// has succeeded, so memory and database stay in step.
         /// </summary>
         public void DeleteQualification( int id)
         {
@@ -111,14 +111,17 @@ namespace Selmerix.DiveAssistant
                 myCommand = new OleDbCommand(sql, myConnection);
                 myCommand.ExecuteNonQuery();
                 myConnection.Close();
+                m_Qualifications.Remove( dq);
 			}
 			catch(Exception ex)
 			{
                 Log.LogEntry( "ID:" + ID, "DiveOrganisation", "DeleteQualification");
 				Console.WriteLine("Error: {0}", ex.ToString());
 			}
-
-            m_Qualifications.Remove( dq);
+			finally
+			{
+				myConnection.Close();
+			}
         }
 
         protected override void doLoad() 
@@ -130,7 +133,7 @@ namespace Selmerix.DiveAssistant
 
 		private void LoadOrganisation() 
 		{
-			OleDbConnection myConnection;
+			OleDbConnection myConnection = null;
 			OleDbCommand	myCommand;
 			OleDbDataReader myReader;
 			
@@ -160,6 +163,11 @@ namespace Selmerix.DiveAssistant
 			{
                 Log.LogEntry( "ID:" + ID, "DiveOrganisation", "LoadOrganisation");
                 Console.WriteLine("Error: {0}",ex.ToString());
+			}
+			finally
+			{
+				if (myConnection != null)
+					myConnection.Close();
 			}
 		}
 
@@ -199,7 +207,7 @@ namespace Selmerix.DiveAssistant
 			// The positional VALUES assume the table order org_id, short_name, full_name,
 			// lastupdated. LastUpdated is read through the property, which calls EnsureLoaded.
 			sql = "INSERT INTO DiveOrganisations_tab VALUES(" + ID + ", '" + 
-				Connection.SQLFix(m_ShortName) + "', '" + Connection.SQLFix(m_FullName) + "', ' " + 
+				Connection.SQLFix(m_ShortName) + "', '" + Connection.SQLFix(m_FullName) + "', '" + 
 				Connection.DateString(LastUpdated) + "')";
 			try 
 			{
@@ -212,6 +220,11 @@ namespace Selmerix.DiveAssistant
 			{
                 Log.LogEntry( "ID:" + ID + " Shortname:" + m_ShortName, "DiveOrganisation", "InsertOrganisation");
 				Console.WriteLine("Error: {0}", ex.ToString());
+				throw;
+			}
+			finally
+			{
+				myConnection.Close();
 			}
 		}
 
@@ -241,6 +254,11 @@ namespace Selmerix.DiveAssistant
 			{
                 Log.LogEntry( "ID:" + ID + " Name:" + m_ShortName, "DiveOrganisation", "UpdateOrganisation");
                 Console.WriteLine("Error: {0}", ex.ToString());
+				throw;
+			}
+			finally
+			{
+				myConnection.Close();
 			}
 		}
 
@@ -295,17 +313,22 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry( "ID:" + ID + " Name:" + m_ShortName, "DiveOrganisation", "SaveToDatabase");
 				Console.WriteLine("Error: {0}", ex.ToString());
 			}
+			finally
+			{
+				myConnection.Close();
+			}
 		}
 
 		/// <summary>
 		/// An Id of -1 exports the object's own ID as org_id; any other value replaces it. The
-		/// fields are read without EnsureLoaded, so a null name throws in ToString, and the catch
-		/// leaves a partly filled organisation element in xDoc.
+		/// fields are loaded first through EnsureLoaded; a name still null then throws in ToString,
+		/// and the catch leaves a partly filled organisation element in xDoc.
 		/// </summary>
 		public void SaveToXML(int Id, XmlDocument xDoc, XmlNode xOrganisationsNode)
 		{
 			try
 			{
+				EnsureLoaded();
 				XmlNode rootNode, mainNode;
 				rootNode = xDoc.CreateNode(XmlNodeType.Element, "organisation", null);
 				xOrganisationsNode.AppendChild(rootNode);
