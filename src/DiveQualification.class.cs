@@ -97,7 +97,8 @@ namespace Selmerix.DiveAssistant
 
 		private void LoadQualification()
 		{
-			OleDbConnection cn;
+			OleDbConnection cn = null;
+			OleDbDataReader reader = null;
 			string sql = "SELECT org_id, qualification_level, qualification_name, lastupdated " +
 				"FROM DiveQualifications_tab " +
 				"WHERE qualificationId=" + ID;					
@@ -108,7 +109,7 @@ namespace Selmerix.DiveAssistant
 				cn = new OleDbConnection( Connection.logConnection); 
 				cn.Open();
 				OleDbCommand cmd = new OleDbCommand(sql,cn);
-				OleDbDataReader reader = cmd.ExecuteReader();
+				reader = cmd.ExecuteReader();
 				// If no row matches, the fields keep their current values and nothing is reported.
 				if (reader.Read())
 				{
@@ -131,6 +132,13 @@ namespace Selmerix.DiveAssistant
 					,"LoadQualification"
 					);
 				Console.WriteLine ("Error: {0}", e.ToString());
+			}
+			finally
+			{
+				if (reader != null)
+					reader.Close();
+				if (cn != null)
+					cn.Close();
 			}
 		}
 		protected override void doSave()
@@ -163,6 +171,11 @@ namespace Selmerix.DiveAssistant
 			catch(Exception e) 
 			{
 				Console.WriteLine ("Error: {0}", e.ToString());
+				throw;
+			}
+			finally
+			{
+				cn.Close();
 			}
 		}
 		private void UpdateQualification()
@@ -192,13 +205,18 @@ namespace Selmerix.DiveAssistant
 			catch(Exception e) 
 			{
 				Console.WriteLine ("Error: {0}", e.ToString());
+				throw;
+			}
+			finally
+			{
+				cn.Close();
 			}
 		}
 
 
 		public override string ToString()
 		{
-			return m_QualificationName;
+			return QualificationName;
 		}
 
 
@@ -243,6 +261,10 @@ namespace Selmerix.DiveAssistant
 			catch(Exception e) 
 			{
 				Console.WriteLine ("Error: {0}", e.ToString());
+			}
+			finally
+			{
+				cn.Close();
 			}
 		}
 
