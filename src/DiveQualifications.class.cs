@@ -42,13 +42,15 @@ namespace Selmerix.DiveAssistant
 		public static void LoadMaxId() 
 		{
 			string strSQL = "SELECT Max(qualificationId) FROM DiveQualifications_tab";
+			OleDbConnection cn = null;
+			OleDbDataReader sqlReader = null;
 
 			try	
 			{
-				OleDbConnection cn = new OleDbConnection(Connection.logConnection);
+				cn = new OleDbConnection(Connection.logConnection);
 				cn.Open();
 				OleDbCommand cmd = new OleDbCommand(strSQL, cn);
-				OleDbDataReader sqlReader = cmd.ExecuteReader();
+				sqlReader = cmd.ExecuteReader();
 				sqlReader.Read();
 				if (sqlReader.IsDBNull(0)== true)
 					maxId = 0;
@@ -62,6 +64,10 @@ namespace Selmerix.DiveAssistant
 			catch(Exception e) 
 			{
 				Log.LogEntry(e.ToString(),"DiveQualifications","LoadMaxId");
+				if (sqlReader != null)
+					sqlReader.Close();
+				if (cn != null)
+					cn.Close();
 			}
 			finally 
 			{
