@@ -92,9 +92,9 @@ namespace Selmerix.DiveAssistant
 
 		private void LoadDiveSite()
 		{
-            OleDbConnection logConn;
+            OleDbConnection logConn = null;
             OleDbCommand cmd;
-            OleDbDataReader reader;
+            OleDbDataReader reader = null;
 
             // Selects the columns by name in the order the getInt, getString and getDate calls
             // below read them by index.
@@ -124,6 +124,13 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry("ID:" + ID, "DiveSite", "LoadDiveSite");
                 Console.WriteLine("Error: {0}", e.ToString());
             }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                if (logConn != null)
+                    logConn.Close();
+            }
 		}
 
 		protected override void doSave()
@@ -139,7 +146,7 @@ namespace Selmerix.DiveAssistant
 		{
 			string query;
 
-            OleDbConnection logConn;
+            OleDbConnection logConn = null;
             OleDbCommand cmd;
 
             // VALUES is positional, so the table's columns must run ID, location, name,
@@ -166,13 +173,18 @@ namespace Selmerix.DiveAssistant
                 // Errors reach only the console, so the caller is not told when the insert fails.
                 Console.WriteLine("Error: {0}", e.ToString());
             }
+            finally
+            {
+                if (logConn != null)
+                    logConn.Close();
+            }
 		}
 
 		 private void UpdateDiveSite()
 		{
 			string query;
 
-            OleDbConnection logConn;
+            OleDbConnection logConn = null;
             OleDbCommand cmd;
 
             // Writes every field back, keyed on DiveSiteId, whether or not the field changed.
@@ -183,7 +195,7 @@ namespace Selmerix.DiveAssistant
                 "', Description='" +
                 Connection.SQLFix(mDescription) +
                 "', LastUpdated='" +
-                Connection.DateString(LastUpdated) +
+                Connection.DateString(mLastUpdated) +
                 "' WHERE DiveSiteId=" +
                 ID;
 
@@ -199,6 +211,11 @@ namespace Selmerix.DiveAssistant
             catch (Exception e)
             {
                 Console.WriteLine("Error: {0}", e.ToString());
+            }
+            finally
+            {
+                if (logConn != null)
+                    logConn.Close();
             }
 		}
 		/// <summary>
@@ -242,7 +259,7 @@ namespace Selmerix.DiveAssistant
 					sqlStatement = "UPDATE DiveSites_tab SET LocationID=" + mLocationId + ", Name='" + 
 						Connection.SQLFix(mName) + "', Description='" + 
 						Connection.SQLFix(mDescription)+ "', LastUpdated='" + 
-						Connection.DateString(LastUpdated)+ "'" +
+						Connection.DateString(mLastUpdated)+ "'" +
 						" WHERE DiveSiteId=" + ID.ToString();
 				}
 
@@ -262,6 +279,7 @@ namespace Selmerix.DiveAssistant
 			catch (Exception e)
 			{
 				Console.WriteLine("Error: {0}", e.ToString());
+				logConn.Close();
 				return false;
 			}
 			return true;
@@ -275,6 +293,7 @@ namespace Selmerix.DiveAssistant
 			try
 			{
 
+				EnsureLoaded();
 				xDiveSiteNode = xDoc.CreateNode(XmlNodeType.Element,"divesite",null);
 				xDiveSitesNode.AppendChild(xDiveSiteNode);
 
