@@ -22,15 +22,15 @@ namespace Selmerix.DiveAssistant
 		public static void LoadMaxId()
 		{
 			string query = "SELECT Max(diveSiteId) FROM DiveSites_tab";
+			OleDbConnection logConn = null;
+			OleDbDataReader reader = null;
 			try
 			{
-
-                OleDbConnection logConn;
 
                 logConn = new OleDbConnection(Connection.logConnection);
                 logConn.Open();
                 OleDbCommand cmd = new OleDbCommand(query, logConn);
-                OleDbDataReader reader = cmd.ExecuteReader();
+                reader = cmd.ExecuteReader();
 
                 reader.Read();
                 if (reader.IsDBNull(0))
@@ -48,6 +48,10 @@ namespace Selmerix.DiveAssistant
 			}
 			finally
 			{
+				if (reader != null)
+					reader.Close();
+				if (logConn != null)
+					logConn.Close();
 			}
 		}
 
