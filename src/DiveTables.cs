@@ -114,7 +114,7 @@ namespace Selmerix.DiveAssistant
 			// positional VALUES in InsertTable. For ID 3 the query ends in WHERE tableId=3.
 			SELECT = "SELECT Name, Unit, Version, Type, NoDeco, SI, Repetitive, Deco FROM DiveTables_tab WHERE tableId="
 				+ ID;
-			OleDbConnection myConnection;
+			OleDbConnection myConnection = null;
 			try
 			{
 				myConnection = new OleDbConnection(Connection.tableConnection);
@@ -134,11 +134,17 @@ namespace Selmerix.DiveAssistant
 					m_repetitive = Connection.getBool(myReader, 6);
 					m_deco = Connection.getBool(myReader, 7);
 				}
+				myReader.Close();
 			}
 			catch(Exception e)
 			{
 				Log.LogEntry(e.Message, "DiveTable","LoadTable");
 				Console.WriteLine("Error: {0}",e.ToString());
+			}
+			finally
+			{
+				if (myConnection != null)
+					myConnection.Close();
 			}
 		}	
 
@@ -177,9 +183,10 @@ namespace Selmerix.DiveAssistant
 		private void InsertTable()
 		{
 			string sql;
+			OleDbConnection Conn1 = null;
 			try
 			{
-				OleDbConnection Conn1 = new OleDbConnection(Connection.tableConnection);
+				Conn1 = new OleDbConnection(Connection.tableConnection);
 				Conn1.Open();
 				OleDbCommand myCmd;
 				// Values are positional: ID, then the four strings through SQLFix, then the four
@@ -215,6 +222,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry(e.Message, "DiveTable", "InsertTable");
 				Console.WriteLine("Error: {0}",e.ToString());
+			}
+			finally
+			{
+				if (Conn1 != null)
+					Conn1.Close();
 			}
 			// These calls sit outside the try, so each present sub-table receives ID even if the
 			// inserts above failed.
@@ -266,7 +278,7 @@ namespace Selmerix.DiveAssistant
 
 		private void importDetails(XmlNode xmlTableSetNode)
 		{
-			m_deco = false;
+			m_noDeco = false;
 			m_si = false;
 			m_repetitive = false;
 			m_deco = false;
@@ -462,7 +474,7 @@ namespace Selmerix.DiveAssistant
 			if (OrderByColumnName.Length > 0)
 				mySelectStatement += " ORDER BY " + OrderByColumnName;
 
-			OleDbConnection myConnection;
+			OleDbConnection myConnection = null;
 			try
 			{
 				myConnection = new OleDbConnection(Connection.tableConnection);
@@ -485,6 +497,11 @@ namespace Selmerix.DiveAssistant
 				// A failure is logged, and the list keeps the entries read before it.
 				Log.LogEntry("Exception:" + e.Message, "TablesLoadableObjectList","LoadList");
 				string msg = e.ToString();
+			}
+			finally
+			{
+				if (myConnection != null)
+					myConnection.Close();
 			}
 		}
 		#endregion
@@ -514,7 +531,7 @@ namespace Selmerix.DiveAssistant
 		{
 			string mySelectStatement = "SELECT Max(tableId) FROM DiveTables_tab";
 
-			OleDbConnection myConnection;
+			OleDbConnection myConnection = null;
 			try
 			{
 				myConnection = new OleDbConnection(Connection.tableConnection);
@@ -538,6 +555,8 @@ namespace Selmerix.DiveAssistant
 			}
 			finally
 			{
+				if (myConnection != null)
+					myConnection.Close();
 			}
 		}
 		
@@ -598,7 +617,7 @@ namespace Selmerix.DiveAssistant
 		{
 			int i;
 			string DELETE;
-			OleDbConnection myConnection;
+			OleDbConnection myConnection = null;
 			DiveTable osTable=null;
 			bool found = false;
 			// The loop stops after the first match, which is removed from the in-memory list. The
@@ -675,12 +694,18 @@ namespace Selmerix.DiveAssistant
 					e.Message, "DiveTables","DeleteTable");
 				Console.WriteLine("Error: {0}",e.ToString());
 			}
+			finally
+			{
+				if (myConnection != null)
+					myConnection.Close();
+			}
 		}
 		//cycle through all of the tables looking for the matching
 		//name and unit if not found return -1
 		public int getTableId(string DefaultTable,string Unit)
 		{
 			// Name and Unit must both match exactly; the first match wins, and -1 means none.
+			EnsureLoaded();
 			for (int i=0;i<ListContents.Count;i++)
 			{
 				DiveTable table = getTable(i);
@@ -738,7 +763,7 @@ namespace Selmerix.DiveAssistant
 		
 		private void LoadType()
 		{
-			OleDbConnection myConnection;
+			OleDbConnection myConnection = null;
 			// Dive types are read through logConnection, not the tableConnection the dive tables
 			// use.
 			string SELECT = "SELECT DiveType FROM DiveTypes_tab WHERE id=" + ID;
@@ -761,6 +786,11 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry(e.Message, "DiveKitType","LoadType");
 				Console.WriteLine("Error: {0}",e.ToString());
 			}
+			finally
+			{
+				if (myConnection != null)
+					myConnection.Close();
+			}
 		}
 		
 		
@@ -781,7 +811,7 @@ namespace Selmerix.DiveAssistant
 		private void InsertDiveType()
 		{
 			string newD;
-			OleDbConnection myConnection;
+			OleDbConnection myConnection = null;
 			try
 			{
 				// Values are positional: the id, then the type text through SQLFix.
@@ -797,14 +827,19 @@ namespace Selmerix.DiveAssistant
 			}
 			catch(Exception e)
 			{
-				Log.LogEntry("ID:" + ID,"DiveType","InsertType");
+				Log.LogEntry("ID:" + ID + " Exception:" + e.Message,"DiveType","InsertType");
 				Console.WriteLine("Error: {0}",e.ToString());
+			}
+			finally
+			{
+				if (myConnection != null)
+					myConnection.Close();
 			}
 		}
 		private void UpdateDiveType()
 		{
 			string UPDATE;
-			OleDbConnection myConnection;
+			OleDbConnection myConnection = null;
 			try
 			{
 				UPDATE =  "UPDATE DiveTypes_tab " +
@@ -819,8 +854,13 @@ namespace Selmerix.DiveAssistant
 			}
 			catch(Exception e)
 			{
-				Log.LogEntry("ID:" + ID, "DiveType","UpdateType");
+				Log.LogEntry("ID:" + ID + " Exception:" + e.Message, "DiveType","UpdateType");
 				Console.WriteLine("Error: {0}",e.ToString());
+			}
+			finally
+			{
+				if (myConnection != null)
+					myConnection.Close();
 			}
 		}
 		#endregion
@@ -863,6 +903,10 @@ namespace Selmerix.DiveAssistant
 			catch(Exception e)
 			{
 				Console.WriteLine("Error: {0}",e.ToString());
+			}
+			finally
+			{
+				Conn1.Close();
 			}
 		}
 		/// <summary>
@@ -918,7 +962,7 @@ namespace Selmerix.DiveAssistant
 		{
 			string mySelectStatement = "SELECT Max(id) FROM DiveTypes_tab";
 
-			OleDbConnection myConnection;
+			OleDbConnection myConnection = null;
 			try
 			{
 				myConnection = new OleDbConnection(Connection.logConnection);
@@ -940,6 +984,8 @@ namespace Selmerix.DiveAssistant
 			}
 			finally
 			{
+				if (myConnection != null)
+					myConnection.Close();
 			}
 		}
 		
