@@ -323,7 +323,8 @@ namespace Selmerix.DiveAssistant
 		/// </summary>
 		private void LoadBasics() 
 		{
-			OleDbConnection cn;
+			OleDbConnection cn = null;
+			OleDbDataReader reader = null;
 			string sql = "SELECT DiverName, UsePassword, DiverPassword, Unit, DefaultTable, AutoCalc, Deco, Gas, Alert, AlertDays, AlertDaily, SupportLock, DiveTime, Dives, LastUpdated FROM Divers_tab WHERE DiverId=" + ID;					
 				
 			try
@@ -331,7 +332,7 @@ namespace Selmerix.DiveAssistant
 				cn = new OleDbConnection( Connection.logConnection); 
 				cn.Open();
 				OleDbCommand cmd = new OleDbCommand(sql,cn);
-				OleDbDataReader reader = cmd.ExecuteReader();
+				reader = cmd.ExecuteReader();
 				if (reader.Read())
 				{
 					// Values go through the property setters, and each of those sets isDirty.
@@ -365,6 +366,13 @@ namespace Selmerix.DiveAssistant
 					);
 				Console.WriteLine ("Error: {0}", e.ToString());
 			}
+			finally
+			{
+				if (reader != null)
+					reader.Close();
+				if (cn != null)
+					cn.Close();
+			}
 		}
 		/// <summary>
 		/// Loads the children after the diver row, each through its own EnsureLoaded.
@@ -381,8 +389,8 @@ namespace Selmerix.DiveAssistant
 
 		/// <summary>
 		/// Writes the diver row first, then saves emergency details and qualifications. InsertDiver
-		/// and UpdateDiver only log their errors, so the children are saved even when the diver
-		/// write failed.
+		/// and UpdateDiver log and rethrow their errors, so the children are not saved when the
+		/// diver write failed.
 		/// </summary>
 		protected override void doSave()
 		{
@@ -417,8 +425,8 @@ namespace Selmerix.DiveAssistant
 			}
 			catch(Exception e) 
 			{
-				// Two log entries, first the id and name, then the exception text; the caller is
-				// not told of the failure.
+				// Two log entries, first the id and name, then the exception text; the exception
+				// is then passed on to the caller.
 				Log.LogEntry(
 					"ID: "+ID+" Name:"+m_DiverName 
 					,"Diver"
@@ -426,6 +434,11 @@ namespace Selmerix.DiveAssistant
 					);
 				Log.LogEntry(e.ToString() ,"Diver","InsertDiver");
 				Console.WriteLine ("Error: {0}", e.ToString());
+				throw;
+			}
+			finally
+			{
+				cn.Close();
 			}
 		}
 
@@ -465,7 +478,13 @@ namespace Selmerix.DiveAssistant
 					,"Diver"
 					,"UpdateDiver"
 					);
+				Log.LogEntry(e.ToString() ,"Diver","UpdateDiver");
 				Console.WriteLine ("Error: {0}", e.ToString());
+				throw;
+			}
+			finally
+			{
+				cn.Close();
 			}
 		}
 		/// <summary>
@@ -538,6 +557,10 @@ namespace Selmerix.DiveAssistant
 				Console.WriteLine ("Error: {0}", e.ToString());
 				return false ;
 			}
+			finally
+			{
+				cn.Close();
+			}
 			return true ;
 		}
 
@@ -575,10 +598,9 @@ namespace Selmerix.DiveAssistant
 			try 
 			{
 				newElement = xDoc.CreateNode(XmlNodeType.Element,"diver",null); 
-				// The diver element is appended before its children, so on an exception the
+				// The diver element is appended after its children, so on an exception no
 				// partial element remains. A null string field such as m_Unit throws on ToString;
 				// the exception is logged and the method returns false.
-				xDiversNode.AppendChild(newElement);
 
 				newText = xDoc.CreateNode(XmlNodeType.Element,"id",null); 
 				if (diverId == -1)
@@ -642,6 +664,8 @@ namespace Selmerix.DiveAssistant
 				newText = xDoc.CreateNode(XmlNodeType.Element,"lastupdated",null); 
 				newText.InnerText = Connection.DateString(m_LastUpdated); 
 				newElement.AppendChild(newText); 
+
+				xDiversNode.AppendChild(newElement);
 
 			}
 			catch (System.Exception ex) 
