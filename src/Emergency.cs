@@ -164,6 +164,11 @@ namespace Selmerix.DiveAssistant
 			catch(Exception ex)
 			{
 				System.Console.WriteLine("Error: {0}", ex.ToString());
+				throw;
+			}
+			finally
+			{
+				conn.Close();
 			}
 		}
 
@@ -200,6 +205,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("ID:" + this.ID + " Exception:" + ex.Message, "Emergency", "insertEmergency");
 				System.Console.WriteLine("Error: {0}", ex.ToString());
+				throw;
+			}
+			finally
+			{
+				conn.Close();
 			}
 		}
 
@@ -210,6 +220,7 @@ namespace Selmerix.DiveAssistant
 							   "InsuranceContact, InsuranceAddress, InsuranceEmail, InsuranceStart, " +
 							   "InsuranceEnd, LastUpdated " +
 							   "FROM Emergency_tab WHERE DiverId=" + this.ID;
+			OleDbDataReader rdr = null;
 
 			// create the db connection
 			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
@@ -218,11 +229,11 @@ namespace Selmerix.DiveAssistant
 			{
 				conn.Open();
 				OleDbCommand command = new OleDbCommand(sqlString, conn);
-				OleDbDataReader rdr = command.ExecuteReader();
+				rdr = command.ExecuteReader();
 			
-				rdr.Read();
-
 				mDiverId = this.ID;
+				if (rdr.Read())
+				{
 				mBloodType = Connection.getString(rdr, 0);
 				mAllergies = Connection.getString(rdr, 1);
 				mCondition = Connection.getString(rdr, 2);
@@ -237,6 +248,7 @@ namespace Selmerix.DiveAssistant
 				mInsuranceStart = Connection.getDate(rdr, 11);
 				mInsuranceEnd = Connection.getDate(rdr, 12);
 				mLastUpdated = Connection.getDate(rdr, 13);
+				}
 				
 				rdr.Close();
 				conn.Close();
@@ -245,6 +257,12 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("ID:" + this.ID + " Exception:" + ex.Message, "Emergency", "loadEmergency");
 				System.Console.WriteLine("Error: {0}", ex.ToString());
+			}
+			finally
+			{
+				if (rdr != null)
+					rdr.Close();
+				conn.Close();
 			}
 		}
 
@@ -293,7 +311,7 @@ namespace Selmerix.DiveAssistant
 						        "InsuranceEmail='" + Connection.SQLFix(mInsuranceEmail) + "', " +
 						        "InsuranceStart='" + Connection.DateString(mInsuranceStart) + "', " +
 						        "InsuranceEnd='" + Connection.DateString(mInsuranceEnd) + "', " +
-						        "LastUpdated='" + System.DateTime.Now + "' " +
+						        "LastUpdated='" + Connection.DateString(System.DateTime.Now) + "' " +
 						        "WHERE DiverId=" + mDiverId;
 				}
 
@@ -310,6 +328,10 @@ namespace Selmerix.DiveAssistant
 
 				return false;
 			}
+			finally
+			{
+				conn.Close();
+			}
 
 			// Return success
 			return true;
@@ -317,7 +339,7 @@ namespace Selmerix.DiveAssistant
 
 		public bool SaveToXML(int diverId, XmlDocument xDoc, XmlNode xEmergenciesNode)
 		{
-			XmlElement xEmergency;
+			XmlElement xEmergency = null;
 			XmlElement xEmergencyEntry;
 
 			try
@@ -390,6 +412,8 @@ namespace Selmerix.DiveAssistant
 			catch(Exception ex)
 			{
 				Log.LogEntry("ID:" + this.ID + " Exception:" + ex.Message, "Emergency", "SaveToXML");
+				if (xEmergency != null && xEmergency.ParentNode == xEmergenciesNode)
+					xEmergenciesNode.RemoveChild(xEmergency);
 				return false;
 			}
 
