@@ -128,7 +128,8 @@ namespace Selmerix.DiveAssistant.ExportWizard
 				Diver d = formMain.DiverList.getDiver(i);
 				comboBoxDiver.Items.Add(d);
 			}
-			comboBoxDiver.SelectedIndex = 0;
+			if (comboBoxDiver.Items.Count > 0)
+				comboBoxDiver.SelectedIndex = 0;
 		}
 
 		private void ResetCheckBoxes(System.Windows.Forms.Control parent)
