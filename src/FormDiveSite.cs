@@ -260,7 +260,12 @@ namespace Selmerix.DiveAssistant
     private void buttonOK_Click(object sender, System.EventArgs e)
     {
       // Saves first, then refreshes every open FormDiveSites list and dive entry site list so
-      // the change shows there.
+      // the change shows there. A site is saved only with its location chosen.
+      if (comboBoxLocation.SelectedItem == null)
+      {
+        MessageBox.Show("Please choose the dive site's location.", "Dive Site");
+        return;
+      }
       this.SaveDiveSite();
       FormDiveSites form = null;
       foreach (Form aform in this.MdiParent.MdiChildren)
@@ -298,13 +303,21 @@ namespace Selmerix.DiveAssistant
 
     private void FormDiveSite_Closing(object sender, System.ComponentModel.CancelEventArgs e)
     {
-      // Only closes not started by OK or Cancel prompt; No discards the edits, and the close is
-      // never cancelled.
+      // Only closes not started by OK or Cancel prompt; No discards the edits, and Yes with no
+      // location chosen cancels the close.
       if (!buttonExit)
       {
         DialogResult result = MessageBox.Show("Do you want to save the Dive Site?","Save Location", MessageBoxButtons.YesNo, MessageBoxIcon.None,  MessageBoxDefaultButton.Button1);
         if (result == DialogResult.Yes)
-          this.SaveDiveSite();
+        {
+          if (comboBoxLocation.SelectedItem == null)
+          {
+            MessageBox.Show("Please choose the dive site's location.", "Dive Site");
+            e.Cancel = true;
+          }
+          else
+            this.SaveDiveSite();
+        }
       }
     }
 
