@@ -337,12 +337,12 @@ namespace Selmerix.DiveAssistant
 				int i = listDiveSites.SelectedIndices[0];
 				DiveSite diveSite = (DiveSite) listDiveSites.SelectedItems[0].Tag;
 				FormDiveSite diveSiteForm	= null;
-				// An open editor is matched by its window title, "Dive Site - " plus the site
-				// name, so the match is by name rather than by ID.
+				// An open editor is matched by the DiveSite held in its Tag, so the match is by
+				// site rather than by name.
 				foreach (Form f in this.MdiParent.MdiChildren)
 				{
 					if (f is FormDiveSite)
-						if (f.Text == "Dive Site - " + diveSite.Name)
+						if (f.Tag == diveSite)
 						{
 							diveSiteForm = (FormDiveSite) f;
 							break;
@@ -356,6 +356,7 @@ namespace Selmerix.DiveAssistant
 				else
 				{
 					diveSiteForm = new FormDiveSite(diveSite);
+					diveSiteForm.Tag = diveSite;
 					diveSiteForm.MdiParent = this.MdiParent;
 					diveSiteForm.Show();
 				}
