@@ -72,11 +72,11 @@ namespace Selmerix.DiveAssistant
     protected override void doLoad()
 		{
 			// Get the data for this GPS coordinate
-			string sql = "SELECT Latitude, Longitude, Comment, GPSTime, LastUpdated FROM GPS_tab WHERE Id=" + ID;
+			string sql = "SELECT DiveId, Latitude, Longitude, Comment, GPSTime, LastUpdated FROM GPS_tab WHERE Id=" + ID;
+			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
 
 			try
 			{
-				OleDbConnection conn = new OleDbConnection(Connection.logConnection);
 				conn.Open();
 
 				OleDbCommand myCommand = new OleDbCommand(sql,conn);
@@ -85,11 +85,12 @@ namespace Selmerix.DiveAssistant
 				// raised.
 				if (reader.Read())
 				{
-          mLatitude = Connection.getString(reader,0);
-          mLongitude = Connection.getString(reader,1);
-          mComment = Connection.getString(reader,2);
-					mTime = Connection.getDate(reader,3);
-          mLastUpdated = Connection.getDate(reader, 4);
+          mDiveId = Connection.getInt(reader,0);
+          mLatitude = Connection.getString(reader,1);
+          mLongitude = Connection.getString(reader,2);
+          mComment = Connection.getString(reader,3);
+					mTime = Connection.getDate(reader,4);
+          mLastUpdated = Connection.getDate(reader, 5);
 
 					reader.Close();
 					conn.Close();
@@ -100,6 +101,10 @@ namespace Selmerix.DiveAssistant
 				// A failure is only logged and the caller gets no signal; any fields assigned
 				// before the failure keep their new values.
 				Log.LogEntry("ID:" + ID + " Exception:" + ex.Message, "GPSCoordinate", "doLoad");
+			}
+			finally
+			{
+				conn.Close();
 			}
 
 		}
@@ -210,6 +215,7 @@ namespace Selmerix.DiveAssistant
       }
       catch (Exception ex)
       {
+        conn.Close();
         Log.LogEntry("ID:" + ID + " Exception:" + ex.Message, "GPSCoordinate", "SaveToDatabase");
         Console.WriteLine("Error: {0}", ex.ToString());
         return false;
