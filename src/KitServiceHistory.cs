@@ -53,9 +53,10 @@ namespace Selmerix.DiveAssistant
         public static void LoadMaxId()
         {
             String sql = "SELECT Max(ServiceId) FROM DiveKitServiceHistory_tab";
+            OleDbConnection conn = null;
             try
             {
-                OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+                conn = new OleDbConnection(Connection.logConnection);
                 conn.Open();
 
                 OleDbCommand myCommand = new OleDbCommand(sql, conn);
@@ -72,6 +73,7 @@ namespace Selmerix.DiveAssistant
             catch (Exception ex)
             {
                 // On failure maxId keeps whatever value it had before.
+                if (conn != null) conn.Close();
                 Log.LogEntry(ex.Message, "KitServiceHistories", "LoadMaxId");
             }
         }
@@ -111,7 +113,7 @@ namespace Selmerix.DiveAssistant
             int i, iPocketPC;
             string sql;
 
-            OleDbConnection conn;
+            OleDbConnection conn = null;
             OleDbCommand myCommand;
             OleDbDataReader reader;
             KitServiceHistory dh = null;
@@ -178,6 +180,7 @@ namespace Selmerix.DiveAssistant
             }
             catch (Exception ex)
             {
+                if (conn != null) conn.Close();
                 Log.LogEntry(ex.Message, "KitServiceHistories", "LoadMaxId");
                 Console.WriteLine("Error: {0}", ex.ToString());
             }
@@ -248,13 +251,14 @@ namespace Selmerix.DiveAssistant
         protected override void doLoad()
         {
             // Get the data for this service record
+            OleDbConnection conn = null;
             try
             {
                 // KitId is not selected, so it keeps the value given to the constructor; ordinals
                 // 0 to 3 follow this column list.
                 string sql = "SELECT ServiceDate, Servicer, ServiceDetails, LastUpdated FROM DiveKitServiceHistory_tab WHERE ServiceId=" + ID;
 
-                OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+                conn = new OleDbConnection(Connection.logConnection);
                 conn.Open();
 
                 OleDbCommand myCommand = new OleDbCommand(sql, conn);
@@ -273,12 +277,13 @@ namespace Selmerix.DiveAssistant
             }
             catch (Exception ex)
             {
+                if (conn != null) conn.Close();
                 Log.LogEntry("ServiceID:" + ID + " Exception:" + ex.Message, "KitServiceHistort", "doLoad");
             }
         }
         protected override void doSave()
         {
-            // Neither branch reports failure; errors appear only in the log and on the console.
+            // Either branch logs a failure and passes the exception on to the caller.
             if (isNewObject)
             {
                 InsertKitServiceHistory();
@@ -290,6 +295,7 @@ namespace Selmerix.DiveAssistant
         }
         void InsertKitServiceHistory()
         {
+            OleDbConnection conn = null;
             try
             {
                 // Values fill the table's columns in order: ServiceId, kit id, service date,
@@ -299,7 +305,7 @@ namespace Selmerix.DiveAssistant
                     ID + ", " + mKitId + ", '" + Connection.DateString(dServiceDate) + "', '" + Connection.SQLFix(mServicer) + "', '" +
                     Connection.SQLFix(mServiceDetails) + "', '" + Connection.DateString(LastUpdated) + "')";
 
-                OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+                conn = new OleDbConnection(Connection.logConnection);
                 conn.Open();
                 OleDbCommand myCommand = new OleDbCommand(sql, conn);
                 myCommand.ExecuteNonQuery();
@@ -307,8 +313,10 @@ namespace Selmerix.DiveAssistant
             }
             catch (Exception ex)
             {
+                if (conn != null) conn.Close();
                 Log.LogEntry("ServiceID:" + ID + " Exception:" + ex.Message, "KitServiceHistort", "InsertKitServiceHistory");
                 Console.WriteLine("Error: {0}", ex.ToString());
+                throw;
             }
         }
 
@@ -324,9 +332,10 @@ namespace Selmerix.DiveAssistant
             sql += "LastUpdated='" + Connection.DateString(mLastUpdated) + "' ";
             sql += "WHERE serviceId=" + ID;
 
+            OleDbConnection conn = null;
             try
             {
-                OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+                conn = new OleDbConnection(Connection.logConnection);
                 conn.Open();
                 OleDbCommand myCommand = new OleDbCommand(sql, conn);
                 myCommand.ExecuteNonQuery();
@@ -334,8 +343,10 @@ namespace Selmerix.DiveAssistant
             }
             catch (Exception ex)
             {
+                if (conn != null) conn.Close();
                 Log.LogEntry("ServiceID:" + ID + " Exception:" + ex.Message, "KitServiceHistort", "doLoad");
                 Console.WriteLine("Error: {0}", ex.ToString());
+                throw;
             }
 
         }
@@ -376,6 +387,7 @@ namespace Selmerix.DiveAssistant
             }
             catch (Exception ex)
             {
+                conn.Close();
                 Console.WriteLine("Error: {0}", ex.ToString());
                 return false;
             }
