@@ -96,9 +96,9 @@ namespace Selmerix.DiveAssistant
 			Clear();
 
 			// Database objects
-			OleDbConnection conn;
+			OleDbConnection conn = null;
 			OleDbCommand command;
-			OleDbDataReader reader;
+			OleDbDataReader reader = null;
 
 			// get the ids
 			string SQL = "SELECT " + IdColumnName + " FROM " + TableName;
@@ -143,6 +143,11 @@ namespace Selmerix.DiveAssistant
 				// On error the list keeps whatever rows were added before the failure, since it
 				// was cleared at the start.
 				Log.LogEntry(e.Message, "LoadableObjectList", "LoadList");
+			}
+			finally
+			{
+				if(reader != null) reader.Close();
+				if(conn != null) conn.Close();
 			}
 		}
 	}
