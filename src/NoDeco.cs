@@ -9,6 +9,7 @@
  */
 using System;
 using System.Xml;
+using System.Globalization;
 using System.Data.OleDb;
 
 namespace Selmerix.DiveAssistant
@@ -74,6 +75,10 @@ namespace Selmerix.DiveAssistant
                 Console.WriteLine("Error: {0}",
                     ex.ToString());
             }
+            finally
+            {
+                conn.Close();
+            }
         }
 
         private void SaveRows(int tableId)
@@ -105,6 +110,10 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry(errMsg, "NoDecoTable", "SaveRows");
                 Console.WriteLine("Error: {0}",
                     ex.ToString());
+            }
+            finally
+            {
+                conn.Close();
             }
         }
 
@@ -144,6 +153,10 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry(errMsg, "NoDecoTable", "SateItems");
                 Console.WriteLine("Error: {0}",
                     ex.ToString());
+            }
+            finally
+            {
+                conn.Close();
             }
         }
 
@@ -228,14 +241,14 @@ namespace Selmerix.DiveAssistant
             {
                 nod = new nodeco();
                 xmlChild = (XmlNode)xmlEntry.SelectSingleNode("row");
-                // Int32.Parse and Double.Parse follow the current culture, so "12.5" throws
-                // FormatException where the decimal separator is a comma. Boolean.Parse accepts
-                // only true or false in any letter case, not 1 or 0.
-                nod.Row = Int32.Parse(xmlChild.InnerText);
+                // Int32.Parse and Double.Parse use the invariant culture, so "12.5" is read the
+                // same on every system. Boolean.Parse accepts only true or false in any letter
+                // case, not 1 or 0.
+                nod.Row = Int32.Parse(xmlChild.InnerText, CultureInfo.InvariantCulture);
                 xmlChild = (XmlNode)xmlEntry.SelectSingleNode("column");
-                nod.Column = Int32.Parse(xmlChild.InnerText);
+                nod.Column = Int32.Parse(xmlChild.InnerText, CultureInfo.InvariantCulture);
                 xmlChild = (XmlNode)xmlEntry.SelectSingleNode("depth");
-                nod.Depth = Double.Parse(xmlChild.InnerText);
+                nod.Depth = Double.Parse(xmlChild.InnerText, CultureInfo.InvariantCulture);
                 xmlChild = (XmlNode)xmlEntry.SelectSingleNode("pressure_group");
                 nod.PressureGroup = xmlChild.InnerText;
                 xmlChild = (XmlNode)xmlEntry.SelectSingleNode("time");
