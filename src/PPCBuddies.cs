@@ -47,6 +47,7 @@ namespace Selmerix.DiveAssistant
 			string Oid;
 
 			OleDbConnection myconn = new OleDbConnection(Connection.ppcConnection);
+			OleDbDataReader reader = null;
 			try
 			{
 				myconn.Open();
@@ -54,7 +55,7 @@ namespace Selmerix.DiveAssistant
 				string sqlString = "SELECT UserName, FirstName, LastName, Type, Buddy, Oid FROM BuddyList_tab";
 				OleDbCommand cmd = new OleDbCommand(sqlString, myconn);
 	            
-				OleDbDataReader reader = cmd.ExecuteReader(); 
+				reader = cmd.ExecuteReader(); 
 				while(reader.Read()) 
 				{
 					username = reader.GetString(0);
@@ -85,6 +86,12 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:"+e.Message, "PPCBuddies", "loadBuddies");
 				Console.WriteLine("Error: {0}", e.ToString());					
+			}
+			finally
+			{
+				if (reader != null)
+					reader.Close();
+				myconn.Close();
 			}
 		}
 		/// <summary>
@@ -122,6 +129,11 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry("Exception:"+e.Message, "PPCBuddies", "deleteBuddy");
 				Console.WriteLine("Error: {0}", e.ToString());				
 			}
+			finally
+			{
+				if (myconn != null)
+					myconn.Close();
+			}
 
 		}
 		/// <summary>
@@ -155,14 +167,20 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry("Exception:"+e.Message, "PPCBuddies", "AddBuddy");
 				Console.WriteLine("Error: {0}", e.ToString());				
 			}
+			finally
+			{
+				if (myconn != null)
+					myconn.Close();
+			}
 			return;
 		}
 		public void editBuddy(Buddy aBuddy)
 		{
 			string sqlString = "";
+			OleDbConnection conn = null;
 			try
 			{
-				OleDbConnection conn = new OleDbConnection(Connection.logConnection);    
+				conn = new OleDbConnection(Connection.logConnection);    
 				conn.Open();
 				OleDbCommand cmd = new OleDbCommand(sqlString, conn);  
 				cmd.ExecuteNonQuery(); 
@@ -173,7 +191,12 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:"+err.Message, "PPCBuddies", "editBuddy");
 				Console.WriteLine("Error: {0}", err.ToString());					
-			}			 
+			}
+			finally
+			{
+				if (conn != null)
+					conn.Close();
+			}
 		}
 	}
 }
