@@ -8,6 +8,7 @@
  */
 using System;
 using System.Data.OleDb;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -37,12 +38,14 @@ namespace Selmerix.DiveAssistant
         public static void LoadMaxId()
         {
             string sql = "SELECT Max(Id) FROM DiveProfile_tab";
+            OleDbConnection cn = null;
+            OleDbDataReader dr = null;
             try
             {
-                OleDbConnection cn = new OleDbConnection(Connection.logConnection);
+                cn = new OleDbConnection(Connection.logConnection);
                 cn.Open();
                 OleDbCommand cmd = new OleDbCommand(sql, cn);
-                OleDbDataReader dr = cmd.ExecuteReader();
+                dr = cmd.ExecuteReader();
                 dr.Read();
                 // Stores the maximum itself, not one past it, because getNextId increments before
                 // returning; an empty table gives 0.
@@ -54,6 +57,11 @@ namespace Selmerix.DiveAssistant
             catch (Exception ex)
             {
                 Log.LogEntry(("Exception:" + ex.Message), "Profile", "LoadMaxId");
+            }
+            finally
+            {
+                if (dr != null) dr.Close();
+                if (cn != null) cn.Close();
             }
         }
 
@@ -120,10 +128,11 @@ namespace Selmerix.DiveAssistant
         /// </summary>
         public void ClearProfile()
         {
+            OleDbConnection cn = null;
             try
             {
                 string sql = "DELETE FROM DiveProfile_tab WHERE DiveId=" + mDiveID;
-                OleDbConnection cn = new OleDbConnection(Connection.logConnection);
+                cn = new OleDbConnection(Connection.logConnection);
                 cn.Open();
 
                 OleDbCommand cmd = new OleDbCommand(sql, cn);
@@ -133,11 +142,15 @@ namespace Selmerix.DiveAssistant
             {
                 Log.LogEntry(("ID:" + ID + " Exception:" + ex.Message), "Profile", "DeleteProfile");
             }
+            finally
+            {
+                if (cn != null) cn.Close();
+            }
         }
 
         /// <summary>
-        /// Removes the first point with this id from the list, deletes its row, then handles sync
-        /// bookkeeping. The row delete runs even when the point was not in the list.
+        /// Deletes the point's row, removes the first point with this id from the list, then handles
+        /// sync bookkeeping. The row delete runs even when the point was not in the list.
         /// </summary>
         public void DeleteDiveProfile(int stopId)
         {
@@ -146,25 +159,26 @@ namespace Selmerix.DiveAssistant
 
             ProfilePoint profile = null;
             bool found = false;
-            for (i = 0; !found && i < this.Count; i++)
-            {
-                profile = getProfilePoint(i);
-                if (profile.ID == stopId)
-                {
-                    Remove(profile);
-                    profile = null;
-                    found = true;
-                }
-            }
-
+            OleDbConnection cn = null;
             try
             {
                 sql = "DELETE FROM DiveProfile_tab WHERE Id=" + stopId;
-                OleDbConnection cn = new OleDbConnection(Connection.logConnection);
+                cn = new OleDbConnection(Connection.logConnection);
                 cn.Open();
 
                 OleDbCommand cmd = new OleDbCommand(sql, cn);
                 cmd.ExecuteNonQuery();
+
+                for (i = 0; !found && i < this.Count; i++)
+                {
+                    profile = getProfilePoint(i);
+                    if (profile.ID == stopId)
+                    {
+                        Remove(profile);
+                        profile = null;
+                        found = true;
+                    }
+                }
 
                 //check if have synced with pocket pc
                 sql = "SELECT COUNT(PocketPC) FROM SynchronizeDiveProfile_tab WHERE Desktop=" + stopId;
@@ -198,6 +212,10 @@ namespace Selmerix.DiveAssistant
             {
                 Log.LogEntry(("ID:" + ID + " Exception:" + ex.Message), "Profile", "DeleteDiveProfile");
                 Console.WriteLine("Error: {0}", ex.ToString());
+            }
+            finally
+            {
+                if (cn != null) cn.Close();
             }
         }
 
@@ -242,6 +260,7 @@ namespace Selmerix.DiveAssistant
         public void ImportProfile(Profile profile)
         {
             this.ClearProfile();
+            this.Clear();
 
             for (int i = 0; i < profile.Count; i++)
             {
@@ -350,9 +369,9 @@ namespace Selmerix.DiveAssistant
         #region Selects
         protected override void doLoad()
         {
-            OleDbConnection cn;
+            OleDbConnection cn = null;
             OleDbCommand cmd;
-            OleDbDataReader dr;
+            OleDbDataReader dr = null;
 
             string sql = "SELECT Depth, Time, LastUpdated FROM DiveProfile_tab WHERE Id=" + ID;
 
@@ -379,6 +398,11 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry(("ID:" + ID + " Exception:" + ex.Message), "ProfilePoint", "doLoad");
                 string excep = ex.ToString();
             }
+            finally
+            {
+                if (dr != null) dr.Close();
+                if (cn != null) cn.Close();
+            }
         }
         #endregion // Selects
 
@@ -397,13 +421,13 @@ namespace Selmerix.DiveAssistant
 
         private void InsertProfilePoint()
         {
+            OleDbConnection cn = new OleDbConnection(Connection.logConnection);
             try
             {
                 // VALUES names no columns, so values go in by position: Id, DiveId, Depth, Time,
                 // LastUpdated. LastUpdated is read through its property, which calls EnsureLoaded.
-                string sql = "INSERT INTO DiveProfile_tab VALUES(" + ID + ", " + diveId + ", " + m_Depth + ", "
+                string sql = "INSERT INTO DiveProfile_tab VALUES(" + ID + ", " + diveId + ", " + m_Depth.ToString(CultureInfo.InvariantCulture) + ", "
                     + m_Time + ", '" + Connection.DateString(this.LastUpdated) + "')";
-                OleDbConnection cn = new OleDbConnection(Connection.logConnection);
                 cn.Open();
                 OleDbCommand cmd = new OleDbCommand(sql, cn);
                 cmd.ExecuteNonQuery();
@@ -414,21 +438,25 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry(("ID:" + ID + " Exception:" + ex.Message), "ProfilePoint", "InsertProfilePoint");
                 Console.WriteLine("Error: {0}", ex.ToString());
             }
+            finally
+            {
+                cn.Close();
+            }
         }
 
         private void UpdateProfilePoint()
         {
-            // Sets depth, time and LastUpdated on the row with this Id; DiveId is not in the SET
-            // list.
+            // Sets dive id, depth, time and LastUpdated on the row with this Id.
             string sql = "UPDATE DiveProfile_tab SET ";
-            sql = sql + " DiveProfile_tab.Depth=" + m_Depth;
+            sql = sql + " DiveProfile_tab.Depth=" + m_Depth.ToString(CultureInfo.InvariantCulture);
+            sql = sql + ", DiveProfile_tab.DiveId=" + diveId;
             sql = sql + ", DiveProfile_tab.Time=" + m_Time;
             sql = sql + ", DiveProfile_tab.LastUpdated='" + Connection.DateString(LastUpdated) + "'";
             sql = sql + " WHERE Id=" + ID;
 
+            OleDbConnection cn = new OleDbConnection(Connection.logConnection);
             try
             {
-                OleDbConnection cn = new OleDbConnection(Connection.logConnection);
                 cn.Open();
                 OleDbCommand cmd = new OleDbCommand(sql, cn);
                 cmd.ExecuteNonQuery();
@@ -438,6 +466,11 @@ namespace Selmerix.DiveAssistant
             {
                 Log.LogEntry(("ID:" + ID + " Exception:" + ex.Message), "ProfilePoint", "UpdateProfilePoint");
                 Console.WriteLine("Error: {0}", ex.ToString());
+                throw;
+            }
+            finally
+            {
+                cn.Close();
             }
         }
 
@@ -460,10 +493,10 @@ namespace Selmerix.DiveAssistant
                 cn.Open();
                 if (isNew)
                     sql = "INSERT INTO DiveProfile_tab VALUES(" + ID + ", " + diveId + ", "
-                        + m_Depth + ", " + this.m_Time + ", '" + Connection.DateString(DateTime.Now) 
+                        + m_Depth.ToString(CultureInfo.InvariantCulture) + ", " + this.m_Time + ", '" + Connection.DateString(DateTime.Now) 
                         + "')";
                 else
-                    sql = "UPDATE DiveProfile_tab dp SET dp.Depth=" + this.m_Depth
+                    sql = "UPDATE DiveProfile_tab dp SET dp.Depth=" + this.m_Depth.ToString(CultureInfo.InvariantCulture)
                         + ", dp.Time=" + this.m_Time + ", dp.LastUpdated='"
                         + Connection.DateString(LastUpdated)
                         + "' WHERE Id=" + this.ID;
@@ -479,6 +512,10 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry(("ID:" + ID + " Exception:" + ex.Message), "ProfilePoint", "SaveToDatabase");
                 Console.WriteLine("Error: {0}", ex.ToString());
                 return false;
+            }
+            finally
+            {
+                cn.Close();
             }
             return true;
         }
