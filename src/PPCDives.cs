@@ -193,6 +193,10 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry(("Exception:" + ex.Message), "PPCDives", "LoadDives");
                 Console.WriteLine("Error: {0}", ex.ToString());
             }
+            finally
+            {
+                cn.Close();
+            }
         }
 
         /// <summary>
@@ -257,6 +261,10 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry(("Exception:" + ex.Message), "PPCDives", "LoadDecoStops");
                 Console.WriteLine("Error: {0}", ex.ToString());
             }
+            finally
+            {
+                cn.Close();
+            }
         }
 
         /// <summary>
@@ -317,6 +325,10 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry(("Exception:" + ex.Message), "PPCDives", "LoadGasMixes");
                 Console.WriteLine("Error: {0}", ex.ToString());
             }
+            finally
+            {
+                cn.Close();
+            }
         }
         #endregion // Accessors
 
@@ -369,6 +381,10 @@ namespace Selmerix.DiveAssistant
             {
                 Log.LogEntry(("Dive:" + aDive.DiveId + " Exception:" + ex.Message), "PPCDives", "DeleteDive");
                 Console.WriteLine("Error: {0}", ex.ToString());
+            }
+            finally
+            {
+                if (cn != null) cn.Close();
             }
         }
         #endregion // Delete Methods
