@@ -75,6 +75,8 @@ namespace Selmerix.DiveAssistant {
 				string errMsg = "PhotoID:" + this.ID + " Exception:" + ex.Message;
 				Log.LogEntry( errMsg, "Photo", "doLoad" );
 				string err= ex.ToString();
+			} finally {
+				rConn.Close();
 			}
 		}
 
@@ -105,6 +107,9 @@ namespace Selmerix.DiveAssistant {
 				Log.LogEntry( errMsg, "Photo", "InsertPhoto" );
 				Console.WriteLine("Error: {0}",
 					ex.ToString());
+				throw;
+			} finally {
+				if ( rConn != null ) rConn.Close();
 			}
 		}
 
@@ -132,6 +137,8 @@ namespace Selmerix.DiveAssistant {
 				Log.LogEntry( errMsg, "Photo", "UpdatePhoto" );
 				Console.WriteLine("Error: {0}",
 					ex.ToString());
+			} finally {
+				if ( rConn != null ) rConn.Close();
 			}
 		}
 	}
