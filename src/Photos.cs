@@ -52,12 +52,14 @@ namespace Selmerix.DiveAssistant
 		public static void LoadMaxId()
 		{
 			string sqlString = "SELECT Max(id) FROM DivePhotos_tab";
+			OleDbConnection conn = null;
+			OleDbDataReader reader = null;
 			try
 			{
-				OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+				conn = new OleDbConnection(Connection.logConnection);
 				conn.Open();
 				OleDbCommand cmd = new OleDbCommand(sqlString, conn);
-				OleDbDataReader reader = cmd.ExecuteReader();
+				reader = cmd.ExecuteReader();
 				reader.Read();
 				if (reader.IsDBNull(0))
 					maxId = 0;
@@ -69,6 +71,13 @@ namespace Selmerix.DiveAssistant
 			catch (Exception ex)
 			{
 				Log.LogEntry("Exception:"+ex.Message, "Photos", "LoadMaxId");
+			}
+			finally
+			{
+				if (reader != null)
+					reader.Close();
+				if (conn != null)
+					conn.Close();
 			}
 		}
 
@@ -92,18 +101,7 @@ namespace Selmerix.DiveAssistant
 			string sqlString;
 			Photo aPhoto = null;
 			bool found = false;
-			//remove from the picture list first
-			for(i=0; ((!found) && (i < Count)); i++)
-			{
-				aPhoto = getPhoto(i);
-				if (aPhoto.ID==photoId)
-				{					
-					Remove(aPhoto);
-					aPhoto = null;
-					found = true;
-				}
-			}
-			//remove from the database
+			//remove from the database first
 			OleDbConnection myconn = new OleDbConnection(Connection.logConnection);
 			try
 			{
@@ -118,6 +116,22 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("PhototID:" + photoId + " Exception:" + e.Message, "Photos", "DeletePhoto");
 				Console.WriteLine("Error: {0}", e.ToString());
+				return;
+			}
+			finally
+			{
+				myconn.Close();
+			}
+			//then remove from the picture list
+			for(i=0; ((!found) && (i < Count)); i++)
+			{
+				aPhoto = getPhoto(i);
+				if (aPhoto.ID==photoId)
+				{					
+					Remove(aPhoto);
+					aPhoto = null;
+					found = true;
+				}
 			}
 		}
 
