@@ -40,6 +40,7 @@ namespace Selmerix.DiveAssistant
 		protected override void doLoad()
 		{
 			string	cmd	= "SELECT Organisation, Qualification, QualifyingDate, QualificationNo, Instructor, DiveCentre, Comments, Expires, ExpiryDate, LastUpdated FROM DiverQualification_tab WHERE QualificationId="+ this.ID + " ORDER BY QualifyingDate";
+			mQualificationId = this.ID;
 
 			OleDbConnection oCn = new OleDbConnection(Connection.logConnection);
 			try
@@ -48,17 +49,19 @@ namespace Selmerix.DiveAssistant
 				OleDbCommand oCmd = new OleDbCommand(cmd, oCn);
 				OleDbDataReader r = oCmd.ExecuteReader();
 
-				r.Read();
-				mOrganisation = Connection.getString(r, 0);
-				mQualification = Connection.getString(r, 1);
-				dQualificationDate = Connection.getDate(r, 2);
-				mQualificationNo = Connection.getString(r, 3);
-				mInstructor = Connection.getString(r, 4);
-				m_DiveCentre = Connection.getString(r, 5);
-				m_Comments = Connection.getString(r, 6);
-				m_Expires = Connection.getBool(r, 7);
-				m_ExpiryDate = Connection.getDate(r, 8);
-				mLastUpdated = Connection.getDate(r, 9);
+				if (r.Read())
+				{
+					mOrganisation = Connection.getString(r, 0);
+					mQualification = Connection.getString(r, 1);
+					dQualificationDate = Connection.getDate(r, 2);
+					mQualificationNo = Connection.getString(r, 3);
+					mInstructor = Connection.getString(r, 4);
+					m_DiveCentre = Connection.getString(r, 5);
+					m_Comments = Connection.getString(r, 6);
+					m_Expires = Connection.getBool(r, 7);
+					m_ExpiryDate = Connection.getDate(r, 8);
+					mLastUpdated = Connection.getDate(r, 9);
+				}
 
 				r.Close();
 				oCn.Close();
@@ -66,6 +69,10 @@ namespace Selmerix.DiveAssistant
 			catch(Exception ex)
 			{
 				Log.LogEntry("ID:" + ID + " Exception:" + ex.Message , "Qualification", "doLoad");
+			}
+			finally
+			{
+				oCn.Close();
 			}
 		}
 		protected override void doSave()
@@ -99,6 +106,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("ID:" + ID + " Exception:" + e.Message , "Qualification", "InsertQualification");
 				Console.WriteLine("Error: {0}", e.ToString());
+				throw;
+			}
+			finally
+			{
+				oCn.Close();
 			}
 
 		}
@@ -126,6 +138,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("ID:" + ID + " Exception:" + e.Message , "Qualification", "UpdateQualification");
 				Console.WriteLine("Error: {0}", e.ToString());
+				throw;
+			}
+			finally
+			{
+				oCn.Close();
 			}
 		}
 
@@ -332,6 +349,10 @@ namespace Selmerix.DiveAssistant
 				Console.WriteLine("Error: {0}", e.ToString());
 				return (false);
 			}
+			finally
+			{
+				oCn.Close();
+			}
 
 			return (true);
 		}
@@ -346,8 +367,6 @@ namespace Selmerix.DiveAssistant
 			try
 			{
 				xNode = xDoc.CreateNode(XmlNodeType.Element, "diver_qualification", null);
-
-				xQualificationsNode.AppendChild(xNode);
 			
 				xChildNode = xDoc.CreateNode(XmlNodeType.Element, "qualificationId", null);
 				if (Id == -1)
@@ -411,6 +430,8 @@ namespace Selmerix.DiveAssistant
 				xChildNode.InnerText = Connection.DateString(mLastUpdated);
 
 				xNode.AppendChild(xChildNode);
+
+				xQualificationsNode.AppendChild(xNode);
 			}
 			catch(Exception e)
 			{
