@@ -86,6 +86,7 @@ namespace Selmerix.DiveAssistant
 			int i;
 			string cmd;
 			Qualification q= null;
+			Qualification found = null;
 			bool OK = false;
 
 			// first find the item
@@ -95,7 +96,7 @@ namespace Selmerix.DiveAssistant
 				if (q.ID == qualificationId)
 				{
 					q = this.getQualification(i);
-					this.Remove(q);
+					found = q;
 					q = null;
 					OK = true;
 				}
@@ -104,7 +105,9 @@ namespace Selmerix.DiveAssistant
 			try
 			{
 				cmd	= "DELETE FROM DiverQualification_tab WHERE qualificationId=" + qualificationId;
-				Connection.RunStatement(cmd);
+				new OleDbCommand(cmd, Connection.getLogConnection()).ExecuteNonQuery();
+				if (found != null)
+					this.Remove(found);
 
 				// check for Pocket PC items
 				cmd	= "SELECT COUNT(PocketPC) FROM SynchronizeDiverQualifications_tab WHERE Desktop=" + qualificationId;
