@@ -287,6 +287,10 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry("Exception:" + ex.Message , "RepetitiveDiveTable", "SaveCOlumns");
 				Console.WriteLine("Error: {0}", ex.ToString());
 			}
+			finally
+			{
+				oCn.Close();
+			}
 		}
 		// save rows
 		private void SaveRows(int tableId)
@@ -318,6 +322,10 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + ex.Message , "RepetitiveDiveTable", "SaveRows");
 				Console.WriteLine("Error: {0}", ex.ToString());
+			}
+			finally
+			{
+				oCn.Close();
 			}
 		}
 		// save items
@@ -354,6 +362,10 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + ex.Message , "RepetitiveDiveTable", "SaveItems");
 				Console.WriteLine("Error: {0}", ex.ToString());
+			}
+			finally
+			{
+				oCn.Close();
 			}
 		}
 		// Cleanup - resets objects
