@@ -121,6 +121,10 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry("Exception:" + e.Message, "ServiceHistory", "SaveToDatabase");
                 Console.WriteLine("Error: {0}", e.ToString());
             }
+            finally
+            {
+                conn.Close();
+            }
 
         }
 
@@ -160,14 +164,13 @@ namespace Selmerix.DiveAssistant
 
                 // Create <Servicer> node in <kit_service>
                 xFields = xDoc.CreateNode(XmlNodeType.Element, "Servicer", null);
-                // A null mServicer or mServiceDetails makes ToString throw; the catch below logs
-                // it, and the element keeps only the fields appended so far.
-                xFields.InnerText = this.mServicer.ToString();
+                // A null mServicer or mServiceDetails is exported as an empty element.
+                xFields.InnerText = this.mServicer ?? string.Empty;
                 xServiceHistory.AppendChild(xFields);
 
                 // Create <ServiceDetails> node in <kit_service>
                 xFields = xDoc.CreateNode(XmlNodeType.Element, "ServiceDetails", null);
-                xFields.InnerText = this.mServiceDetails.ToString();
+                xFields.InnerText = this.mServiceDetails ?? string.Empty;
                 xServiceHistory.AppendChild(xFields);
 
                 // Create <LastUpdated> node in <kit_service>
