@@ -40,15 +40,17 @@ namespace Selmerix.DiveAssistant
 
         protected override void doLoad()
         {
+            OleDbConnection conn = null;
+            OleDbDataReader r = null;
             try
             {
-                OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+                conn = new OleDbConnection(Connection.logConnection);
                 conn.Open();
                 // The reader below takes Signature and LastUpdated by ordinals 0 and 1, so the
                 // order of the SELECT list matters.
                 string sCmd = @"SELECT Signature, LastUpdated FROM DiveSignature_tab WHERE Id=" + ID;
                 OleDbCommand mycommand = new OleDbCommand(sCmd, conn);
-                OleDbDataReader r = mycommand.ExecuteReader();
+                r = mycommand.ExecuteReader();
                 // Only the first matching row is read; with no row the fields keep their current
                 // values, which are null and DateTime.MinValue on a new object.
                 if (r.Read())
@@ -68,6 +70,11 @@ namespace Selmerix.DiveAssistant
                 // before the load.
                 Log.LogEntry("ID:" + this.ID + " Exception:" + e.Message, "Signature", "doLoad");
                 string sError = e.ToString();
+            }
+            finally
+            {
+                if (r != null) r.Close();
+                if (conn != null) conn.Close();
             }
         }
 
@@ -123,6 +130,10 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry("ID:" + this.ID + " Exception:" + e.Message, "Signature", "InsertSignature");
                 Console.WriteLine("Error: {0}", e.ToString());
             }
+            finally
+            {
+                if (conn != null) conn.Close();
+            }
         }
 
         private void UpdateSignature()
@@ -151,6 +162,10 @@ namespace Selmerix.DiveAssistant
             {
                 Log.LogEntry("ID:" + this.ID + " Exception:" + e.Message, "Signature", "Updatesignature");
                 Console.WriteLine("Error: {0}", e.ToString());
+            }
+            finally
+            {
+                if (conn != null) conn.Close();
             }
         }
 
@@ -190,6 +205,10 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry("ID:" + this.ID + " Exception:" + e.Message, "Signature", "SaveToDatabase");
                 Console.WriteLine("Error: {0}", e.ToString());
                 return false;
+            }
+            finally
+            {
+                conn.Close();
             }
 
             return true;
