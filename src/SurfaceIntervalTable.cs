@@ -200,6 +200,7 @@ namespace Selmerix.DiveAssistant
             catch (Exception e)
             {
                 Log.LogEntry("Exception:" + e.Message, "SurfaceIntervalTable", "SaveColumns");
+                conn.Close();
                 Console.WriteLine("Error: {0}", e.ToString());
             }            
        }
@@ -233,6 +234,7 @@ namespace Selmerix.DiveAssistant
            catch (Exception e)
            {
                Log.LogEntry("Exception:" + e.Message, "SurfaceIntervalTable", "SaveRows");
+               conn.Close();
                Console.WriteLine("Error: {0}", e.ToString());
            }
        }
@@ -273,6 +275,7 @@ namespace Selmerix.DiveAssistant
            catch (Exception e)
            {
                Log.LogEntry("Exception:" + e.Message, "SurfaceIntervalTable", "SaveItmes");
+               conn.Close();
                Console.WriteLine("Error: {0}", e.ToString());
            }
        }
