@@ -78,7 +78,7 @@ namespace Selmerix.DiveAssistant
 
 		/// <summary>
 		/// Rebuilds syncDiveKitList from the table. If the query throws, the error is logged and
-		/// the list keeps whatever rows were read before the failure.
+		/// passed on to the caller.
 		/// </summary>
 		private void LoadDiveKitMap()
 		{
@@ -87,6 +87,7 @@ namespace Selmerix.DiveAssistant
 
 			//Building connection
 			OleDbConnection myConnection = new OleDbConnection(Connection.logConnection);
+			OleDbDataReader myReader = null;
 			try
 			{
 				int ppcId;
@@ -103,7 +104,7 @@ namespace Selmerix.DiveAssistant
 				OleDbCommand myCommand = new OleDbCommand(mySQL, myConnection);
 
 				//Declare datareader
-				OleDbDataReader myReader = myCommand.ExecuteReader();
+				myReader = myCommand.ExecuteReader();
 				//Loop through database results
 				while (myReader.Read())
 				{
@@ -129,9 +130,13 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + err.Message, "SyncDiveKit", "LoadDiveKitMap");
 				Console.WriteLine("Error: {0}", err.ToString() );
+				throw;
 			}
 			finally
 			{
+				if (myReader != null)
+					myReader.Close();
+				myConnection.Close();
 			}
 		}
 
@@ -295,6 +300,7 @@ namespace Selmerix.DiveAssistant
 		{
 			DiveKit dKit;
 			OleDbConnection myConnection = new OleDbConnection(Connection.logConnection);
+			OleDbDataReader myReader = null;
 			try
 			{
 				//Open connection
@@ -303,7 +309,7 @@ namespace Selmerix.DiveAssistant
 				//Get Max DiveKit Id
 				string mySQL = "SELECT MAX(Id) FROM DiveKit_tab";
 				OleDbCommand myCommand = new OleDbCommand(mySQL, myConnection);
-				OleDbDataReader myReader = myCommand.ExecuteReader();
+				myReader = myCommand.ExecuteReader();
 				myReader.Read();	
 
 				//set value
@@ -350,9 +356,13 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + err.Message, "SyncDiveKit", "LoadDesktopDiveKit");
 				Console.WriteLine("Error: {0}", err.ToString() );
+				throw;
 			}
 			finally
 			{
+				if (myReader != null)
+					myReader.Close();
+				myConnection.Close();
 			}
 		}
 
@@ -397,12 +407,14 @@ namespace Selmerix.DiveAssistant
 
 				//Save 
 				if (dKit.SaveToDatabase(true))
+				{
 					results.AddResult(true, ppcId, "PPCID:" + ppcId + " DesktopID:" + dKit.ID, "Kit", "Insert", "Download");
+
+					//Add sync entry
+					AddSyncEntry(ppcId, MaxDesktopKitId);
+				}
 				else
 					results.AddResult(false, ppcId, "PPCID:" + ppcId + " DesktopID:" + dKit.ID, "Kit", "Insert", "Download");
-
-				//Add sync entry
-				AddSyncEntry(ppcId, MaxDesktopKitId);
 			}
 
 			////////////////////
@@ -497,7 +509,7 @@ namespace Selmerix.DiveAssistant
 				else
 				{
 					//Replace values
-					desktopKit.DiverID = diverId;
+					desktopKit.DiverID = diverSync.GetPocketPCId(desktopKit.DiverID);
 
 					//Save
 					if (desktopKit.SaveToXML(tempId, xDoc, xUpdate))
@@ -591,9 +603,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + err.Message, "SyncDiveKit", "AddSyncEntry");
 				Console.WriteLine("Error: {0}", err.ToString() );
+				throw;
 			}
 			finally
 			{
+				myConnection.Close();
 			}
 		}
 
