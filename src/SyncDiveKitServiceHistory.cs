@@ -120,10 +120,11 @@ namespace Selmerix.DiveAssistant
 			}
 			catch(Exception anError)
 			{
-				// Errors are logged and not rethrown, leaving the list holding only the rows read
-				// before the failure.
+				// Errors are logged and rethrown, so sync does not go on with a partial map.
 				Log.LogEntry("Exception:" + anError.Message, "SyncDiveKitServiceHistory","LoadDiveKitHistoryMap");
 				Console.WriteLine("Error: {0}", anError.ToString());
+				aConnection.Close();
+				throw;
 			}
 		}
 
@@ -319,9 +320,11 @@ namespace Selmerix.DiveAssistant
 			}
 			catch(Exception anError)
 			{
-				// A failure is logged and not rethrown; the lists keep the rows read before it.
+				// A failure is logged and rethrown, so sync does not go on with partial lists.
 				Log.LogEntry("Exception:" + anError.Message,"SyncDiveKitServiceHistory","LoadDesktopDiveKitHistory");
 				Console.WriteLine("Error: {0}", anError.ToString());
+				aConnection.Close();
+				throw;
 			}
 		}
 		/// <summary>
@@ -358,6 +361,9 @@ namespace Selmerix.DiveAssistant
 					results.AddResult(true,ppcOldId,"PPCID:" + ppcOldId.ToString()
 						+ " DesktopID:" + kitHistory.ID.ToString(),
 						"KitHistory","Insert","Download");
+					// Pairs the old handheld number with the new desktop number once the save
+					// succeeded.
+					AddSyncEntry(ppcOldId,MaxDesktopHistoryId);
 				}
 				else
 				{
@@ -365,9 +371,6 @@ namespace Selmerix.DiveAssistant
 						+ " DesktopID:" + kitHistory.ID.ToString(),
 						"KitHistory","Insert","Download");
 				}
-				// Pairs the old handheld number with the new desktop number, whatever the save
-				// returned.
-				AddSyncEntry(ppcOldId,MaxDesktopHistoryId);
 			}
 
 			
@@ -469,7 +472,7 @@ namespace Selmerix.DiveAssistant
 				else
 				{
 					// desktop update is latest, send to ppc
-					updatedDesktop.KitId = ppcTxnKitId;
+					updatedDesktop.KitId = serviceSync.GetPocketPCId(updatedDesktop.KitId);
 					if (updatedDesktop.SaveToXML(ppcTxnId,xDoc,detailNode) == true)
 					{
 						results.AddResult(true,desktopId,"PPCID:" + ppcTxnId.ToString()
@@ -572,6 +575,7 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + anError.Message,"SyncDiveKitServiceHistory","AddSyncEntry");
 				Console.WriteLine("Error: {0}", anError.ToString());
+				aConnection.Close();
 			}
 		}
 
