@@ -98,6 +98,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + anError.Message, "SyncDiveOrganisations","LoadOrganisationsMap");
 				Console.WriteLine("Error: {0}", anError.ToString());
+				throw;
+			}
+			finally
+			{
+				aConnection.Close();
 			}
 		}
 
@@ -189,17 +194,17 @@ namespace Selmerix.DiveAssistant
 
 		/// <summary>
 		/// Reads MAX(org_id), then organisations with LastUpdated strictly after syncDate,
-		/// splitting them by whether their desktop number is mapped. Failures are logged and not
+		/// splitting them by whether their desktop number is mapped. Failures are logged and
 		/// rethrown.
 		/// </summary>
 		private void LoadDesktopOrganisations(DateTime syncDate)
 		{
+			OleDbConnection aConnection = new OleDbConnection(Connection.logConnection);
 			try
 			{
 				DiveOrganisation Organisation;
 				string SQLString;
 			
-				OleDbConnection aConnection = new OleDbConnection(Connection.logConnection);
 				aConnection.Open();
 
 				SQLString = "SELECT MAX(org_id) FROM DiveOrganisations_tab";
@@ -239,6 +244,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + anError.Message,"SyncDiveOrganisations","LoadDesktopOrganisations");
 				Console.WriteLine("Error: {0}", anError.ToString());
+				throw;
+			}
+			finally
+			{
+				aConnection.Close();
 			}
 
 		}
@@ -434,6 +444,10 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry("Exception:" + anError.Message,"SyncDiveOrganisations","AddSyncEntry");
 				Console.WriteLine("Error: {0}", anError.ToString());
 			}
+			finally
+			{
+				aConnection.Close();
+			}
 		}
 
 		/// <summary>
@@ -472,6 +486,10 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + anError.Message, "SyncDiveOrganisations","LoadDiversMap");
 				Console.WriteLine("Error: {0}", anError.ToString());
+			}
+			finally
+			{
+				aConnection.Close();
 			}
 		}
 
