@@ -57,7 +57,7 @@ namespace Selmerix.DiveAssistant
 		/// <summary>
 		/// Appends every row of SynchronizeDiveQualifications_tab to syncQualificationsList, taking
 		/// the desktop id from column 0 and the handheld id from column 1. Exceptions are logged
-		/// and swallowed, leaving the list as far as it got.
+		/// and rethrown.
 		/// </summary>
 		private void LoadQualificationsMap()
 		{
@@ -87,6 +87,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + ex.Message, "SyncDiveQualification", "LoadQualificationsMap");
 				Console.WriteLine("Error: {0}", ex.ToString());
+				throw;
+			}
+			finally
+			{
+				syncConn.Close();
 			}
 		}
 
@@ -166,7 +171,7 @@ namespace Selmerix.DiveAssistant
 		/// <summary>
 		/// Reads the highest desktop qualification id, then every qualification with LastUpdated
 		/// strictly after syncDate, splitting them by whether the desktop id is mapped. Errors are
-		/// logged and swallowed.
+		/// logged and rethrown.
 		/// </summary>
 		private void LoadDesktopQualifications(DateTime syncDate)
 		{
@@ -213,6 +218,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + ex.Message, "SyncDiveQualification", "LoadDesktopQualifications");
 				Console.WriteLine("Error: {0}", ex.ToString());
+				throw;
+			}
+			finally
+			{
+				objConn.Close();
 			}
 		}
 
@@ -334,7 +344,7 @@ namespace Selmerix.DiveAssistant
 				{
 					// restore desktop org id for selecting into ppc
 					// update id with map id
-					desktopQualification.OrganisationId = pocketPCOrgId;
+					desktopQualification.OrganisationId = orgSync.GetPocketPCId(desktopQualification.OrganisationId);
 
 					// Now upload it to the ppc
 					desktopQualification.SaveToXML(pocketPCQualId, xDoc, updatedQualifications);
@@ -410,6 +420,10 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + ex.Message, "SyncDiveQualification", "AddSyncEntry");
 				Console.WriteLine("Error: {0}", ex.ToString());
+			}
+			finally
+			{
+				syncConn.Close();
 			}
 		}
 
