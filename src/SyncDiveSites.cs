@@ -90,8 +90,7 @@ namespace Selmerix.DiveAssistant
             string sSQL;
             //init
             OleDbConnection conn = new OleDbConnection(Connection.logConnection);
-            // Failures are logged and swallowed, leaving the list empty or partial, which makes
-            // later records count as new.
+            // Failures are logged and passed on to the caller.
             try {
                 //open connection
                 conn.Open();
@@ -115,6 +114,9 @@ namespace Selmerix.DiveAssistant
             } catch(Exception e )  {
                 Log.LogEntry( "Exception:" + e.Message, "SyncDiveSites", "LoadDiveSitesMap" );
                 Console.WriteLine("Error: {0}", e.ToString());
+                throw;
+            } finally {
+                conn.Close();
             }
         }
         /// <summary>
@@ -262,9 +264,12 @@ namespace Selmerix.DiveAssistant
                 //close connection
                 conn.Close();
             } catch(Exception e ) {
-                // Errors are only logged, and any sites read before the failure stay in the lists.
+                // Errors are logged and passed on, so sync does not go on with partial lists.
                 Log.LogEntry("Exception:" + e.Message, "SyncDiveSites", "LoadDesktopDiveSites");
                 Console.WriteLine("Error: {0}", e.ToString());
+                throw;
+            } finally {
+                conn.Close();
             }
         }
 		#endregion
@@ -289,12 +294,12 @@ namespace Selmerix.DiveAssistant
                 //save the divesite
                 if( site.SaveToDatabase( true ) ) {
                     results.AddResult( true, pId , "PPCID:" + pId + " DesktopID:" + site.ID , "DiveSite", "Insert", "Download" );
+                    // The pair is stored only when SaveToDatabase succeeded, so on the next sync
+                    // this handheld id is treated as an update.
+                    AddSyncEntry( pId, MaxDesktopDiveSiteId );
                 } else {
                     results.AddResult( false, pId, "PPCID:" + pId + " DesktopID:" + site.ID, "DiveSite", "Insert", "Download" );
                 }
-                // The pair is stored whatever SaveToDatabase returned, so on the next sync this
-                // handheld id is treated as an update.
-                AddSyncEntry( pId, MaxDesktopDiveSiteId );
             }
             //Create the xml data package to be send to the ppc
             XmlNode xDiveSites = xDoc.CreateNode( XmlNodeType.Element, "divesites", null );
@@ -371,12 +376,11 @@ namespace Selmerix.DiveAssistant
                         desktopDiveSitesUpdated.Remove( deskDiveSite );
                     } else {
                         //update the Location Id to be sent with the PPC update
-                        deskDiveSite.LocationId = ppcLocId;
+                        deskDiveSite.LocationId = locationSync.GetPocketPCId( deskDiveSite.LocationId );
                         //check to see if the update was a success
                         if( deskDiveSite.SaveToXML( pId ,xDoc, xUpdate)  ) {
-                            // The desktop copy goes out carrying ppcLocId, the location id from
-                            // the handheld record, rather than a translation of its own location
-                            // id.
+                            // The desktop copy goes out carrying its own location id translated
+                            // to handheld numbering.
                             results.AddResult( true, pId , "PPCID:" + pId  + " DesktopID:" + dId, "DiveSite", "Update", "Download" );
                         } else {
                             results.AddResult( false, pId, "PPCID:"  + pId + " DesktopID:" + dId, "DiveSite", "Update", "Download" );
@@ -459,6 +463,8 @@ namespace Selmerix.DiveAssistant
                 // map row was stored.
                 Log.LogEntry("Exception:" + e.Message, "SyncDiveSites", "AddSyncEntry");
                 Console.WriteLine("Error: {0}", e.ToString());
+            } finally {
+                conn.Close();
             }
         }
         /// <summary>
