@@ -93,12 +93,14 @@ namespace Selmerix.DiveAssistant
 				// The true argument is used on this insert path and false on the update paths
 				// below.
 				if(aDiver.SaveToDatabase(true))
+				{
 					results.AddResult(true,ppcId,"DiverID:" + ppcId + " DesktopID:" + desktopMaxDiverId,"Diver","Insert","Download");
+					// Records the pairing, so the next sync finds this PDA diver in the map and
+					// treats it as existing.
+					AddSyncEntry(ppcId,aDiver.ID);
+				}
 				else
 					results.AddResult(false,ppcId,"DiverID:" + ppcId + " DesktopID:" + desktopMaxDiverId,"Diver","Insert","Download");
-				// Records the pairing, so the next sync finds this PDA diver in the map and treats
-				// it as existing.
-				AddSyncEntry(ppcId,aDiver.ID);
 			}
 
 			// Create Divers Element
@@ -304,6 +306,10 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry("Exception:" + aSqlExcept.Message,"SyncDiver","AddSyncEntry");
 				Console.WriteLine("Error: {0}", aSqlExcept.ToString());
 			}
+			finally
+			{
+				conn.Close();
+			}
 		}
 
 		// <summary>
@@ -341,7 +347,7 @@ namespace Selmerix.DiveAssistant
 			OleDbConnection			conn = new OleDbConnection(Connection.logConnection);
 
 			// Clearing first means the second call in ProcessDivers replaces the list rather than
-			// duplicating entries; on an exception, the list keeps only the rows read so far.
+			// duplicating entries.
 			syncDiverList.Clear();
 			try
 			{
@@ -368,6 +374,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + aSqlExcept.Message,"SyncDiver","LoadDiversMap");
 				Console.WriteLine("Error: {0}", aSqlExcept.ToString());
+				throw;
+			}
+			finally
+			{
+				conn.Close();
 			}
 		}
 
@@ -638,6 +649,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + aSqlExcept.Message,"SyncDiver","LoadDesktopDivers");
 				Console.WriteLine("Error: {0}", aSqlExcept.ToString());
+				throw;
+			}
+			finally
+			{
+				conn.Close();
 			}
 		}
 	}
