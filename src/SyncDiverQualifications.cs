@@ -80,8 +80,8 @@ namespace Selmerix.DiveAssistant
 
 		/// <summary>
 		/// Rebuilds the in-memory map from the sync table, clearing it first so that the reload
-		/// after deletions drops removed pairs. On an exception the error is logged and swallowed,
-		/// leaving whatever rows were read before it.
+		/// after deletions drops removed pairs. On an exception the error is logged and rethrown,
+		/// so the sync does not go on with a partial map.
 		/// </summary>
 		private void LoadQualificationsMap()
 		{
@@ -124,6 +124,13 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + e.Message, "SyncDiverQualifications", "LoadQualificationsMap");
 				Console.WriteLine("Error: {0}", e.ToString());
+				throw;
+			}
+			finally
+			{
+				if(dbr != null)
+					dbr.Close();
+				conn.Close();
 			}
 		}
 
@@ -298,6 +305,7 @@ namespace Selmerix.DiveAssistant
 		{
 			Qualification qual;
 
+			OleDbDataReader dbr = null;
 			OleDbConnection con = new OleDbConnection(Connection.logConnection);
 
 			try
@@ -306,7 +314,7 @@ namespace Selmerix.DiveAssistant
 
 				string sql = "SELECT MAX(qualificationId) FROM DiverQualification_tab";
 				OleDbCommand cmd = new OleDbCommand(sql, con);
-				OleDbDataReader dbr = cmd.ExecuteReader();
+				dbr = cmd.ExecuteReader();
 				dbr.Read();
 				MaxDesktopQualificationId = Connection.getInt(dbr, 0);
 				dbr.Close();
@@ -357,10 +365,17 @@ namespace Selmerix.DiveAssistant
 			}
 			catch(Exception e)
 			{
-				// Errors are logged and swallowed, so the lists and MaxDesktopQualificationId may
-				// be only partly filled.
+				// Errors are logged and rethrown, so the sync does not go on with partly filled
+				// lists or MaxDesktopQualificationId.
 				Log.LogEntry("Exception:" + e.Message, "SyncDiverQualifications", "LoadDesktopQualifications");
 				Console.WriteLine("Error: {0}", e.ToString());
+				throw;
+			}
+			finally
+			{
+				if(dbr != null)
+					dbr.Close();
+				con.Close();
 			}
 		}
 
@@ -399,18 +414,19 @@ namespace Selmerix.DiveAssistant
 				iOriginalDiverId = qual.DiverId;
 				qual.DiverId = diverSync.GetDesktopId(iOriginalDiverId);
 
-				// AddSyncEntry below runs whatever this save returns.
+				// The mapping is added only when this save succeeds.
 				if(qual.SaveToDatabase(true))
 				{
 					results.AddResult(true, iOriginalID, "PPCID:" + iOriginalID + " DesktopID:" + qual.ID, "Qualification", "Insert", "Download");
+
+					// Add mapping of PPCId, DesktopId for synchronisation
+					AddSyncEntry(iOriginalID, MaxDesktopQualificationId);
 				}
 				else
 				{
 					results.AddResult(false, iOriginalID, "PPCID:" + iOriginalID + " DesktopID:" + qual.ID, "Qualification", "Insert", "Download");
 				}
 
-				// Add mapping of PPCId, DesktopId for synchronisation
-				AddSyncEntry(iOriginalID, MaxDesktopQualificationId);
 			}
 
 			// Add Diver Qualification Nodes to XmlDiveLog Node in Xml file
@@ -544,11 +560,11 @@ namespace Selmerix.DiveAssistant
 				// Send the remaining Updated Qualifications on Desktop through
 				if(updatedRecord.SaveToXML(iOriginalID, xDoc, newNode))
 				{
-					results.AddResult(true, iOriginalID, "PPCID:" + iOriginalID + " DesktopID:" + updatedRecord.ID, "Qualification", "Update", "Download");
+					results.AddResult(true, iOriginalID, "PPCID:" + iOriginalID + " DesktopID:" + updatedRecord.ID, "Qualification", "Update", "Upload");
 				}
 				else
 				{
-					results.AddResult(false, iOriginalID, "PPCID:" + iOriginalID + " DesktopID:" + updatedRecord.ID, "Qualification", "Update", "Download");
+					results.AddResult(false, iOriginalID, "PPCID:" + iOriginalID + " DesktopID:" + updatedRecord.ID, "Qualification", "Update", "Upload");
 				}
 			}
 		}
@@ -609,6 +625,10 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + e.Message, "SyncDiverQualifications", "AddSyncEntry");
 				Console.WriteLine("Error: {0}", e.ToString());
+			}
+			finally
+			{
+				conn.Close();
 			}
 		}
 
