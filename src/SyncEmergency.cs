@@ -70,8 +70,8 @@ namespace Selmerix.DiveAssistant
 
         /// <summary>
         /// Each row becomes a SynchronizeMap built as (PocketPC, Desktop), the reverse of the
-        /// column order in the query. On a database error the exception is logged and the map keeps
-        /// whatever rows were read, possibly none, in which case every record is classified as new.
+        /// column order in the query. On a database error the exception is logged and rethrown, so
+        /// the sync does not go on with a partial map.
         /// </summary>
         private void LoadEmergencyMap()
         {
@@ -80,6 +80,7 @@ namespace Selmerix.DiveAssistant
             int ppcId;
             int desktopId;
             SynchronizeMap map;
+            OleDbDataReader reader = null;
         
             OleDbConnection connection = new OleDbConnection(Connection.logConnection);
             
@@ -89,7 +90,7 @@ namespace Selmerix.DiveAssistant
 
                 sql			= "SELECT Desktop, PocketPC FROM SynchronizeEmergency_tab";						// 1 string query to execute
                 OleDbCommand  select	= new OleDbCommand(sql, connection);
-                OleDbDataReader reader  = select.ExecuteReader();
+                reader  = select.ExecuteReader();
 
                 while (reader.Read())
                 {
@@ -108,6 +109,13 @@ namespace Selmerix.DiveAssistant
             {
                 Log.LogEntry("Exception:" + ex.Message, "SyncEmergency", "LoadEmergencyMap");
                 Console.WriteLine("Error: {0}", ex.ToString());
+                throw;
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                connection.Close();
             }
         }
 
@@ -236,6 +244,7 @@ namespace Selmerix.DiveAssistant
         {
             Emergency emergency;
             string sqlEmergency;
+            OleDbDataReader emergencyReader = null;
             
             // emergency            
             sqlEmergency = "SELECT DiverId, Medical_BloodType, Medical_Allergies, Medical_Condition, Contact_Name, " +
@@ -250,7 +259,7 @@ namespace Selmerix.DiveAssistant
                 connection.Open();
 
                 OleDbCommand select	= new OleDbCommand(sqlEmergency, connection);
-                OleDbDataReader emergencyReader = select.ExecuteReader();
+                emergencyReader = select.ExecuteReader();
 
                 while(emergencyReader.Read())
                 {
@@ -281,8 +290,8 @@ namespace Selmerix.DiveAssistant
                     emergency = null;                    
                 } // end while
                 
-                // Errors are logged and swallowed; rows read before the failure stay in the lists
-                // and are still processed by ProcessData.
+                // Errors are logged and rethrown, so the sync does not go on with partly filled
+                // lists.
                 emergencyReader.Close();
                 connection.Close();
             } 
@@ -290,6 +299,13 @@ namespace Selmerix.DiveAssistant
             {
                 Log.LogEntry("Exception:" + ex.Message, "SyncEmergency", "LoadDesktopEmergency");
                 Console.WriteLine("Error: {0}", ex.ToString());
+                throw;
+            }
+            finally
+            {
+                if (emergencyReader != null)
+                    emergencyReader.Close();
+                connection.Close();
             }
         }
 
@@ -322,15 +338,15 @@ namespace Selmerix.DiveAssistant
 					// diverSync rather than from this class's own map.
 					emergency.DiverId = diverSync.GetDesktopId(ppcId);
 										
+                    // The pairing is recorded only when the save succeeded, so a failed insert is
+                    // treated as new again on the next run.
                     if (emergency.SaveToDatabase(true) == true)
+                    {
 						results.AddResult(true, ppcId, "PPCID:" + ppcId + " DesktopID:" + emergency.DiverId, "Emergency", "Insert", "Download");
+                        AddSyncEntry(ppcId, emergency.DiverId);
+                    }
                     else
 						results.AddResult(false, ppcId, "PPCID:" + ppcId + " DesktopID:" + emergency.DiverId, "Emergency", "Insert", "Download");
-					                                                                                                                                        					                    
-                    
-                    // The pairing is recorded even when the save failed, so the next run sees this
-                    // id as mapped and treats the record as an update.
-                    AddSyncEntry(ppcId, emergency.DiverId);
                 } // end if
             }
 
@@ -412,6 +428,7 @@ namespace Selmerix.DiveAssistant
                     else
                     {
                         // write to the PPC on the ppc's desktop id
+                        desktopEmergencyUpdated.Remove(updated);
                         if (updated.SaveToXML(ppcId, xDoc, updateNode) == true)
 							results.AddResult(true, updated.ID, "EmergencyID:" + ppcId + " DesktopID:" + updated.ID, "Emergency", "Update", "Upload");
                         else
@@ -488,6 +505,10 @@ namespace Selmerix.DiveAssistant
             {
                 Log.LogEntry("Exception:" + ex.Message, "SyncEmergency", "AddSyncEntry");
                 Console.WriteLine("Error: {0}", ex.ToString());
+            }
+            finally
+            {
+                connection.Close();
             }
         }
     }
