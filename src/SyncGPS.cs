@@ -84,6 +84,7 @@ namespace Selmerix.DiveAssistant
 			int PPCId;
 			int DeskId;
 			string sqlRequest;
+			OleDbDataReader myOleDbDataReader = null;
 			OleDbConnection myOleDbConnection = new OleDbConnection(Connection.logConnection);
 			try
 			{
@@ -92,7 +93,7 @@ namespace Selmerix.DiveAssistant
 
 				sqlRequest = "SELECT Desktop, PocketPC FROM SynchronizeGPS_tab";
 				OleDbCommand myOleDbCommand = new OleDbCommand(sqlRequest,myOleDbConnection);				
-				OleDbDataReader myOleDbDataReader = myOleDbCommand.ExecuteReader();
+				myOleDbDataReader = myOleDbCommand.ExecuteReader();
 				
 				while (myOleDbDataReader.Read()) 
 				{
@@ -113,10 +114,17 @@ namespace Selmerix.DiveAssistant
 			}
 			catch(Exception oError)
 			{
-				// On failure the error is logged, and the list keeps whatever rows were read
-				// before it.
+				// On failure the error is logged and passed on, so sync does not run on a
+				// partial pairing.
 				Log.LogEntry("Exception:" + oError.Message,"SyncGPS","LoadGPSsMap");
 				Console.WriteLine("Error: {0}",oError.ToString());
+				throw;
+			}
+			finally
+			{
+				if(myOleDbDataReader != null)
+					myOleDbDataReader.Close();
+				myOleDbConnection.Close();
 			}
 		}
 
@@ -241,6 +249,7 @@ namespace Selmerix.DiveAssistant
 			GPSCoordinate myDeskGPS;
 
 			string sqlRequest;
+			OleDbDataReader myOleDbDataReader = null;
 			OleDbConnection myOleDbConnection = new OleDbConnection(Connection.logConnection);
 			try
 			{
@@ -249,7 +258,7 @@ namespace Selmerix.DiveAssistant
 				// The current maximum sets where desktop ids for new handheld records start.
 				sqlRequest = "SELECT MAX(Id) FROM GPS_tab";
 				OleDbCommand myOleDbCommand = new OleDbCommand(sqlRequest,myOleDbConnection);
-				OleDbDataReader myOleDbDataReader = myOleDbCommand.ExecuteReader();
+				myOleDbDataReader = myOleDbCommand.ExecuteReader();
 				myOleDbDataReader.Read();
 				MaxDesktopGPS = Connection.getInt(myOleDbDataReader,0);
 				myOleDbDataReader.Close();
@@ -290,6 +299,13 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + oError.Message,"SyncGPS","LoadGPSsMap");
 				Console.WriteLine("Error: {0}",oError.ToString());
+				throw;
+			}
+			finally
+			{
+				if(myOleDbDataReader != null)
+					myOleDbDataReader.Close();
+				myOleDbConnection.Close();
 			}
 		}
 
@@ -312,17 +328,16 @@ namespace Selmerix.DiveAssistant
 				// The dive reference is moved to the desktop numbering before saving.
 				ppcGPS.DiveId = divesSync.GetDesktopId(PPCDiveId);
 				
+				// The pairing is added only when SaveToDatabase succeeded.
 				if(ppcGPS.SaveToDatabase(true))
 				{
 					results.AddResult(true, PPCId,"PPCID:" + PPCId + " DesktopID:" + ppcGPS.ID, "GPS", "Insert", "Download");
+					AddSyncEntry(PPCId, MaxDesktopGPS);
 				}
 				else
 				{
 					results.AddResult(false, PPCId,"PPCID:" + PPCId + " DesktopID:" + ppcGPS.ID, "GPS", "Insert", "Download");
 				}
-
-				// The pairing is added whatever SaveToDatabase returned.
-				AddSyncEntry(PPCId, MaxDesktopGPS);
 			}
 
 			// Builds a gpss element with a new child and an update child, appended under xRoot.
@@ -441,11 +456,11 @@ namespace Selmerix.DiveAssistant
 				
 				if(deskGPS.SaveToXML(PPCId, xDoc, xUpdateGPSs))
 				{
-					results.AddResult(true, PPCId, "PPCID:" + PPCId + " DesktopID:" + deskGPS.ID, "GPS", "Update", "Download");
+					results.AddResult(true, deskGPS.ID, "PPCID:" + PPCId + " DesktopID:" + deskGPS.ID, "GPS", "Update", "Upload");
 				}
 				else
 				{
-					results.AddResult(false, PPCId, "PPCID:" + PPCId + " DesktopID:" + deskGPS.ID, "GPS", "Update", "Download");
+					results.AddResult(false, deskGPS.ID, "PPCID:" + PPCId + " DesktopID:" + deskGPS.ID, "GPS", "Update", "Upload");
 				}
 			}
 		}
@@ -497,6 +512,10 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + oError.Message,"SyncGPS","AddSyncEntry");
 				Console.WriteLine("Error: {0}",oError.ToString());
+			}
+			finally
+			{
+				myOleDbConnection.Close();
 			}
 		}
 
