@@ -72,8 +72,8 @@ namespace Selmerix.DiveAssistant
 
         /// <summary>
         /// Each row becomes a SynchronizeMap built as (PocketPC, Desktop), the reverse of the
-        /// column order. On a database error the exception is logged and the map keeps only the
-        /// rows read so far, which makes unread mixes look new.
+        /// column order. On a database error the exception is logged and rethrown, so the sync
+        /// does not go on with a partial map.
         /// </summary>
         private void LoadGasMixesMap()
         {
@@ -82,6 +82,7 @@ namespace Selmerix.DiveAssistant
             int ppcId;
             int desktopId;
             SynchronizeMap map;
+            OleDbDataReader reader = null;
         
             OleDbConnection connection = new OleDbConnection(Connection.logConnection);
             
@@ -91,7 +92,7 @@ namespace Selmerix.DiveAssistant
 
                 sql			= "SELECT Desktop, PocketPC FROM SynchronizeGasMixes_tab";						// 1 string query to execute
                 OleDbCommand  select	= new OleDbCommand(sql, connection);
-                OleDbDataReader reader  = select.ExecuteReader();
+                reader  = select.ExecuteReader();
 
                 while (reader.Read())
                 {
@@ -110,6 +111,13 @@ namespace Selmerix.DiveAssistant
             {
                 Log.LogEntry("Exception:" + ex.Message, "SyncGasMixes", "LoadGasMixesMap");
                 Console.WriteLine("Error: {0}", ex.ToString());
+                throw;
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                connection.Close();
             }
         }
 
@@ -263,6 +271,7 @@ namespace Selmerix.DiveAssistant
         {           
             AirCylinder gasMix;
             string sqlGasMix;
+            OleDbDataReader gasMixReader = null;
             
             OleDbConnection connection = new OleDbConnection(Connection.logConnection);
             
@@ -286,10 +295,9 @@ namespace Selmerix.DiveAssistant
 							" WHERE LastUpdated > #" + Connection.DateString(syncDate) + "#";
 
 				// Same strictly-later date filter as the emergency sync. The text columns are read
-				// with GetString directly, so a DBNull in any of them throws, and the catch block
-				// then ends the read.
+				// through Connection.getString, so a DBNull in any of them becomes an empty string.
 				OleDbCommand gasmixSelect	= new OleDbCommand(sqlGasMix, connection);
-				OleDbDataReader gasMixReader = gasmixSelect.ExecuteReader();
+				gasMixReader = gasmixSelect.ExecuteReader();
 
                 while(gasMixReader.Read())
                 {
@@ -297,12 +305,12 @@ namespace Selmerix.DiveAssistant
                     gasMix = new AirCylinder();
                     gasMix.Cylinder             = gasMixReader.GetInt32(0);
                     gasMix.DiveId               = gasMixReader.GetInt32(1);
-                    gasMix.TankSize             = gasMixReader.GetString(2);
-                    gasMix.PressureStart        = gasMixReader.GetString(3);
-                    gasMix.PressureEnd          = gasMixReader.GetString(4);
-                    gasMix.O2                   = gasMixReader.GetString(5);
-                    gasMix.N2                   = gasMixReader.GetString(6);
-                    gasMix.He                   = gasMixReader.GetString(7);
+                    gasMix.TankSize             = Connection.getString(gasMixReader, 2);
+                    gasMix.PressureStart        = Connection.getString(gasMixReader, 3);
+                    gasMix.PressureEnd          = Connection.getString(gasMixReader, 4);
+                    gasMix.O2                   = Connection.getString(gasMixReader, 5);
+                    gasMix.N2                   = Connection.getString(gasMixReader, 6);
+                    gasMix.He                   = Connection.getString(gasMixReader, 7);
                     gasMix.LastUpdated          = Connection.getDate(gasMixReader, 8);
 
                     // A paired desktop Cylinder makes this an update candidate; otherwise it is
@@ -323,6 +331,13 @@ namespace Selmerix.DiveAssistant
             {
                 Log.LogEntry("Exception:" + ex.Message, "SyncGasMixes", "LoadDesktopGasMixes");
                 Console.WriteLine("Error: {0}", ex.ToString());
+                throw;
+            }
+            finally
+            {
+                if (gasMixReader != null)
+                    gasMixReader.Close();
+                connection.Close();
             }
         }
 
@@ -357,14 +372,15 @@ namespace Selmerix.DiveAssistant
                 // allocated locally.
                 gasMix.DiveId     = divesSync.GetDesktopId(diveId);
                                 
+                // The pairing is recorded only when the save succeeded, so a failed insert is
+                // treated as new again on the next run.
                 if (gasMix.SaveToDatabase(true) == true)
+                {
 					results.AddResult(true, ppcId, "PPCID:" + ppcId + " DesktopID:" + MaxDesktopGasMix, "GasMix", "Insert", "Download");
+                    AddSyncEntry(ppcId, MaxDesktopGasMix);
+                }
                 else
 					results.AddResult(false, ppcId, "PPCID:" + ppcId + " DesktopID:" + MaxDesktopGasMix, "GasMix", "Insert", "Download");
-					    
-                // The pairing is recorded even when the save failed, so the next run treats this
-                // handheld id as mapped.
-                AddSyncEntry(ppcId, MaxDesktopGasMix);
             }
 
             XmlNode gasMixListNode = xDoc.CreateNode(XmlNodeType.Element, "mixes", null);            
@@ -478,9 +494,9 @@ namespace Selmerix.DiveAssistant
                 updated.DiveId     = newDiveId;
 
                 if (updated.SaveToXML(ppcId, xDoc, updateNode) == true)
-					results.AddResult(true, ppcId, "PPCID:" + ppcId + " DesktopID:" + updated.Cylinder, "GasMix", "Update", "Download");
+					results.AddResult(true, ppcId, "PPCID:" + ppcId + " DesktopID:" + updated.Cylinder, "GasMix", "Update", "Upload");
                 else
-					results.AddResult(false, ppcId, "PPCID:" + ppcId + " DesktopID:" + updated.Cylinder, "GasMix", "Update", "Download");
+					results.AddResult(false, ppcId, "PPCID:" + ppcId + " DesktopID:" + updated.Cylinder, "GasMix", "Update", "Upload");
 					
             }            
         }
@@ -536,6 +552,10 @@ namespace Selmerix.DiveAssistant
             {
                 Log.LogEntry("Exception:" + ex.Message, "SyncGasMixes", "AddSyncEntry");
                 Console.WriteLine("Error: {0}", ex.ToString());
+            }
+            finally
+            {
+                connection.Close();
             }
         }
         
