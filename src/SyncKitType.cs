@@ -94,6 +94,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + oError.Message,"SyncKitType","LoadKitTypeMap");
 				Console.WriteLine("Error: {0}",oError.ToString());
+				throw;
+			}
+			finally
+			{
+				myOleDbConnection.Close();
 			}
 		}
 
@@ -203,6 +208,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + oError.Message,"SyncKitType","LoadDesktopKitType");
 				Console.WriteLine("Error: {0}",oError.ToString());
+				throw;
+			}
+			finally
+			{
+				myOleDbConnection.Close();
 			}
 		}
 
@@ -374,6 +384,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + oError.Message,"SyncKitType","AddSyncEntry");
 				Console.WriteLine("Error: {0}",oError.ToString());
+				throw;
+			}
+			finally
+			{
+				myOleDbConnection.Close();
 			}
 		}
 	}
