@@ -78,7 +78,7 @@ namespace Selmerix.DiveAssistant
 
 		/// <summary>
 		/// Clears the list and rebuilds it from the table; on an exception the error is logged and
-		/// not rethrown, leaving whatever rows were read before the failure.
+		/// rethrown.
 		/// </summary>
 		private void LoadLocationsMap()
 		{
@@ -87,6 +87,7 @@ namespace Selmerix.DiveAssistant
 			int desktopId, ppcId;
 
 			OleDbConnection oConn = new OleDbConnection(Connection.logConnection);
+			OleDbDataReader reader = null;
 
 			try
 			{
@@ -94,7 +95,7 @@ namespace Selmerix.DiveAssistant
 
 				string sql = "SELECT Desktop, PocketPC FROM SynchronizeLocations_tab";
 				OleDbCommand myOleDbCommand = new OleDbCommand(sql, oConn);
-                OleDbDataReader reader = myOleDbCommand.ExecuteReader();
+                reader = myOleDbCommand.ExecuteReader();
 				//Load sync details
 				while (reader.Read())
 				{
@@ -115,6 +116,13 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + e.Message, "SyncLocations", "LoadLocationsMap");
 				Console.WriteLine("Error: {0}", e.ToString());
+				throw;
+			}
+			finally
+			{
+				if (reader != null)
+					reader.Close();
+				oConn.Close();
 			}
 		}
 
@@ -234,15 +242,16 @@ namespace Selmerix.DiveAssistant
 
 		private void LoadDesktopLocations(DateTime syncDate)
 		{
+			OleDbConnection oConn = new OleDbConnection(Connection.logConnection);
+			OleDbDataReader reader = null;
 			try
 			{
 				Location loc;
-				OleDbConnection oConn = new OleDbConnection(Connection.logConnection);
 				oConn.Open();
 						
 				string sql = "SELECT MAX(Id) FROM Locations_tab";
 				OleDbCommand oCmd = new OleDbCommand(sql, oConn);
-                OleDbDataReader reader = oCmd.ExecuteReader();
+                reader = oCmd.ExecuteReader();
 				reader.Read();
 				// This maximum is the base that ProcessData increments to number handheld records
 				// inserted on the desktop.
@@ -260,9 +269,9 @@ namespace Selmerix.DiveAssistant
 					
 					loc.ID = reader.GetInt32(0);
 					loc.DiverID = reader.GetInt32(1);
-					loc.location = reader.GetString(2);
-					loc.State = reader.GetString(3);
-					loc.Country = reader.GetString(4);
+					loc.location = Connection.getString(reader, 2);
+					loc.State = Connection.getString(reader, 3);
+					loc.Country = Connection.getString(reader, 4);
 					loc.LastUpdated = Connection.getDate(reader, 5);
 
 					// A mapped desktop id is an update candidate; otherwise the row has never been
@@ -285,6 +294,13 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + e.Message, "SyncLocations", "LoadDesktopLocations");
 				Console.WriteLine("Error: {0}", e.ToString());
+				throw;
+			}
+			finally
+			{
+				if (reader != null)
+					reader.Close();
+				oConn.Close();
 			}
 		}
 		
@@ -308,15 +324,17 @@ namespace Selmerix.DiveAssistant
 				loc.DiverID = diverSync.GetDesktopId(diverppcId);
 
 				if (loc.SaveToDatabase(true))
+				{
 					results.AddResult(true, ppcId, "PPCID:" + ppcId + " DesktopID:" + loc.ID, 
 						"Location", "Insert", "Download");
+
+					// The pair is added to the list and table so later lookups in this run resolve
+					// the new id.
+					AddSyncEntry(ppcId, MaxDesktopLocationId);
+				}
 				else
 					results.AddResult(false, ppcId, "PPCID:" + ppcId + " DesktopID:" + loc.ID, 
 						"Location", "Insert", "Download");
-
-				// The pair is added to the list and table so later lookups in this run resolve the
-				// new id.
-				AddSyncEntry(ppcId, MaxDesktopLocationId);
 			}
 
 			XmlNode xLocationsNode = xDoc.CreateNode(XmlNodeType.Element,"locations",null);
@@ -401,10 +419,10 @@ namespace Selmerix.DiveAssistant
 					tempDupLoc.DiverID = ppcdiverId;
 					if (tempDupLoc.SaveToXML(ppcId, xDoc, xNode))
 						results.AddResult(true, ppcId, "PPCID:" + ppcId + " DesktopID:" + deskId, 
-							"Location", "Update", "Download");
+							"Location", "Update", "Upload");
 					else
 						results.AddResult(false, ppcId, "PPCID:" + ppcId + " DesktopID:" + deskId, 
-							"Location", "Update", "Download");
+							"Location", "Update", "Upload");
 					desktopLocationsUpdated.Remove(tempDupLoc);
 				}
 			}
@@ -487,6 +505,10 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + e.Message, "SyncLocations", "AddSyncEntry");
 				Console.WriteLine("Error: {0}", e.ToString());
+			}
+			finally
+			{
+				oConn.Close();
 			}
 		}
 
