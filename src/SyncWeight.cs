@@ -63,8 +63,7 @@ namespace Selmerix.DiveAssistant {
 			//clear out the array list
 			syncWeightList.Clear();
 			// Column 0 is Desktop and column 1 is PocketPC, while SynchronizeMap takes the
-			// handheld id first. On any failure the error is logged and the list keeps whatever
-			// rows were read before it.
+			// handheld id first. On any failure the error is logged and passed on to the caller.
 			OleDbConnection conn = new OleDbConnection( Connection.logConnection );
 			try {
 				int ppc;
@@ -92,6 +91,9 @@ namespace Selmerix.DiveAssistant {
 			} catch (Exception e) {
 				Log.LogEntry("Exception:" + e.Message, "SyncWeight", "LoadWeightMap");
 				Console.WriteLine("Error: {0}", e.ToString());
+				throw;
+			} finally {
+				conn.Close();
 			}
 		}
 
@@ -195,12 +197,12 @@ namespace Selmerix.DiveAssistant {
 		}
 
 		private void LoadDesktopWeights(DateTime syncDate) {
+			OleDbConnection conn = new OleDbConnection( Connection.logConnection );
 			try {
 				Weighting weight;
 				string sqlStr;
 
 				//open the database connection
-				OleDbConnection conn = new OleDbConnection( Connection.logConnection );
 				conn.Open();
 
 				//get the max weight id
@@ -236,6 +238,9 @@ namespace Selmerix.DiveAssistant {
 			} catch (Exception e) {
 				Log.LogEntry("Exception:" + e.Message, "SyncWeight", "LoadDesktopWeights");
 				Console.WriteLine("Error: {0}", e.ToString());
+				throw;
+			} finally {
+				conn.Close();
 			}
 		}
 
@@ -264,11 +269,11 @@ namespace Selmerix.DiveAssistant {
 				weight.ID = MaxDesktopWeightId;
 				diverId = weight.DiverID;
 				weight.DiverID = diverSync.GetDesktopId(diverId);
-				if (weight.SaveToDatabase(true))
+				if (weight.SaveToDatabase(true)) {
 					results.AddResult(true, ppcId, "PPCID:" + ppcId + " DesktopID:" + MaxDesktopWeightId, "Weight", "Insert", "Download");
-				else
+					AddSyncEntry(ppcId, MaxDesktopWeightId);
+				} else
 					results.AddResult(false, ppcId, "PPCID:" + ppcId + " DesktopID:" + MaxDesktopWeightId, "Weight", "Insert", "Download");
-				AddSyncEntry(ppcId, MaxDesktopWeightId);
 			}
 
 			//create root weight node under root dive_log
@@ -330,7 +335,7 @@ namespace Selmerix.DiveAssistant {
 					} else {
 						//desktop is most recent (don't update the desktop from the ppc, send desktop data to the ppc)
 						//and remove the updated weight from the desktop array
-						found.DiverID = diverId;
+						found.DiverID = diverSync.GetPocketPCId(found.DiverID);
 						if (found.SaveToXML(ppcId, xDoc, wupdate))
 							results.AddResult(true, desktopId, "PPCID:" + ppcId + " DesktopID:" + desktopId, "Weight", "Update", "Upload");
 						else
@@ -347,9 +352,9 @@ namespace Selmerix.DiveAssistant {
 				diverId = diverSync.GetPocketPCId(found.DiverID);
 				found.DiverID = diverId;
 				if (found.SaveToXML(ppcId, xDoc, wupdate))
-					results.AddResult(true, ppcId, "PPCID:" + ppcId + " DesktopID:" + found.ID, "Weight", "Update", "Download");
+					results.AddResult(true, found.ID, "PPCID:" + ppcId + " DesktopID:" + found.ID, "Weight", "Update", "Upload");
 				else
-					results.AddResult(false, ppcId, "PPCID:" + ppcId + " DesktopID:" + found.ID, "Weight", "Update", "Download");
+					results.AddResult(false, found.ID, "PPCID:" + ppcId + " DesktopID:" + found.ID, "Weight", "Update", "Upload");
 			}
 		}
 
@@ -399,6 +404,8 @@ namespace Selmerix.DiveAssistant {
 			} catch (Exception e) {
 				Log.LogEntry("Exception:" + e.Message, "SyncWeight", "AddSyncEntry");
 				Console.WriteLine("Error: {0}", e.ToString());
+			} finally {
+				conn.Close();
 			}
 		}
 
