@@ -133,6 +133,8 @@ namespace Selmerix.DiveAssistant {
 				conn.Close();
 			} catch ( Exception e ) {
 				Log.LogEntry( "Exception:" + e.Message, "Tank", "doLoad" );
+			} finally {
+				conn.Close();
 			}
 		}
 
@@ -174,6 +176,9 @@ namespace Selmerix.DiveAssistant {
 			} catch ( Exception e ) {
 				Log.LogEntry( "Exception:" + e.Message, "Tank", "InsertTank" );
 				Console.WriteLine( "Error: {0}", e.ToString() );
+			} finally {
+				if ( conn != null )
+					conn.Close();
 			}
 		}
 
@@ -199,6 +204,9 @@ namespace Selmerix.DiveAssistant {
 			} catch ( Exception e ) {
 				Log.LogEntry( "Exception:" + e.Message, "Tank", "UpdateTank" );
 				Console.WriteLine( "Error: {0}", e.ToString() );
+			} finally {
+				if ( conn != null )
+					conn.Close();
 			}
 		}
 	}
