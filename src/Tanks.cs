@@ -44,8 +44,8 @@ namespace Selmerix.DiveAssistant {
 			string sqlstatement = "SELECT Max(Cylinder) " +
 				"FROM GasMixes_tab";
 
+			OleDbConnection conn = new OleDbConnection( Connection.logConnection );
 			try {
-				OleDbConnection conn = new OleDbConnection( Connection.logConnection );
 				conn.Open();
 				OleDbCommand sqlcmd = new OleDbCommand( sqlstatement, conn );
 				OleDbDataReader reader = sqlcmd.ExecuteReader();
@@ -59,6 +59,7 @@ namespace Selmerix.DiveAssistant {
 				reader.Close();
 				conn.Close();
 			} finally {
+				conn.Close();
 			}
 		}
 
@@ -141,6 +142,8 @@ namespace Selmerix.DiveAssistant {
 				conn.Close();
 			} catch ( Exception e ) {
 				Console.WriteLine( "Error: {0}", e.ToString() );
+			} finally {
+				conn.Close();
 			}
 		}
 
