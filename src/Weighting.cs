@@ -98,12 +98,13 @@ namespace Selmerix.DiveAssistant
             string sSql;
             OleDbConnection objConn = new OleDbConnection(Connection.logConnection);  
 
+            OleDbDataReader objReader = null;
             try
             {
                 objConn.Open();
                 sSql = "SELECT Type, Condition, Weight, LastUpdated FROM Weight_tab WHERE ID=" + ID;
                 OleDbCommand objCommand = new OleDbCommand(sSql, objConn);
-                OleDbDataReader objReader = objCommand.ExecuteReader();
+                objReader = objCommand.ExecuteReader();
                 // Only the first row is read, so ID is expected to be unique in Weight_tab.
                 if(objReader.Read())
                 {
@@ -119,6 +120,8 @@ namespace Selmerix.DiveAssistant
             {
                 Log.LogEntry("Exception:" + ex.Message, "Weighting", "doLoad");
                 string message = ex.ToString();
+                if (objReader != null) objReader.Close();
+                objConn.Close();
                 
             }
         }
@@ -152,6 +155,8 @@ namespace Selmerix.DiveAssistant
             {
                 Log.LogEntry   ("Exception:" + ex.Message, "Weighting", "InsertWeighting");
                 Console.WriteLine("Error: {0}", ex.ToString());
+                if (objConn != null) objConn.Close();
+                throw;
             }
         }
 
@@ -180,6 +185,8 @@ namespace Selmerix.DiveAssistant
             {
                 Log.LogEntry   ("Exception:" + ex.Message, "Weighting", "UpdateWeighting"); 
                 Console.WriteLine("Error: {0}", ex.ToString());
+                if (objConn != null) objConn.Close();
+                throw;
             }
         }
 
@@ -226,6 +233,7 @@ namespace Selmerix.DiveAssistant
             {
                 Log.LogEntry("ID:" + ID + " DiverId:" + DiverID, "Weighting", "SaveToDatabase");
                 Console.WriteLine("Error: {0}", ex.ToString());
+                objConn.Close();
                 return false;
             }
 
@@ -355,16 +363,17 @@ namespace Selmerix.DiveAssistant
 		public static void LoadMaxId()
 		{
             string sSQL = "SELECT Max(ID) FROM Weight_tab";
+            OleDbConnection objConn = new OleDbConnection(Connection.logConnection);
+            OleDbDataReader objRdr = null;
             try 
             {
-                OleDbConnection objConn = new OleDbConnection(Connection.logConnection);  
                 objConn.Open();
                 OleDbCommand dbCmd = new OleDbCommand(sSQL, objConn);
-                OleDbDataReader objRdr = dbCmd.ExecuteReader();
+                objRdr = dbCmd.ExecuteReader();
                 objRdr.Read();
 
                 // An empty table sets maxId to 1, so the first getNextId returns 2. Exceptions are
-                // not caught, because the finally block is empty.
+                // not caught; the finally block only closes the reader and connection.
                 if(objRdr.IsDBNull(0))   maxId = 1;
                 else maxId = objRdr.GetInt32(0);
 
@@ -374,6 +383,8 @@ namespace Selmerix.DiveAssistant
             }
             finally
             {
+                if (objRdr != null) objRdr.Close();
+                objConn.Close();
             }
 		}
      #endregion MaxId Methods
@@ -483,6 +494,10 @@ namespace Selmerix.DiveAssistant
             catch (Exception ex)
             {
                 Console.WriteLine("Error: {0}", ex.ToString());
+            }
+            finally
+            {
+                objConn.Close();
             }
         }  
        #endregion Other methods
