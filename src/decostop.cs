@@ -107,6 +107,7 @@ namespace Selmerix.DiveAssistant
         protected override void doLoad()
         {
         	OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+        	OleDbDataReader reader = null;
 			try
 			{
              	conn.Open();
@@ -114,7 +115,7 @@ namespace Selmerix.DiveAssistant
              	// constructor.
              	string statement = "SELECT Depth, Time, LastUpdated FROM DecoStops_tab WHERE Id=" + this.ID;
              	OleDbCommand cmd = new OleDbCommand(statement, conn);
-             	OleDbDataReader reader = cmd.ExecuteReader();
+             	reader = cmd.ExecuteReader();
              
              	// If no row has this Id, the fields keep their earlier values, which are the
              	// defaults for a new object.
@@ -133,6 +134,8 @@ namespace Selmerix.DiveAssistant
        		{
            		// A failed load is only logged, so the caller still gets an object with default
            		// fields.
+           		if (reader != null) reader.Close();
+           		conn.Close();
            		Log.LogEntry(e.Message, "DecoStop", "doLoad");
            		string err = e.ToString();
        		}
@@ -161,7 +164,7 @@ namespace Selmerix.DiveAssistant
 		        statement = "INSERT INTO DecoStops_tab VALUES("
 		         				  + ID
 		      					  + ", " + this.DiveId
-		      					  + ", " + this.m_Depth
+		      					  + ", " + this.m_Depth.ToString(System.Globalization.CultureInfo.InvariantCulture)
 		      					  + ", " + this.m_Time
 		      					  + ", '" + Connection.DateString(this.LastUpdated)
 		      					  + "')";
@@ -176,6 +179,7 @@ namespace Selmerix.DiveAssistant
 			}
 			catch (Exception e)
 			{	
+				if (conn != null) conn.Close();
 				Log.LogEntry(e.Message, "DecoStop", "InsertDecoStop");
 				Console.WriteLine("Error: {0}",e);
 			}
@@ -187,7 +191,7 @@ namespace Selmerix.DiveAssistant
 			// Depth, Time and LastUpdated are rewritten, but DiveId is not, so changing DiveId on
 			// a saved stop does not move it to another dive.
 			string statement = "UPDATE DecoStops_tab dt SET " ;
-	       	statement = statement + " dt.Depth=" + this.m_Depth + ", ";
+	       	statement = statement + " dt.Depth=" + this.m_Depth.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", ";
 			statement = statement + " dt.Time=" + this.m_Time + ", ";
 			statement = statement + " dt.LastUpdated='" + Connection.DateString(this.LastUpdated) + "'" ;		
 		    statement = statement + " WHERE dt.Id=" + this.ID;
@@ -206,6 +210,7 @@ namespace Selmerix.DiveAssistant
 			}
 			catch (Exception e)
 			{	
+				if (conn != null) conn.Close();
 				Log.LogEntry(e.Message,"DecoStop","UpdateDecoStop");
 				Console.WriteLine("Error: {0}",e);
 			}
@@ -230,13 +235,13 @@ namespace Selmerix.DiveAssistant
 		        	statement = "INSERT INTO DecoStops_tab VALUES("
 		         				  + ID
 		      					  + ", " + m_diveId
-		      					  + ", " + m_Depth
+		      					  + ", " + m_Depth.ToString(System.Globalization.CultureInfo.InvariantCulture)
 		      					  + ", " + m_Time
 		      					  + ", '" + Connection.DateString(DateTime.Now)
 		      					  + "')";
 		      	else
 		      		statement = "UPDATE DecoStops_tab SET "
-		      						+ "Depth=" + m_Depth
+		      						+ "Depth=" + m_Depth.ToString(System.Globalization.CultureInfo.InvariantCulture)
 		      						+ ", DecoStops_tab.Time=" + m_Time
 		      						+ ", LastUpdated='" + Connection.DateString(DateTime.Now)
 		      						+ "' WHERE Id=" + ID;
@@ -252,6 +257,7 @@ namespace Selmerix.DiveAssistant
 			}
 			catch (Exception e)
 			{	
+				conn.Close();
 				Log.LogEntry(e.Message, "DecoStop", "SaveToDatabase");
 				Console.WriteLine("Error: {0}",e);
 				return false;
@@ -358,13 +364,14 @@ namespace Selmerix.DiveAssistant
 		{
             string statement = "SELECT Max(id) FROM DecoStops_tab";
 			
+			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+			OleDbDataReader reader = null;
 			try
 			{
 				{
-					OleDbConnection conn = new OleDbConnection(Connection.logConnection);
 					conn.Open();
 	       	    	OleDbCommand cmd = new OleDbCommand(statement, conn);
-	           		OleDbDataReader reader = cmd.ExecuteReader();
+	           		reader = cmd.ExecuteReader();
                     reader.Read();
                     // Max returns NULL on an empty table, so the counter starts at 0 and the first
                     // id handed out is 1.
@@ -377,6 +384,8 @@ namespace Selmerix.DiveAssistant
             }
             catch (Exception e)
 			{
+				if (reader != null) reader.Close();
+				conn.Close();
 				Log.LogEntry(e.Message, "DecoStops", "LoadMaxId");
 			}
 		}
@@ -391,31 +400,18 @@ namespace Selmerix.DiveAssistant
 		
 		
 		/// <summary>
-		/// Removes the stop from memory, deletes its row, and, if the stop was mapped to a handheld
-		/// record, replaces that mapping with a pending delete.
+		/// Deletes the stop's row, removes the stop from memory, and, if the stop was mapped to a
+		/// handheld record, replaces that mapping with a pending delete.
 		/// </summary>
 		public void DeleteDecoStop(int stopId)
 		{
 
-			// first we have to remove it from the array
 			DecoStop aDecoStop = null;
 			bool isFinished = false;
 
-			// The loop ends at the first match, so removing an element never shifts an index that
-			// is still to be visited.
-			for (int i=0;!isFinished && i<Count;i++)
-			{
-				aDecoStop = getDecoStop(i);
-				if (aDecoStop.ID == stopId) 
-				{
-					Remove(aDecoStop);
-					aDecoStop = null;
-					isFinished = true;
-				}
-			}
-				
 			// then we have to check for synchronizeation table
 			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+			OleDbDataReader reader = null;
 
 			try
 			{
@@ -425,10 +421,23 @@ namespace Selmerix.DiveAssistant
 				OleDbCommand cmd = new OleDbCommand(statement, conn);
 				cmd.ExecuteNonQuery();
 
+				// then we have to remove it from the array; the loop ends at the first match, so
+				// removing an element never shifts an index that is still to be visited.
+				for (int i=0;!isFinished && i<Count;i++)
+				{
+					aDecoStop = getDecoStop(i);
+					if (aDecoStop.ID == stopId) 
+					{
+						Remove(aDecoStop);
+						aDecoStop = null;
+						isFinished = true;
+					}
+				}
+
 				// see if it is synchronized
 				statement = "SELECT COUNT(PocketPC) FROM SynchronizeDecoStops_tab WHERE Desktop=" + stopId;
 		  		cmd = new OleDbCommand(statement, conn);
-		       	OleDbDataReader reader = cmd.ExecuteReader();
+		       	reader = cmd.ExecuteReader();
 				reader.Read();
 				int records = Connection.getInt(reader,0);
 				reader.Close();
@@ -458,6 +467,8 @@ namespace Selmerix.DiveAssistant
 			}
 			catch (Exception e)
 			{
+				if (reader != null) reader.Close();
+				conn.Close();
 				Log.LogEntry(e.Message, "DecoStops", "DeleteDecoStop");
 				Console.WriteLine("Error: {0}",e);
 			}
