@@ -224,6 +224,10 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry(e.Message, "DecoTable", "SaveColumns");
 				Console.WriteLine("Error: {0}",e);
 			}	
+			finally
+			{
+				conn.Close();
+			}
 			
 		}
 
@@ -266,6 +270,10 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry(e.Message, "DecoTable", "SaveRows");
 				Console.WriteLine("Error: {0}",e);
 			}	
+			finally
+			{
+				conn.Close();
+			}
 			
 		}
 
@@ -308,6 +316,10 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry(e.Message, "DecoTable", "SaveItems");
 				Console.WriteLine("Error: {0}",e);
 			}	
+			finally
+			{
+				conn.Close();
+			}
 			
 		}
 
@@ -346,6 +358,10 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry(e.Message, "DecoTable", "SaveDepths");
 				Console.WriteLine("Error: {0}",e);
 			}	
+			finally
+			{
+				conn.Close();
+			}
 			
 		}		
 		
