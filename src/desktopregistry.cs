@@ -16,12 +16,13 @@ namespace Selmerix.DiveAssistant
 
 		public static string getDAValue(string key)
 		{
+			RegistryKey rkDADB = null;
 			try
 			{
 		        RegistryKey rkLocal = Registry.LocalMachine;
 				// OpenSubKey returns null when the key is absent, so the next line throws, and the
 				// catch returns null.
-				RegistryKey rkDADB = rkLocal.OpenSubKey("SOFTWARE\\Selmerix\\Dive Assistant");
+				rkDADB = rkLocal.OpenSubKey("SOFTWARE\\Selmerix\\Dive Assistant");
 
 				return rkDADB.GetValue(key).ToString();
 			}
@@ -31,16 +32,22 @@ namespace Selmerix.DiveAssistant
 				string err = e.ToString();
 				return null;
 			}
+			finally
+			{
+				if (rkDADB != null)
+					rkDADB.Close();
+			}
 		}
 
 		public static bool setDAValue(string key, string val)
 		{
 			bool retVal = true;
+			RegistryKey rkDADB = null;
 
 			try
 			{		
 		        RegistryKey rkLocal = Registry.LocalMachine;	
-				RegistryKey rkDADB = rkLocal.CreateSubKey("SOFTWARE\\Selmerix\\Dive Assistant");
+				rkDADB = rkLocal.CreateSubKey("SOFTWARE\\Selmerix\\Dive Assistant");
 
 			
 				rkDADB.SetValue(key,val);
@@ -51,6 +58,11 @@ namespace Selmerix.DiveAssistant
 			{
 				retVal = false;
 				string err = e.ToString();
+			}
+			finally
+			{
+				if (rkDADB != null)
+					rkDADB.Close();
 			}
 			return retVal;
 		}
