@@ -87,9 +87,10 @@ namespace Selmerix.DiveAssistant
 				RegistryKey rkLocal = Registry.LocalMachine;
 				// Reads the LastSynchronized registry value. If the key or value is missing, or
 				// the text cannot be parsed, the catch below returns its default.
-				RegistryKey rkDA = rkLocal.OpenSubKey("SOFTWARE\\Selmerix\\Dive Assistant", true);
+				RegistryKey rkDA = rkLocal.OpenSubKey("SOFTWARE\\Selmerix\\Dive Assistant", false);
 
 				obj = rkDA.GetValue("LastSynchronized");
+				rkDA.Close();
 				// DateTime.Parse uses the current culture, so the stored text has to match that
 				// format.
 				dt = DateTime.Parse(obj.ToString());
