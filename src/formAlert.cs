@@ -160,6 +160,7 @@ namespace Selmerix.DiveAssistant
 				else
 				{
 					// make new record for user
+					pRdr.Close();
 					strSQL = "INSERT INTO DiveAlert_tab VALUES(" + formMain.DiverList.getCurrentDiver() + ", '1-jan-2002')";
 					Connection.RunStatement(strSQL);
 				}
@@ -171,6 +172,9 @@ namespace Selmerix.DiveAssistant
 			catch (Exception ex){
 				Log.LogEntry("Exception:" + ex.Message, "FormAlert", "CanShow");
 				flag = false;
+			}
+			finally {
+				pConn.Close();
 			}
 
 			return flag;
@@ -277,6 +281,9 @@ namespace Selmerix.DiveAssistant
 			}
 			catch (Exception ex){
 				Log.LogEntry(ex.Message, "FormAlert", "FormAlert_Load");
+			}
+			finally {
+				pConn.Close();
 			}
 		}
 
