@@ -431,6 +431,10 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry(ex.Message,"frmDiveTableLookup", "loadNoDeco");
 				Console.WriteLine("Error: {0}", ex.ToString());
 			}
+			finally
+			{
+				myConnection.Close();
+			}
 		}
 		/// <summary>
 		/// Maps a fixed key to the matching DiveTable flag. Any other key returns false, so a
@@ -573,6 +577,10 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry(ex.Message,"frmDiveTableLookup", "loadSI");
 				Console.WriteLine("Error: {0}", ex.ToString());
 			}
+			finally
+			{
+				myConnection.Close();
+			}
 		}
 		/// <summary>
 		/// Builds the repetitive-dive grid with the same three passes, from the RD tables.
@@ -671,6 +679,10 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry(ex.Message,"frmDiveTableLookup", "loadRD");
 				Console.WriteLine("Error: {0}", ex.ToString());
 			}
+			finally
+			{
+				myConnection.Close();
+			}
 		}
 		/// <summary>
 		/// Lists the decompression depths in ascending order rather than building a grid.
@@ -702,6 +714,10 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry(ex.Message,"frmDiveTableLookup", "loadDeco");
 				Console.WriteLine("Error: {0}", ex.ToString());
+			}
+			finally
+			{
+				myConnection.Close();
 			}
 		}
 		#endregion
@@ -901,6 +917,10 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry(ex.Message,"frmDiveTableLookup", "comboDepth_SelectedIndexChanged");
 				Console.WriteLine("Error: {0}", ex.ToString());
+			}
+			finally
+			{
+				myConnection.Close();
 			}
 		}
 		#endregion
