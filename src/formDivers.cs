@@ -25,8 +25,8 @@ namespace Selmerix.DiveAssistant
 
         /// <summary>
         /// Set when the current diver is switched, or when New is used on an empty list;
-        /// buttonClose_Click only does its refresh of other MDI windows and main data when this is
-        /// true.
+        /// refreshIfDiverChanged only does its refresh of other MDI windows and main data when this
+        /// is true.
         /// </summary>
         private bool diverChanged = false;
 		private System.Windows.Forms.GroupBox GroupUsers;
@@ -451,7 +451,10 @@ namespace Selmerix.DiveAssistant
     private void formDivers_Closing(object sender, System.ComponentModel.CancelEventArgs e)
     {
         if (formMain.DiverList.Count > 0)
+        {
             e.Cancel = false;
+            refreshIfDiverChanged();
+        }
         else
         {
             System.Windows.Forms.MessageBox.Show("You need at least one user to use the application. \nPlease create a new user.", "No users");
@@ -463,9 +466,14 @@ namespace Selmerix.DiveAssistant
     #region Button Click
     private void buttonClose_Click(object sender, System.EventArgs e)
     {
+        this.Close();
+    }
+
+    private void refreshIfDiverChanged()
+    {
         // The refresh closes every MDI child except statistics, notification, diver list and diver
-        // details windows, then reloads the main data and statistics. The final Close can still be
-        // cancelled by formDivers_Closing.
+        // details windows, then reloads the main data and statistics. It runs from
+        // formDivers_Closing once the close is allowed.
         if (diverChanged)
         {
             if (this.MdiParent != null)
@@ -492,7 +500,6 @@ namespace Selmerix.DiveAssistant
             if (formMain.DiverList.getCurrentDiver() == -1)
                 formMain.DiverList.setCurrentDiver(0);
          }
-        this.Close();
     }
     #endregion
 
