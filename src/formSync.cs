@@ -341,7 +341,13 @@ namespace Selmerix.DiveAssistant
 			{
 				try
 				{
-					ConnectPPC();
+					if(!ConnectPPC())
+					{
+						buttonSyncCancel.Text = "Close";
+						progressBarSync.Value = 5;
+						labelSyncDescription.Text = "Unable to connect to Pocket PC. Click Close to exit.";
+						return;
+					}
 					timerSync.Enabled = true;
 					// Runs the first poll at once instead of waiting a full interval.
 					timerSync_Tick(sender,e);
@@ -502,6 +508,7 @@ namespace Selmerix.DiveAssistant
 							// the sync time in Connection.DateString form.
 							rkDDA = rkD.OpenSubKey("SOFTWARE\\Selmerix\\Dive Assistant", true);
 							rkDDA.SetValue("LastSynchronized",Connection.DateString(DateTime.Now));
+							rkDDA.Close();
 							completed = true;
 						}
 						break;
@@ -510,10 +517,16 @@ namespace Selmerix.DiveAssistant
 			catch(System.Exception err)
 			{
 				// Any error, including a failed copy or merge, is logged, and both sides are
-				// marked -1 so the handheld also stops.
+				// marked -1, when the device key can still be written, so the handheld also stops.
 				Log.LogEntry(err.Message, "formSync", "timerSync_Tick");
-				rkDA.SetValue("Desktop Status","-1");
-				rkDA.SetValue("PocketPC Status","-1");
+				try
+				{
+					rkDA.SetValue("Desktop Status","-1");
+					rkDA.SetValue("PocketPC Status","-1");
+				}
+				catch(Exception)
+				{
+				}
 				buttonSyncCancel.Text = "Close";
 				failed = true;
 				progressBarSync.Value = 5;
@@ -544,14 +557,20 @@ namespace Selmerix.DiveAssistant
 		private void buttonSyncCancel_Click(object sender, System.EventArgs e)
 		{
 			// Before completion this asks for confirmation and writes -1 on Yes; the form closes
-			// whether or not Yes is chosen.
+			// only if Yes is chosen.
 			if(!completed)
 			{
 				DialogResult res = MessageBox.Show("Do you want to cancel and exit?","Cancel Sync",
 					MessageBoxButtons.YesNo,MessageBoxIcon.None,MessageBoxDefaultButton.Button1);
 
 				if(res == DialogResult.Yes)
-					rkDA.SetValue("Desktop Status","-1");
+				{
+					if(rkDA != null)
+						rkDA.SetValue("Desktop Status","-1");
+					cancelled = true;
+				}
+				else
+					return;
 			}
 			else
 			{
@@ -596,8 +615,8 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// Connects, then opens the device key and reads the sync values; any failure returns false
-		/// and leaves earlier fields as they were.
+		/// Connects, then closes any earlier device key, opens it again and reads the sync values;
+		/// any failure returns false and leaves the other earlier fields as they were.
 		/// </summary>
 		private bool ConnectPPC()
 		{
@@ -605,6 +624,7 @@ namespace Selmerix.DiveAssistant
 			{
 				m_rapi.Connect(true);
 				rk = OpenNETCF.Desktop.Communication.Registry.LocalMachine;
+				CloseDeviceKey();
 				rkDA = rk.OpenSubKey("SOFTWARE\\Selmerix\\Dive Assistant");
 				oSync = (Object) rkDA.GetValue("PPC Sync");
 				oPath = (Object) rkDA.GetValue("App Path");
@@ -617,14 +637,32 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// Writes -2 only when the link had dropped and reconnecting works; with a live connection
-		/// nothing is written here.
+		/// Writes -2 when the connection is live, unless Cancel has already written -1, or when the
+		/// link had dropped and reconnecting works.
 		/// </summary>
 		private void CancelSync()
 		{
-			if(!m_rapi.Connected)
-				if(ConnectPPC())
+			if(m_rapi.Connected && rkDA != null)
+			{
+				if(!cancelled)
 					rkDA.SetValue("Desktop Status","-2");
+			}
+			else if(ConnectPPC())
+				rkDA.SetValue("Desktop Status","-2");
+		}
+
+		private void CloseDeviceKey()
+		{
+			if(rkDA == null)
+				return;
+			try
+			{
+				rkDA.Close();
+			}
+			catch(Exception)
+			{
+			}
+			rkDA = null;
 		}
 
 		/// <summary>
@@ -639,9 +677,10 @@ namespace Selmerix.DiveAssistant
 			// status is reset to 0.
 			if(!completed && !failed)
 				CancelSync();
-			else
+			else if(rkDA != null)
 				rkDA.SetValue("Desktop Status","0");
 			timerSync.Enabled = false;
+			CloseDeviceKey();
 		}
 
 		private void labelSyncDescription_Click(object sender, System.EventArgs e)

@@ -96,6 +96,13 @@ namespace OpenNETCF.Desktop.Communication
 		}
 
 		/// <summary>
+		/// Releases the key; the file is opened afresh by each read and write, so nothing is held.
+		/// </summary>
+		public void Close()
+		{
+		}
+
+		/// <summary>
 		/// True when line holds the value name of this key; value receives its text.
 		/// </summary>
 		private bool Matches(string line, string name, out string value)
