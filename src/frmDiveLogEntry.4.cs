@@ -371,6 +371,7 @@ namespace Selmerix.DiveAssistant
 			formPlan childForm = new formPlan(divePlan);
 			DialogResult result;
 			result = childForm.ShowDialog(this);
+			childForm.Dispose();
 			if (result == DialogResult.OK)
 			{
 				dateTimePicker1.Value = divePlan.DiveDate;
@@ -477,6 +478,7 @@ namespace Selmerix.DiveAssistant
 			formPhotos frm = new formPhotos(aDive);
 			photoIndex = 0;
 			frm.ShowDialog(this);
+			frm.Dispose();
 
 			if (aDive.photos.Count > 0)
 			{
@@ -563,12 +565,17 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// PopulateDiveObject runs outside the try, so an exception from it goes to the caller
-		/// instead of the print error message. Only failures after the dialog, during printing, are
-		/// logged and reported.
+		/// A dive number that is not a whole number is reported before PopulateDiveObject runs.
+		/// Only failures after the dialog, during printing, are logged and reported.
 		/// </summary>
 		private void buttonPrint_Click(object sender, System.EventArgs e)
 		{
+			int diveNo;
+			if (!int.TryParse(textDiveNo.Text, out diveNo))
+			{
+				MessageBox.Show("The dive number must be a whole number.", "Print Error");
+				return;
+			}
 			// Update the object
 			PopulateDiveObject();
 
@@ -612,8 +619,10 @@ namespace Selmerix.DiveAssistant
 			Bitmap imageProfile = new Bitmap(formMain.ApplicationDirectory + "/images/profile1.png");
 			Pen myPen = new Pen(myBrush, 2);
 			e.Graphics.DrawImage(imageProfile, 170,90,270,80);
+			imageProfile.Dispose();
 			Bitmap imageLogo = new Bitmap(formMain.ApplicationDirectory + "/images/logo.gif");
 			e.Graphics.DrawImage(imageLogo, 435,15,90,64);
+			imageLogo.Dispose();
 			PrintMain(e, myFont, myPen, myBrush);
 			e.Graphics.DrawString("Dive No: " + aDive.DiveNo, myFont, myBrush, 70,15);
 			e.Graphics.DrawString("Date: " + aDive.DiveDate.ToShortDateString(), myFont, myBrush, 70,30);
@@ -679,6 +688,9 @@ namespace Selmerix.DiveAssistant
 			PrintOperator(e, myFont, myPen, myBrush, 190, 575);
 			PrintBottomTime(e, myFont, myPen, myBrush, 70, 675);
 			PrintBuddy(e, myFont, myPen, myBrush, 190, 675);
+			myPen.Dispose();
+			myBrush.Dispose();
+			myFont.Dispose();
 		}
 
 		private void PrintMain(PrintPageEventArgs e, Font myFont, Pen myPen, SolidBrush myBrush)
