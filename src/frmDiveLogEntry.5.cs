@@ -96,6 +96,7 @@ namespace Selmerix.DiveAssistant
             // The graphic is stretched to 78 by 6 pixels and placed between the Air row and the
             // Surface row.
             e.Graphics.DrawImage(bitmap1, x + 5, y + 39, 78, 6 );
+            bitmap1.Dispose();
             e.Graphics.DrawString(aDive.TemperatureSurface + " Surface", myFont, myBrush, x + 5, y + 40);
             e.Graphics.DrawString(aDive.TemperatureBottom + " Bottom", myFont, myBrush, x + 5, y + 55);            
         }
@@ -130,18 +131,21 @@ namespace Selmerix.DiveAssistant
             bitmap1 = new Bitmap(formMain.ApplicationDirectory + @"/images/pressfull.bmp" );
             
             e.Graphics.DrawImage(bitmap1, x + 6, y + 25, 5, 15);
+            bitmap1.Dispose();
             e.Graphics.DrawString( aDive.PressureStart + pressureunits , myFont, myBrush, x + 15, y + 25);
             e.Graphics.DrawString( "Start" , myFont, myBrush, x + 75, y + 25);           
 
             bitmap1 = new Bitmap(formMain.ApplicationDirectory + @"/images/pressempty.bmp" );
             
             e.Graphics.DrawImage(bitmap1, x + 6, y + 40, 5, 15);
+            bitmap1.Dispose();
             e.Graphics.DrawString( aDive.PressureEnd + pressureunits, myFont, myBrush, x + 15, y + 40);
             e.Graphics.DrawString( "End" , myFont, myBrush, x + 75, y + 40);
             
             bitmap1 = new Bitmap(formMain.ApplicationDirectory + @"/images/air.gif" );
             
             e.Graphics.DrawImage(bitmap1, x + 3, y + 55, 10, 15);
+            bitmap1.Dispose();
             e.Graphics.DrawString( aDive.TankSize + volumeunits, myFont, myBrush, x + 15, y + 55);
             e.Graphics.DrawString( "Size", myFont, myBrush, x + 75, y + 55);
       }
@@ -171,6 +175,7 @@ namespace Selmerix.DiveAssistant
             e.Graphics.DrawString("Visibility", myFont,   myBrush, x + 5, y + 5 );
             bitmap1 = new Bitmap(formMain.ApplicationDirectory + @"/images/visibility.gif" );
             e.Graphics.DrawImage(bitmap1, x+2, y+29, 15, 9 );
+            bitmap1.Dispose();
             e.Graphics.DrawString( aDive.Visibility , myFont, myBrush, x + 15, y + 25 );
          }
 
@@ -190,6 +195,7 @@ namespace Selmerix.DiveAssistant
             e.Graphics.DrawString("Weight", myFont, myBrush, x + 5, y + 5);
             bitmap1 = new Bitmap(formMain.ApplicationDirectory + @"/images/weight.gif");
             e.Graphics.DrawImage(bitmap1, x + 2, y + 25, 15, 15);
+            bitmap1.Dispose();
             e.Graphics.DrawString( aDive.Weight + weightunit, myFont, myBrush, x + 15, y + 25 );
         }
         /// <summary>
@@ -516,9 +522,11 @@ namespace Selmerix.DiveAssistant
             catch (Exception blah)
             {
                 string foo = blah.ToString();
+                MessageBox.Show(blah.Message, "Invalid Entry");
+                return;
             }
-                // The panel hides after both success and failure because this call sits after the
-                // try/catch.
+                // The panel hides after a successful save; after a failure it stays open with a
+                // message.
                 panelDecoStopEntry.Hide();
         }
 
@@ -913,7 +921,8 @@ namespace Selmerix.DiveAssistant
         /// <summary>
         /// Parses time as an integer and depth as a float, then rejects a time already used by
         /// another point of this dive. Saving updates the point and adds it to aDive.profile only
-        /// when isEdit is false. The panel hides on every path.
+        /// when isEdit is false. The panel hides on every path except a parse failure, which shows
+        /// a message and keeps it open.
         /// </summary>
         private void buttonProfileOK_Click(object sender, System.EventArgs e)
         {
@@ -956,6 +965,8 @@ namespace Selmerix.DiveAssistant
             catch (Exception blah)
             {
                 string foo = blah.ToString();
+                MessageBox.Show(blah.Message, "Invalid Entry");
+                return;
             }
                 panelProfilePoint.Hide();
         }
