@@ -111,6 +111,10 @@ namespace Selmerix.DiveAssistant
 		/// and getCylinder read it.
 		/// </summary>
 		ArrayList airCylinders;
+		/// <summary>
+		/// Set by DeleteDecoCylinder when both deletes completed.
+		/// </summary>
+		private bool m_ChildRowsDeleted;
 
 		/// <summary>
 		/// Leaves every field at its default: DiveId 0, string fields null, DiveDate
@@ -371,6 +375,7 @@ namespace Selmerix.DiveAssistant
 		{
 			// delete deco stops from database
 			string sql;
+			m_ChildRowsDeleted = false;
 			OleDbConnection myConn = new OleDbConnection(Connection.ppcConnection);
 			try
 			{
@@ -391,6 +396,7 @@ namespace Selmerix.DiveAssistant
 				myCommand = new OleDbCommand(sql, myConn);
 				myCommand.Parameters.AddWithValue("?", DiveId);
 				myCommand.ExecuteNonQuery();
+				m_ChildRowsDeleted = true;
 
 				myConn.Close();
 				myConn = null;
@@ -398,9 +404,14 @@ namespace Selmerix.DiveAssistant
 			catch (Exception e)
 			{
 				// The error is logged with the DiveId and then swallowed. The caller cannot tell
-				// that the delete failed, and UpdateDive goes on to insert the rows regardless.
+				// that the delete failed, but UpdateDive skips the inserts when it did.
 				Log.LogEntry("DiveID:" + DiveId + " Exception:" + e.Message, "PPCDive", "DeleteDecoCylinder");
 				Console.WriteLine("Error: {0}", e.ToString());
+			}
+			finally
+			{
+				if (myConn != null)
+					myConn.Close();
 			}
 		}
 
@@ -524,6 +535,11 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry("DiveID:" + DiveId + " Exception:" + e.Message, "PPCDive", "SaveDive");
 				Console.WriteLine("Error: {0}", e.ToString());
 			}
+			finally
+			{
+				if (myConn != null)
+					myConn.Close();
+			}
 		}
 
 		/// <summary>
@@ -567,6 +583,11 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry("DiveID:" + DiveId + " Exception:" + e.Message, "PPCDive", "SaveGasMixes");
 				Console.WriteLine("Error: {0}", e.ToString());
 			}
+			finally
+			{
+				if (myConn != null)
+					myConn.Close();
+			}
 		}
 
 		/// <summary>
@@ -606,6 +627,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("DiveID:" + DiveId + " Exception:" + e.Message, "PPCDive", "SaveDecoStops");
 				Console.WriteLine("Error: {0}", e.ToString());
+			}
+			finally
+			{
+				if (myConn != null)
+					myConn.Close();
 			}
 		}
 
@@ -1015,13 +1041,21 @@ namespace Selmerix.DiveAssistant
 				// The delete must run first. Without it, a dive whose table already held 2 stops
 				// and whose list holds the same 2 would end up with 4 rows after this update.
 				DeleteDecoCylinder();
-				SaveDecoStops();
-				SaveGasMixes();
+				if (m_ChildRowsDeleted)
+				{
+					SaveDecoStops();
+					SaveGasMixes();
+				}
 			}
 			catch (Exception e)
 			{
 				Log.LogEntry("DiveID:" + DiveId + " Exception:" + e.Message, "PPCDive", "UpdateDive");
 				Console.WriteLine("Error: {0}", e.ToString());
+			}
+			finally
+			{
+				if (myConn != null)
+					myConn.Close();
 			}
 		}
 
