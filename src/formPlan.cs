@@ -1509,7 +1509,7 @@ namespace Selmerix.DiveAssistant
 					labelPrevDate.Text = newDive2.DiveDate.ToShortDateString();
 					labelPrevDepth.Text = newDive2.DiverDepth(aDiver.Unit).ToString();
 					labelPrevPG.Text = newDive2.PressureGroupOut;
-					labelPrevTimeOut.Text = newDive2.TimeOutHours + ":" + newDive2.TimeOutMinutes;
+					labelPrevTimeOut.Text = newDive2.TimeOutHours + ":" + (newDive2.TimeOutMinutes.Length == 1 ? "0" : "") + newDive2.TimeOutMinutes;
 				}
 			}
 			catch (Exception error)
@@ -1568,6 +1568,10 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry(error.Message, "formPlan", "FindTableId");
 				out1 = -1;
+			}
+			finally
+			{
+				con.Close();
 			}
 			return out1;
 		}
@@ -1754,6 +1758,10 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry(error.Message, "formPlan", "FindSIPG");
 			}
+			finally
+			{
+				con.Close();
+			}
 
 			return siPG;
 		}
@@ -1789,9 +1797,9 @@ namespace Selmerix.DiveAssistant
 			if (comboDiveTable.Text != "")
 			{
 				minDepth = 0.0;
+				OleDbConnection con = new OleDbConnection(Connection.tableConnection);
 				try
 				{
-					OleDbConnection con = new OleDbConnection(Connection.tableConnection);
 					con.Open();
 					// tableId must already have been set by the selection handler, or this queries
 					// the wrong table.
@@ -1814,6 +1822,10 @@ namespace Selmerix.DiveAssistant
 				{
 					Log.LogEntry(error.Message, "formPlan", "FindMaxDepth");
 					Console.WriteLine("Error: {0}", error.ToString());
+				}
+				finally
+				{
+					con.Close();
 				}
 			}
 			return minDepth;
