@@ -1385,13 +1385,19 @@ namespace Selmerix.DiveAssistant
 				{
 					// UpdateDiver leaves UsePassword and DiverPassword as stored.
 					OleDbConnection cn = new OleDbConnection(Connection.logConnection);
-					cn.Open();
-					OleDbCommand cmd = new OleDbCommand("UPDATE Divers_tab SET UsePassword=?, DiverPassword=? WHERE DiverId=?", cn);
-					cmd.Parameters.AddWithValue("@UsePassword", Connection.Bool2Int(mDiver.usePassword));
-					cmd.Parameters.AddWithValue("@DiverPassword", password);
-					cmd.Parameters.AddWithValue("@DiverId", mDiver.ID);
-					cmd.ExecuteNonQuery();
-					cn.Close();
+					try
+					{
+						cn.Open();
+						OleDbCommand cmd = new OleDbCommand("UPDATE Divers_tab SET UsePassword=?, DiverPassword=? WHERE DiverId=?", cn);
+						cmd.Parameters.AddWithValue("@UsePassword", Connection.Bool2Int(mDiver.usePassword));
+						cmd.Parameters.AddWithValue("@DiverPassword", password);
+						cmd.Parameters.AddWithValue("@DiverId", mDiver.ID);
+						cmd.ExecuteNonQuery();
+					}
+					finally
+					{
+						cn.Close();
+					}
 				}
 				this.Text = "Diver - " + name;
 				RefreshLists();
