@@ -256,6 +256,21 @@ namespace Selmerix.DiveAssistant.Tests
 			Assert.Equal("Wall", ((ComboBox)Priv.Field(entry, "comboBoxDiveSites")).Items.Cast<DiveSite>().Single().Name);
 		}
 
+		// OK on a new site with no location chosen.
+		[Fact]
+		public void OkOnANewSiteWithoutALocationAsksForOneAndKeepsTheEdits()
+		{
+			formMain main = TestProgram.Fresh();
+			DiveSite site = new DiveSite(-1) { LocationId = -1, Name = "", Description = "" };
+			site.ProvideNewID(DiveSites.getNextId());
+			FormDiveSite editor = new FormDiveSite(site);
+			Open(editor, main);
+			((TextBox)Priv.Field(editor, "textboxName")).Text = "Wall";
+			Person.Answers(() => Priv.Call(editor, "buttonOK_Click", null, EventArgs.Empty), DialogResult.OK);
+			Assert.False(editor.IsDisposed);
+			Assert.Equal("Wall", ((TextBox)Priv.Field(editor, "textboxName")).Text);
+		}
+
 		[Fact]
 		public void DeletingADiveRemovesItAndItsChildrenAndKeepsTheOthers()
 		{

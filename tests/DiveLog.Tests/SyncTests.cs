@@ -141,6 +141,15 @@ namespace Selmerix.DiveAssistant.Tests
 				.Where(r => new[] { "Buddy", "DecoStop", "Dive" }.Contains(r.Type)).OrderBy(r => r.Type).Select(r => r.Type + " " + r.UploadSuccess + "/" + r.DownloadSuccess)));
 		}
 
+		// A poll after the device has gone ends the run as failed.
+		[Fact]
+		public void APollWithoutTheDeviceFailsTheRunWithoutThrowing()
+		{
+			formSync sync = new formSync(new OpenNETCF.Desktop.Communication.RAPI(), TestProgram.Fresh());
+			Priv.Call(sync, "timerSync_Tick", null, EventArgs.Empty);
+			Assert.True(Priv.Get<bool>(sync, "failed"));
+		}
+
 		// Closing formSync after a completed sync: an open dive log lists and counts the dives merged meanwhile.
 		[Fact]
 		public void ClosingAfterSyncRefreshesTheOpenDiveLog()
