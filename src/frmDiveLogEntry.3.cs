@@ -33,9 +33,9 @@ namespace Selmerix.DiveAssistant {
     /// window and the parent's statistics.
     /// </summary>
     private void SaveDive() {
-      // Int32.Parse throws on text that is not a whole number; textDiveNo_Leave normally resets
-      // such text to the dive's stored number before this point.
-      aDive.DiveNo               = Int32.Parse(textDiveNo.Text);
+      // Text that is not a whole number keeps the dive's stored number, as textDiveNo_Leave does.
+      int diveNo;
+      if(Int32.TryParse(textDiveNo.Text, out diveNo)) aDive.DiveNo = diveNo;
       aDive.DiveDate             = dateTimePicker1.Value;
       aDive.Location             = comboBoxLocation.Text;
       aDive.Site                 = comboBoxDiveSites.Text;
@@ -210,6 +210,7 @@ namespace Selmerix.DiveAssistant {
           // The second Bitmap is a resized copy, so the image is stretched to fill the box without
           // keeping its aspect ratio.
           Bitmap img2 = new Bitmap(img1, new Size(iWidth, iHeight));
+          img1.Dispose();
           pictureBoxPhoto.Image = img2;
         }
       }
