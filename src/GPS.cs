@@ -45,12 +45,13 @@ namespace Selmerix.DiveAssistant
 		{
 			string statement = "SELECT Max(Id) FROM GPS_tab";
 
+			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+			OleDbDataReader reader = null;
 			try
 			{
-				OleDbConnection conn = new OleDbConnection(Connection.logConnection);
 				conn.Open();
 				OleDbCommand cmd = new OleDbCommand(statement, conn);
-				OleDbDataReader reader = cmd.ExecuteReader();
+				reader = cmd.ExecuteReader();
 				reader.Read();
 				if (reader.IsDBNull(0)) maxId = 0;
 				else maxId = reader.GetInt32(0);
@@ -62,6 +63,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry(e.Message, "GPS", "LoadMaxId");
 			}
+			finally
+			{
+				if (reader != null) reader.Close();
+				conn.Close();
+			}
 		}
 
 		// Every position the list creates gets this list's ID as its dive id.
@@ -71,7 +77,7 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// Removes the position from memory, deletes its row, and, if it was mapped to a handheld
+		/// Deletes the position's row, removes it from memory, and, if it was mapped to a handheld
 		/// record, replaces that mapping with a pending delete.
 		/// </summary>
 		public void DeleteCoordinate(int coordinateId)
@@ -79,18 +85,8 @@ namespace Selmerix.DiveAssistant
 			GPSCoordinate aCoordinate = null;
 			bool isFinished = false;
 
-			for (int i=0;!isFinished && i<Count;i++)
-			{
-				aCoordinate = getCoordinate(i);
-				if (aCoordinate.ID == coordinateId)
-				{
-					Remove(aCoordinate);
-					aCoordinate = null;
-					isFinished = true;
-				}
-			}
-
 			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+			OleDbDataReader reader = null;
 
 			try
 			{
@@ -100,10 +96,21 @@ namespace Selmerix.DiveAssistant
 				cmd.Parameters.AddWithValue("Id", coordinateId);
 				cmd.ExecuteNonQuery();
 
+				for (int i=0;!isFinished && i<Count;i++)
+				{
+					aCoordinate = getCoordinate(i);
+					if (aCoordinate.ID == coordinateId)
+					{
+						Remove(aCoordinate);
+						aCoordinate = null;
+						isFinished = true;
+					}
+				}
+
 				// see if it is synchronized; only the first mapped handheld id is read
 				cmd = new OleDbCommand("SELECT PocketPC FROM SynchronizeGPS_tab WHERE Desktop=?", conn);
 				cmd.Parameters.AddWithValue("Desktop", coordinateId);
-				OleDbDataReader reader = cmd.ExecuteReader();
+				reader = cmd.ExecuteReader();
 				bool isSynchronized = reader.Read();
 				int pid = isSynchronized ? Connection.getInt(reader,0) : 0;
 				reader.Close();
@@ -124,6 +131,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry(e.Message, "GPS", "DeleteCoordinate");
 				Console.WriteLine("Error: {0}",e);
+			}
+			finally
+			{
+				if (reader != null) reader.Close();
+				conn.Close();
 			}
 		}
 
