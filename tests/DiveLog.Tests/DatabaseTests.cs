@@ -95,6 +95,27 @@ namespace Selmerix.DiveAssistant.Tests
 		}
 
 		[Fact]
+		public void FractionalStopAndProfileDepthsAreStoredWhereTheDecimalSeparatorIsAComma()
+		{
+			TestProgram.Fresh();
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				DecoStop stop = new DecoStop(-1, 1);
+				stop.ProvideNewID(DecoStops.getNextId());
+				stop.Depth = 4.5f;
+				stop.Save();
+				ProfilePoint point = new ProfilePoint(-1, 1);
+				point.ID = Profile.getNextId();
+				point.Depth = 12.5f;
+				point.Save();
+			}
+			finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+			Assert.Equal(new[] { 4.5f, 12.5f }, new[] { new DecoStops(1).getDecoStop(0).Depth, new Profile(1).getProfilePoint(0).Depth });
+		}
+
+		[Fact]
 		public void SyncQueryPicksRowsChangedAfterTheDate()
 		{
 			TestProgram.Fresh();

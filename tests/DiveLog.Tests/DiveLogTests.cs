@@ -333,5 +333,16 @@ namespace Selmerix.DiveAssistant.Tests
 			Priv.Call(entry, "PopulateDiveObject");
 			Assert.Equal("10,10*20,15", dive.signature.DiveSignature);
 		}
+
+		[Fact]
+		public void PrintingWithABlankDiveNumberSaysSoInsteadOfFailing()
+		{
+			formMain main = TestProgram.Fresh();
+			Diver diver = TestProgram.AddDiver("Mia", "metric");
+			frmDiveLogEntry entry = new frmDiveLogEntry(null, true, SavedDive(diver.ID, 1, "10", "metric"));
+			Open(entry, main);
+			((TextBox)Priv.Field(entry, "textDiveNo")).Text = "";
+			Assert.Equal("MessageBoxForm", Person.Answers(() => Priv.Call(entry, "buttonPrint_Click", null, EventArgs.Empty), DialogResult.OK).Single().GetType().Name);
+		}
 	}
 }
