@@ -206,10 +206,10 @@ namespace Selmerix.DiveAssistant
 
 		protected override void doLoad() 
 		{
+			OleDbConnection myConnection = null;
 			try
 			{
 				string sql;
-				OleDbConnection myConnection;
 				OleDbCommand	myCommand;
 				OleDbDataReader myReader;
 				
@@ -245,6 +245,11 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry( ex.Message, "DiveKit", "doLoad");
 				string exceptionMessage = ex.ToString();
 			}
+			finally
+			{
+				if (myConnection != null)
+					myConnection.Close();
+			}
 		
 		}
 
@@ -270,10 +275,10 @@ namespace Selmerix.DiveAssistant
 
 		private void InsertDiveKit() 
 		{
+			OleDbConnection myConnection = null;
 			try
 			{
 				string sql;
-				OleDbConnection myConnection;
 				OleDbCommand myCommand;
 				
 				// VALUES is positional, so this order is assumed to match the table: Id, diver,
@@ -300,6 +305,12 @@ namespace Selmerix.DiveAssistant
                 // The log records only the two ids; the full exception text goes to the console.
                 Log.LogEntry( "ID:" + ID + " DiverId:" + diverId, "DiveKit", "InsertDiveKit");
 				Console.WriteLine("Error: {0}", ex.ToString());
+				throw;
+			}
+			finally
+			{
+				if (myConnection != null)
+					myConnection.Close();
 			}
 		}
 
@@ -318,9 +329,9 @@ namespace Selmerix.DiveAssistant
 			sql = sql + " LastUpdated='" + Connection.DateString(LastUpdated) + "' ";
 			sql = sql + "WHERE Id=" + ID;
 
+			OleDbConnection myConnection = null;
 			try
 			{
-				OleDbConnection myConnection;
 				OleDbCommand myCommand;
 				
 				myConnection = new OleDbConnection(Connection.logConnection);
@@ -333,6 +344,12 @@ namespace Selmerix.DiveAssistant
 			{
                 Log.LogEntry( "ID:" + ID + " DiverId:" + diverId, "DiveKit", "UpdateDiveKit");
 				Console.WriteLine("Error: {0}", ex.ToString());
+				throw;
+			}
+			finally
+			{
+				if (myConnection != null)
+					myConnection.Close();
 			}
 		}
 
@@ -383,6 +400,7 @@ namespace Selmerix.DiveAssistant
 			{
                 Log.LogEntry( "ID:" + ID + " DiverId:" + diverId, "DiveKit", "SaveToDatabase");
 				Console.WriteLine("Error: {0}", ex.ToString());
+				myConnection.Close();
 				return false;
 			}
 			
