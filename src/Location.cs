@@ -196,10 +196,11 @@ namespace Selmerix.DiveAssistant {
 			// If no row has this Id, Read returns false and every field keeps its previous value,
 			// which is null or DateTime.MinValue on a fresh object.
 			string sqlQuery = "SELECT Location, State, Country, LastUpdated FROM Locations_tab WHERE Id=" + this.ID;
+			OleDbConnection rConn = null;
 			try {
                 // Each load opens its own connection. Any exception, including a failed open, is
                 // logged and swallowed, and the fields are left as they were.
-                OleDbConnection rConn = new OleDbConnection(Connection.logConnection);
+                rConn = new OleDbConnection(Connection.logConnection);
 				rConn.Open();
 				OleDbCommand com = new OleDbCommand(sqlQuery, rConn);
 				OleDbDataReader rr = com.ExecuteReader();
@@ -216,6 +217,8 @@ namespace Selmerix.DiveAssistant {
 				string errMsg = "Location:" + this.ID + " Exception:" + ex.Message;
 				Log.LogEntry( errMsg, "Location", "doLoad" );
 				string err= ex.ToString();
+			} finally {
+				if (rConn != null) rConn.Close();
 			}
 		}
 
@@ -233,6 +236,7 @@ namespace Selmerix.DiveAssistant {
         /// insert location into database
         /// </summary>
 		private void InsertLocation() {
+			OleDbConnection rConn = null;
 			try {
 				string topLine = "INSERT INTO Locations_tab (ID, DiverID, Location, State, Country, LastUpdated) VALUES(";
 				// Text fields pass through Connection.SQLFix before being placed between single
@@ -246,7 +250,7 @@ namespace Selmerix.DiveAssistant {
                     + Connection.SQLFix(this.mCountry) + "', '"
                     + Connection.DateString(this.LastUpdated) + "')";
 
-				OleDbConnection rConn=new OleDbConnection( Connection.logConnection );
+				rConn=new OleDbConnection( Connection.logConnection );
 				rConn.Open();
 				OleDbCommand myCommand = new OleDbCommand(sqlInsert, rConn);
 				myCommand.ExecuteNonQuery();
@@ -256,6 +260,8 @@ namespace Selmerix.DiveAssistant {
 				Log.LogEntry( errMsg, "Location", "InsertLocation" );
 				Console.WriteLine("Error: {0}",
 					ex.ToString());
+			} finally {
+				if (rConn != null) rConn.Close();
 			}
 		}
 
@@ -268,11 +274,12 @@ namespace Selmerix.DiveAssistant {
                 + Connection.SQLFix(this.mLocation) + "', State='" 
                 + Connection.SQLFix(this.mState) + "', Country='"
                 + Connection.SQLFix(this.mCountry) + "', LastUpdated='"
-                + Connection.DateString(this.LastUpdated) + "' WHERE Id="
+                + Connection.DateString(this.mLastUpdated) + "' WHERE Id="
                 + this.ID;
 
+            OleDbConnection rConn = null;
             try {
-				OleDbConnection rConn=new OleDbConnection( Connection.logConnection );
+				rConn=new OleDbConnection( Connection.logConnection );
 				rConn.Open();
 				OleDbCommand myCommand = new OleDbCommand(sqlUpdate, rConn);
 				myCommand.ExecuteNonQuery();
@@ -284,6 +291,10 @@ namespace Selmerix.DiveAssistant {
 				Log.LogEntry( errMsg, "Location", "UpdateLocation" );
 				Console.WriteLine("Error: {0}",
 					ex.ToString());
+			}
+			finally
+			{
+				if (rConn != null) rConn.Close();
 			}
 		}
 
@@ -334,6 +345,7 @@ namespace Selmerix.DiveAssistant {
                 Log.LogEntry(errMsg, "Location", "doLoad");
                 Console.WriteLine("Error: {0}",
                     ex.ToString());
+                rConn.Close();
                 return false;
             }
             return true;
