@@ -55,9 +55,10 @@ namespace Selmerix.DiveAssistant {
 
 		public static void LoadMaxId() {
 			string sqlQuery = "SELECT Max(Id) FROM Locations_tab";
+			OleDbConnection rConn = null;
 
 			try {
-                OleDbConnection rConn = new OleDbConnection(Connection.logConnection);
+                rConn = new OleDbConnection(Connection.logConnection);
 				rConn.Open();
 				OleDbCommand myCommand = new OleDbCommand(sqlQuery, rConn);
 				OleDbDataReader rr = myCommand.ExecuteReader();
@@ -73,6 +74,8 @@ namespace Selmerix.DiveAssistant {
 				rConn.Close();
 			} catch (Exception exp) {
 				Log.LogEntry( "Exception:" + exp.Message, "Locations", "LoadMaxId" );
+			} finally {
+				if (rConn != null) rConn.Close();
 			}
 		}
 
@@ -88,7 +91,7 @@ namespace Selmerix.DiveAssistant {
         {
             int i;
             string sqlCommand;
-            OleDbConnection rConn;
+            OleDbConnection rConn = null;
             OleDbCommand myCommand;
 
             Location Clocation = null;
@@ -162,6 +165,10 @@ namespace Selmerix.DiveAssistant {
                 Log.LogEntry(errMsg, "Location", "DeleteLocation");
                 Console.WriteLine("Error: {0}",
                     ex.ToString());
+            }
+            finally
+            {
+                if (rConn != null) rConn.Close();
             }
         }
 
