@@ -100,6 +100,10 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry(("Exception:" + ex.Message), "PPCLocations", "loadLocation");
                 Console.WriteLine("Error: {0}", ex.ToString());
             }
+            finally
+            {
+                if (cn != null) cn.Close();
+            }
         }
 
         #endregion // Database
@@ -139,6 +143,10 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry(("Location:" + pLocation.DiveLocation + " Exception:" + ex.Message), "PPCLocations", "deleteLocation");
                 Console.WriteLine("Error: {0}", ex.ToString());
             }
+            finally
+            {
+                if (cn != null) cn.Close();
+            }
         }
         #endregion // Delete Methods
 
@@ -171,6 +179,10 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry(("Location:" + aLocation.DiveLocation + " Exception:" + ex.Message), "PPCLocations", "AddLocation");
                 Console.WriteLine("Error: {0}", ex.ToString());
             }
+            finally
+            {
+                if (cn != null) cn.Close();
+            }
         }
         #endregion // Add Methods
 
@@ -178,10 +190,11 @@ namespace Selmerix.DiveAssistant
         public void editLocation(Location aLocation)
         {
             string sql = "";
+            OleDbConnection cn = null;
 
             try
             {
-                OleDbConnection cn = new OleDbConnection(Connection.logConnection);
+                cn = new OleDbConnection(Connection.logConnection);
                 cn.Open();
                 OleDbCommand cmd = new OleDbCommand(sql, cn);
                 cmd.ExecuteNonQuery();
@@ -192,6 +205,10 @@ namespace Selmerix.DiveAssistant
             {
                 Log.LogEntry(("Location:" + aLocation.ID + " Exception:" + ex.Message), "PPCLocations", "editLocation");
                 Console.WriteLine("Error: {0}", ex.ToString());
+            }
+            finally
+            {
+                if (cn != null) cn.Close();
             }
         }
         #endregion    
