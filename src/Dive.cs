@@ -247,6 +247,10 @@ namespace Selmerix.DiveAssistant
 				Selmerix.DiveAssistant.Log.LogEntry( exc.Message, "Dive", "getDAValue" );
 				string msg = exc.ToString(); // trap the error, if any   
 			}            
+			finally
+			{
+				dbDive.Close();
+			}
 		}
 		///<summary>Handles saving of all the data to the database, derived classes should not implement this function</summary>
 		protected override void doSave()
@@ -282,6 +286,11 @@ namespace Selmerix.DiveAssistant
 				Selmerix.DiveAssistant.Log.LogEntry("ID:" + ID + " DiverID:" + m_DiverId, "Dive", "SaveDive");
 				Console.WriteLine("Error: {0}", exc.ToString());
 			}   
+			finally
+			{
+				if (dbConn != null)
+					dbConn.Close();
+			}
 		}
 
 		///<summary>Updates an existing record in the database</summary>
@@ -368,6 +377,10 @@ namespace Selmerix.DiveAssistant
 				Selmerix.DiveAssistant.Log.LogEntry("ID:" + ID + " DiverId:" + DiverId, "Dive", "UpdateDive");
 				Console.WriteLine("Error: {0}", exc.ToString());
 			}            
+			finally
+			{
+				dbConn.Close();
+			}
 		}
 
 		public Dive Duplicate(int DiveNo)
