@@ -52,12 +52,11 @@ namespace Selmerix.DiveAssistant
 		public static void LoadMaxId()
 		{
 			string query = "SELECT Max(DiveId) FROM Dives_tab";
+			OleDbConnection logConn = null;
 			
 			try 
 			{			              
 				
-				OleDbConnection logConn; 
-
 				logConn = new OleDbConnection(Connection.logConnection);
 				logConn.Open();
 				OleDbCommand cmd = new OleDbCommand(query, logConn);				
@@ -80,6 +79,8 @@ namespace Selmerix.DiveAssistant
 			}
 			finally
 			{
+				if (logConn != null)
+					logConn.Close();
 			}
 		}
 
@@ -361,6 +362,11 @@ namespace Selmerix.DiveAssistant
 				// statement after the one that failed is skipped.
 				Log.LogEntry("DiveID:" + DiveId + " " + err.Message, "Dives", "DeleteDive");
 				Console.WriteLine("Error: {0}", err.ToString());
+			}
+			finally
+			{
+				if (logConn != null)
+					logConn.Close();
 			}
 		}
 		
