@@ -51,6 +51,18 @@ namespace Selmerix.DiveAssistant.Tests
 				new object[] { b.DiverName, b.usePassword, b.password, b.Unit, b.DefaultTable, b.AutoCalc, b.Deco, b.Gas, b.Alert, b.AlertDays, b.AlertDaily, b.SupportLock, b.DiveTime, b.Dives, b.LastUpdated });
 		}
 
+		[Fact]
+		public void SiteSavedWithoutLoadingKeepsItsNewLastUpdated()
+		{
+			TestProgram.Fresh();
+			DiveSite site = new DiveSite(-1) { LocationId = -1, Name = "Reef", Description = "", LastUpdated = new DateTime(2024, 1, 1) };
+			site.ProvideNewID(DiveSites.getNextId());
+			site.Save();
+			DateTime edited = new DateTime(2024, 6, 1, 10, 0, 0);
+			new DiveSite(site.ID) { Name = "Wall", LastUpdated = edited }.Save();
+			Assert.Equal(edited, new DiveSite(site.ID).LastUpdated);
+		}
+
 		static string Entry(int row, int column, int depth, string group, int time)
 		{
 			return "<entry><row>" + row + "</row><column>" + column + "</column><depth>" + depth + "</depth><pressure_group>" + group
