@@ -96,8 +96,8 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// Rebuilds the list from the whole map table; on an error it logs, and the list keeps only
-		/// the rows read before the failure.
+		/// Rebuilds the list from the whole map table; on an error it logs and rethrows, so the sync
+		/// does not go on with a partial map.
 		/// </summary>
 		private void LoadDecoStopsMap()
 		{
@@ -144,6 +144,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + ex.Message, "SyncDecoStops", "LoadDecoStopsMap");
 				Console.WriteLine("Error: {0}", ex.ToString());
+				throw;
+			}
+			finally
+			{
+				divesConnection.Close();
 			}
 		}
 
@@ -385,6 +390,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + ex.Message, "SyncDecoStops", "LoadDesktopDecoStops");
 				Console.WriteLine("Error: {0}", ex.ToString());
+				throw;
+			}
+			finally
+			{
+				discConnection.Close();
 			}
 		}
 
@@ -408,7 +418,7 @@ namespace Selmerix.DiveAssistant
 				decoStop = (DecoStop) ppcDecoStopsNew[i];
 
 				// Three new stops after a maximum of 120 get 121, 122 and 123; the pairing is
-				// recorded whether or not the save succeeds.
+				// recorded only when the save succeeds.
 				MaxDesktopDecoStop++;
 
 				int PpcId = decoStop.ID;
@@ -423,15 +433,15 @@ namespace Selmerix.DiveAssistant
 				if (decoStop.SaveToDatabase(true))
 				{
 					results.AddResult(true, PpcId, "PPCID:" + PpcId + " DesktopID:" + decoStop.ID, "DecoStop", "Insert", "Download");
+
+					// Add to Sync List in Database
+
+					this.AddSyncEntry(PpcId, MaxDesktopDecoStop);
 				}
 				else
 				{
 					results.AddResult(false, PpcId, "PPCID:" + PpcId + " DesktopID:" + decoStop.ID, "DecoStop", "Insert", "Download");
 				}
-
-				// Add to Sync List in Database
-
-				this.AddSyncEntry(PpcId, MaxDesktopDecoStop);
 			}
 
 			// Create Deco Stops Container
@@ -656,6 +666,10 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + ex.Message, "SyncDecoStops", "AddSyncEntry");
 				Console.WriteLine("Error: {0}", ex.ToString());
+			}
+			finally
+			{
+				DiscConnection.Close();
 			}
 		}
 
