@@ -77,8 +77,7 @@ namespace Selmerix.DiveAssistant
 
             //init
             OleDbConnection conn = new OleDbConnection(Connection.logConnection);
-            // Any failure is logged and swallowed, so the map may be left partly filled or empty,
-            // and later records then count as new.
+            // Any failure is logged and rethrown, so the sync does not go on with a partial map.
             try {
                 //open connection
                 conn.Open();
@@ -105,6 +104,9 @@ namespace Selmerix.DiveAssistant
             } catch(Exception e )  {
                 Log.LogEntry( "Exception:" + e.Message, "SyncDiveSignature", "LoadSignatureMap" );
                 Console.WriteLine("Error: {0}", e.ToString());
+                throw;
+            } finally {
+                conn.Close();
             }
         }
         /// <summary>
@@ -182,7 +184,7 @@ namespace Selmerix.DiveAssistant
                     //build a new in memory signature
                     sig = new Signature();
                     sig.ID = dr.GetInt32(0);
-                    sig.DiveSignature = dr.GetString(1);
+                    sig.DiveSignature = Connection.getString(dr, 1);
                     sig.LastUpdated = Connection.getDate( dr, 2);
                     //Either update or insert
                     if( CheckDesktopExists( sig.ID ) ) {
@@ -196,10 +198,12 @@ namespace Selmerix.DiveAssistant
                 //close connection
                 conn.Close();
             } catch(Exception e ) {
-                // As in LoadSignatureMap, errors are only logged, and any rows read before the
-                // failure stay in the lists.
+                // As in LoadSignatureMap, errors are logged and rethrown.
                 Log.LogEntry("Exception:" + e.Message, "SyncDiveSignature", "LoadDesktopSignature");
                 Console.WriteLine("Error: {0}", e.ToString());
+                throw;
+            } finally {
+                conn.Close();
             }
         }
 		#endregion
@@ -226,12 +230,12 @@ namespace Selmerix.DiveAssistant
                     //save the signature
                     if( sig.SaveToDatabase( true ) ) {
                         results.AddResult( true, dId , "PPCID:" + dId + " DesktopID:" + sig.ID , "Signature", "Insert", "Download" );
+                        // The pair is recorded only when the save succeeded, so the next sync
+                        // treats this signature as existing on both sides.
+                        AddSyncEntry( dId, sig.ID );
                     } else {
                         results.AddResult( false, dId, "PPCID:" + dId + " DesktopID:" + sig.ID, "Signature", "Insert", "Download" );
                     }
-                    // The pair is recorded whether or not the save succeeded, so the next sync
-                    // treats this signature as existing on both sides.
-                    AddSyncEntry( dId, sig.ID );
                 }
             }
             //Create the xml data package to be sent to the ppc
@@ -371,6 +375,8 @@ namespace Selmerix.DiveAssistant
                 // row was stored.
                 Log.LogEntry("Exception:" + e.Message, "SyncDiveSignature", "AddSyncEntry");
                 Console.WriteLine("Error: {0}", e.ToString());
+            } finally {
+                conn.Close();
             }
         }
 		#endregion
