@@ -93,8 +93,7 @@ namespace Selmerix.DiveAssistant
 		/// <summary>
 		/// Replaces the in-memory map with every row of SynchronizeDiveProfile_tab; clearing first
 		/// is what lets the second call in ProcessProfile drop pairs removed by deletes. Any
-		/// exception is logged and swallowed, so the list may be left empty or partly filled, and
-		/// later steps then see fewer mapped ids.
+		/// exception is logged and rethrown, so the sync does not go on with a partial map.
 		/// </summary>
 		private void LoadProfilesMap()
 		{
@@ -129,6 +128,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + ex.Message, "SyncDiveProfile", "LoadProfilesMap");
 				Console.WriteLine("Error: {0}", ex.ToString());
+				throw;
+			}
+			finally
+			{
+				syncConn.Close();
 			}
 		}
 
@@ -254,8 +258,7 @@ namespace Selmerix.DiveAssistant
 		/// <summary>
 		/// Reads the highest desktop profile id, then every profile row whose LastUpdated is
 		/// strictly later than syncDate, splitting them into updated (id already mapped) and new.
-		/// Both queries share one connection; an exception is logged and swallowed, leaving
-		/// whatever was read so far.
+		/// Both queries share one connection; an exception is logged and rethrown.
 		/// </summary>
 		private void LoadDesktopProfiles(DateTime syncDate)
 		{
@@ -304,6 +307,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + ex.Message, "SyncDiveProfile", "LoadProfilesMap");
 				Console.WriteLine("Error: {0}", ex.ToString());
+				throw;
+			}
+			finally
+			{
+				objConn.Close();
 			}
 		}
 
@@ -340,6 +348,9 @@ namespace Selmerix.DiveAssistant
 					results.AddResult(true, PocketPCId, 
 						"PPCID:" + PocketPCId + " DesktopID:" + profilePoint.ID,
 						"Profile", "Insert", "Download");	                
+
+					// add to synchronization map
+					AddSyncEntry(PocketPCId, MaxDesktopProfile);
 				}
 				else
 				{
@@ -347,9 +358,6 @@ namespace Selmerix.DiveAssistant
 						"PPCID:" + PocketPCId + " DesktopID:" + profilePoint.ID,
 						"Profile", "Insert", "Download");	                
 				}
-
-				// add to synchronization map
-				AddSyncEntry(PocketPCId, MaxDesktopProfile);
 			}
 
 			// Now process the XML doc
@@ -567,6 +575,10 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + ex.Message, "SyncDiveProfile", "AddSyncEntry");
 				Console.WriteLine("Error: {0}", ex.ToString());
+			}
+			finally
+			{
+				syncConn.Close();
 			}
 		}
 
