@@ -127,6 +127,10 @@ namespace Selmerix.DiveAssistant.Tests
 			stop.LastUpdated = new DateTime(2021, 1, 1);
 			stop.Save();
 			Q("data.mdb", "INSERT INTO SynchronizeDives_tab VALUES(1,3,'2020-01-01 00:00:00');INSERT INTO SynchronizeDecoStops_tab VALUES(1,2,'2020-01-01 00:00:00')");
+			// A qualification, a mix with empty (NULL) text columns and a GPS point, paired and changed likewise.
+			Q("data.mdb", "INSERT INTO DiverQualification_tab (QualificationId,DiverId,LastUpdated) VALUES(1," + d + ",'2021-01-01 00:00:00');"
+				+ "INSERT INTO GasMixes_tab (Cylinder,DiveId,LastUpdated) VALUES(1,1,'2021-01-01 00:00:00');INSERT INTO GPS_tab (ID,DiveId,LastUpdated) VALUES(1,1,'2021-01-01 00:00:00');"
+				+ "INSERT INTO SynchronizeDiverQualifications_tab VALUES(1,5,'2020-01-01');INSERT INTO SynchronizeGasMixes_tab VALUES(1,6,'2020-01-01');INSERT INTO SynchronizeGPS_tab VALUES(1,8,'2020-01-01')");
 			// The handheld changed nothing.
 			string file = Path.Combine(TestProgram.Folder, "sync/pocketpc.xml");
 			File.WriteAllText(file, "<divelog><deletes/>" + Regex.Replace("max_diverid divers emergencies max_buddyid buddies max_locationid locations "
@@ -137,8 +141,8 @@ namespace Selmerix.DiveAssistant.Tests
 			sync.ProcessPocketPC(file);
 			sync.SyncData(file);
 			// Sent/received, as the Summary shows them.
-			Assert.Equal("Buddy 1/0 DecoStop 1/0 Dive 1/0", string.Join(" ", sync.Results.Summary.Cast<SyncResultSummary>()
-				.Where(r => new[] { "Buddy", "DecoStop", "Dive" }.Contains(r.Type)).OrderBy(r => r.Type).Select(r => r.Type + " " + r.UploadSuccess + "/" + r.DownloadSuccess)));
+			Assert.Equal("Buddy 1/0 DecoStop 1/0 Dive 1/0 GasMix 1/0 GPS 1/0 Qualification 1/0", string.Join(" ", sync.Results.Summary.Cast<SyncResultSummary>()
+				.Where(r => new[] { "Buddy", "DecoStop", "Dive", "GasMix", "GPS", "Qualification" }.Contains(r.Type)).OrderBy(r => r.Type).Select(r => r.Type + " " + r.UploadSuccess + "/" + r.DownloadSuccess)));
 		}
 
 		// A poll after the device has gone ends the run as failed.
