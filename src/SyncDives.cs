@@ -88,8 +88,7 @@ namespace Selmerix.DiveAssistant
 
 		/// <summary>
 		/// Clears syncDivesList before reading, so calling this twice in one run does not duplicate
-		/// pairs. If the query throws, the error is logged and syncing continues with whatever
-		/// pairs were read.
+		/// pairs. If the query throws, the error is logged and passed on to the caller.
 		/// </summary>
 		private void LoadDivesMap()
 		{
@@ -121,10 +120,13 @@ namespace Selmerix.DiveAssistant
 			}
 			catch(Exception ex)
 			{
-				// The exception is logged and not rethrown, so ProcessDives carries on to the next
-				// step.
 				Log.LogEntry("Exception:" + ex.Message, "SyncDives", "LoadDivesMap");
 				Console.WriteLine("Error: {0}", ex.ToString());
+				throw;
+			}
+			finally
+			{
+				MyConnection.Close();
 			}
 		}
 
@@ -358,7 +360,7 @@ namespace Selmerix.DiveAssistant
 		/// <summary>
 		/// First reads the highest DiveId as the numbering base, then reads every dive whose
 		/// LastUpdated is later than syncDate and sorts each into new or updated by its pair. On an
-		/// exception the error is logged, and the lists keep whatever was added before the failure.
+		/// exception the error is logged and passed on to the caller.
 		/// </summary>
 		private void LoadDesktopDives(DateTime syncDate)
 		{
@@ -468,6 +470,11 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + ex.Message, "SyncDives", "LoadDesktopDives");
 				Console.WriteLine("Error: {0}", ex.ToString());
+				throw;
+			}
+			finally
+			{
+				MyConnection.Close();
 			}
 		}
 
@@ -492,10 +499,12 @@ namespace Selmerix.DiveAssistant
 				theDive.DiverId = diverSync.GetDesktopId(oldDiverId);
 				// true is passed in the insert pass and false in the update passes below.
 				if(theDive.SaveToDatabase(true))
+				{
 					results.AddResult(true, divePPCMax, "PPCID:" + divePPCMax.ToString() + " DesktopID:" + theDive.ID, "Dive", "Insert", "Download");
+					AddSyncEntry(divePPCMax, MaxDesktopDive);
+				}
 				else
 					results.AddResult(false, divePPCMax, "PPCID:" + divePPCMax.ToString() + " DesktopID:" + theDive.ID, "Dive", "Insert", "Download");
-				AddSyncEntry(divePPCMax, MaxDesktopDive);
 				ndx++;
 			}
 
@@ -569,9 +578,7 @@ namespace Selmerix.DiveAssistant
 					}
 					else
 					{
-						// The handheld diver id is already at hand here, so no translation through
-						// diverSync is needed.
-						theDesktop.DiverId = oldPPCDiverId;
+						theDesktop.DiverId = diverSync.GetPocketPCId(theDesktop.DiverId);
 						if(theDesktop.SaveToXML(divePPCMax, xDoc, childNode))
 							results.AddResult(true, desktopId, "PPCID:" + divePPCMax + " DesktopID:" + desktopId, "Dive", "Update", "Upload");
 						else
@@ -650,6 +657,10 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry("Exception:" + ex.Message, "SyncDives", "AddSyncEntry");
 				Console.WriteLine("Error: {0}", ex.ToString());
+			}
+			finally
+			{
+				MyConnection.Close();
 			}
 		}
 
