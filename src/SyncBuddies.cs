@@ -118,7 +118,7 @@ namespace Selmerix.DiveAssistant
 		/// <summary>
 		/// Clears the list first so the second call replaces the first load rather than adding
 		/// duplicates. Column 0 is the desktop ID and column 1 is the handheld ID. On an exception
-		/// the error is logged and the list keeps whatever rows were read before it.
+		/// the error is logged and passed on to the caller.
 		/// </summary>
 		private void LoadBuddiesMap()
 		{
@@ -154,6 +154,11 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry("Exception:" + ex.Message, "SyncBuddies", "LoadBUddiesMap");
                 
                 Console.WriteLine("Error: {0}", ex.ToString());
+                throw;
+            }
+            finally
+            {
+                conn.Close();
             }
         }
         
@@ -304,6 +309,11 @@ namespace Selmerix.DiveAssistant
                 Log.LogEntry("Exception:" + ex.Message, "SyncBuddies", "LoadDesktopBuddies");
 				
 				Console.WriteLine("Error: {0}", ex.ToString());
+				throw;
+			}
+			finally
+			{
+				conn.Close();
 			}
 		}
 			
@@ -339,14 +349,14 @@ namespace Selmerix.DiveAssistant
                 if(ppcBuddy.SaveToDatabase(true))
                 {
                     results.AddResult(true, oldID, "PPCID:" + oldID + " DesktopID:" + ppcBuddy.ID, "Buddy", "Insert", "Download");
+
+                    //add new sync map entry
+                    AddSyncEntry(oldID, desktopMaxBuddyId);
                 }
                 else
                 {
                     results.AddResult(false, oldID, "PPCID:" + oldID + " DesktopID:" + ppcBuddy.ID, "Buddy", "Insert", "Download");
                 }
-
-                //add new sync map entry
-                AddSyncEntry(oldID, desktopMaxBuddyId);
 			}
 
 
@@ -455,7 +465,7 @@ namespace Selmerix.DiveAssistant
 					else
 					{
                         // save to xml the desktop buddy entry
-						desktopBuddy.DiverId = ppcDiverId;
+						desktopBuddy.DiverId = diverSync.GetPocketPCId(desktopBuddy.DiverId);
 
                         if(desktopBuddy.SaveToXML(ppcId, xDoc, updateNode))
                         {
@@ -552,6 +562,10 @@ namespace Selmerix.DiveAssistant
 				Log.LogEntry("Exception:" + ex.Message, "SyncBuddies", "AddSyncEntry");
 				
 				Console.WriteLine("Error: {0}", ex.ToString());
+			}
+			finally
+			{
+				conn.Close();
 			}
 		}
 
