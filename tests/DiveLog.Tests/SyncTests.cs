@@ -154,6 +154,32 @@ namespace Selmerix.DiveAssistant.Tests
 			Assert.True(Priv.Get<bool>(sync, "failed"));
 		}
 
+		// A kit changed on both sides, desktop later with another diver; a weight changed on the desktop only.
+		[Fact]
+		public void DesktopWinsSendTheDesktopsDiverAndWeightChangesCountAsSent()
+		{
+			TestProgram.Fresh();
+			int d = TestProgram.AddDiver("Desk", "metric").ID, d2 = TestProgram.AddDiver("Other", "metric").ID;
+			DesktopRegistry.setDAValue("LastSynchronized", Connection.DateString(new DateTime(2020, 6, 1, 12, 0, 0)));
+			Q("data.mdb", "INSERT INTO SynchronizeDivers_tab VALUES(" + d + ",1,'2020-01-01 00:00:00');INSERT INTO SynchronizeDivers_tab VALUES(" + d2 + ",2,'2020-01-01 00:00:00');"
+				+ "INSERT INTO DiveKit_tab VALUES(1," + d2 + ",'BCD','B','2021-01-01 00:00:00','M','S','D','2021-01-01 00:00:00','2023-01-01 00:00:00');INSERT INTO SynchronizeDiveKit_tab VALUES(1,5,'2020-01-01 00:00:00');"
+				+ "INSERT INTO Weight_tab VALUES(1," + d + ",'Belt','Salt','4','2023-01-01 00:00:00');INSERT INTO SynchronizeWeight_tab VALUES(1,3,'2020-01-01 00:00:00')");
+			const string t = "2022-01-01T10:00:00";
+			string file = Path.Combine(TestProgram.Folder, "sync/pocketpc.xml");
+			string xml = "<divelog><deletes/>" + Regex.Replace("max_diverid divers emergencies max_buddyid buddies max_locationid locations "
+				+ "max_divesiteid divesites max_diverqualificationId diver_qualifications max_kitid kits max_serviceid kit_services max_diveid dives "
+				+ "max_decostopid decostops signatures max_profileid profiles max_mixid mixes max_weightid weights max_gpsid gpss",
+				@"\S+", m => m.Value.StartsWith("max_") ? "<" + m + ">5</" + m + ">" : "<" + m + "/>") + "</divelog>";
+			File.WriteAllText(file, xml.Replace("<kits/>", "<kits>" + Item("k", "KitId=5 DiverId=1 Type=BCD Brand=B Model=M SerialNo=S Description=D ServiceDate=" + t + " PurchaseDate=" + t + " LastUpdated=" + t) + "</kits>"));
+			DesktopSync sync = new DesktopSync();
+			sync.ProcessPocketPC(file);
+			sync.SyncData(file);
+			System.Xml.XmlDocument back = new System.Xml.XmlDocument();
+			back.Load(Path.Combine(TestProgram.Folder, "sync/desktop.xml"));
+			Assert.Equal("2", back.SelectSingleNode("divelog/kits/update/kit[KitId='5']/DiverId").InnerText);
+			Assert.Equal("1/0", sync.Results.Summary.Cast<SyncResultSummary>().Where(r => r.Type == "Weight").Select(r => r.UploadSuccess + "/" + r.DownloadSuccess).Single());
+		}
+
 		// Closing formSync after a completed sync: an open dive log lists and counts the dives merged meanwhile.
 		[Fact]
 		public void ClosingAfterSyncRefreshesTheOpenDiveLog()
