@@ -239,7 +239,6 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry(e.Message, "AirCylinder", "SaveToXML");
 
-				string err = e.ToString();
 				return false;
 			}
 

@@ -130,7 +130,6 @@ namespace Selmerix.DiveAssistant
 			catch(Exception e)
 			{
 				Log.LogEntry(e.Message, "Buddies", "LoadMaxId");
-				string err = e.ToString();
 			}
 			finally
 			{

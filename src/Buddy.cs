@@ -86,7 +86,6 @@ namespace Selmerix.DiveAssistant
 				// Errors are only logged; EnsureLoaded still marks the object loaded afterwards,
 				// so the query is not retried.
 				Log.LogEntry(e.Message, "Buddy", "doLoad");
-				string err = e.ToString();
 			}
 			finally
 			{
@@ -298,7 +297,6 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry(e.Message, "Buddy", "SaveToXml");
 
-				string err = e.ToString();
 				return false;
 			}
 

@@ -185,9 +185,8 @@ namespace Selmerix.DiveAssistant
 				aReader.Close();
 				aConnection.Close();
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
-				string err = e.ToString();
 			}
 			finally
 			{

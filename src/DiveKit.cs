@@ -243,7 +243,6 @@ namespace Selmerix.DiveAssistant
 			catch(Exception ex)
 			{
                 Log.LogEntry( ex.Message, "DiveKit", "doLoad");
-				string exceptionMessage = ex.ToString();
 			}
 			finally
 			{

@@ -496,7 +496,6 @@ namespace Selmerix.DiveAssistant
 			{
 				// A failure is logged, and the list keeps the entries read before it.
 				Log.LogEntry("Exception:" + e.Message, "TablesLoadableObjectList","LoadList");
-				string msg = e.ToString();
 			}
 			finally
 			{

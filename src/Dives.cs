@@ -126,9 +126,8 @@ namespace Selmerix.DiveAssistant
 					
 				}
 			}
-			catch(Exception ex)
+			catch(Exception)
 			{
-				string exception = ex.ToString();
 				i = 0;
 			}
 

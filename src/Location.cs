@@ -408,7 +408,6 @@ namespace Selmerix.DiveAssistant {
             {
                 String errMsg = "Location:" + this.ID + " Exception:" + ex.Message;
                 Log.LogEntry(errMsg, "Location", "SaveToXML");
-                string err = ex.ToString();
                 return false;
             }
             xLocationNode = null;

@@ -396,7 +396,6 @@ namespace Selmerix.DiveAssistant
             catch (Exception ex)
             {
                 Log.LogEntry(("ID:" + ID + " Exception:" + ex.Message), "ProfilePoint", "doLoad");
-                string excep = ex.ToString();
             }
             finally
             {
@@ -563,7 +562,6 @@ namespace Selmerix.DiveAssistant
             catch (Exception ex)
             {
                 Log.LogEntry(("ID:" + ID + " Exception:" + ex.Message), "ProfilePoint", "SaveToXml");
-                string excep = ex.ToString();
                 return false;
             }
             node = null;

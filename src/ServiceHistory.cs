@@ -184,7 +184,6 @@ namespace Selmerix.DiveAssistant
             catch (Exception e)
             {
                 Log.LogEntry("Exception:" + e.Message, "ServiceHistory", "SaveToXML");
-                string sError = e.ToString();
             }
 
             xServiceHistory = null;

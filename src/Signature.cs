@@ -69,7 +69,6 @@ namespace Selmerix.DiveAssistant
                 // The failure is logged and not rethrown, so the fields are left as they were
                 // before the load.
                 Log.LogEntry("ID:" + this.ID + " Exception:" + e.Message, "Signature", "doLoad");
-                string sError = e.ToString();
             }
             finally
             {
@@ -255,7 +254,6 @@ namespace Selmerix.DiveAssistant
             catch (Exception e)
             {
                 Log.LogEntry("ID:" + this.ID + " Exception:" + e.Message, "Signature", "SaveToXML");
-                string sError = e.ToString();
                 return false;
             }
 

@@ -119,7 +119,6 @@ namespace Selmerix.DiveAssistant
             catch(Exception ex)
             {
                 Log.LogEntry("Exception:" + ex.Message, "Weighting", "doLoad");
-                string message = ex.ToString();
                 if (objReader != null) objReader.Close();
                 objConn.Close();
                 

@@ -137,7 +137,6 @@ namespace Selmerix.DiveAssistant
            		if (reader != null) reader.Close();
            		conn.Close();
            		Log.LogEntry(e.Message, "DecoStop", "doLoad");
-           		string err = e.ToString();
        		}
        	}
 
@@ -309,7 +308,6 @@ namespace Selmerix.DiveAssistant
 			catch(Exception e)
 			{
 				Log.LogEntry(e.Message,"DecoStop","SaveToXML");
-				string err = e.ToString();
 				return false;
 			}
 			

@@ -29,7 +29,6 @@ namespace Selmerix.DiveAssistant
 			catch (Exception e)
 			{
 				Log.LogEntry(e.Message, "DesktopRegistry", "getDAValue");
-				string err = e.ToString();
 				return null;
 			}
 			finally
@@ -54,10 +53,9 @@ namespace Selmerix.DiveAssistant
 				
 				return true;
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
 				retVal = false;
-				string err = e.ToString();
 			}
 			finally
 			{

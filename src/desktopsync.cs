@@ -95,12 +95,11 @@ namespace Selmerix.DiveAssistant
 				// format.
 				dt = DateTime.Parse(obj.ToString());
     		}
-    		catch (Exception e)
+    		catch (Exception)
     		// If an exception occurs, it probably won't find the key, so we will
     		// initialize it to the global 2000.
     		{
     			dt = new DateTime(2000, 1, 1, 0, 0, 0);
-    			string err = e.ToString();
     		}
     		
     		return dt;

@@ -645,7 +645,6 @@ namespace Selmerix.DiveAssistant
 			{
 				// Failures are only written to the log; the user sees no message.
 				Log.LogEntry(ex.Message, "formDiveLogs", "buttonUpdate_Click");
-				string s = ex.ToString();
 			}
 		}
 
@@ -817,9 +816,8 @@ namespace Selmerix.DiveAssistant
 					}
 				}
 			}
-			catch(Exception ex)
+			catch(Exception)
 			{
-				string s = ex.ToString();
 				// Any exception from the dialog or from drawing a page ends up here, including a
 				// missing image file or a malformed signature, and is reported as a printer
 				// problem.

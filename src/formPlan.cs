@@ -1879,7 +1879,6 @@ namespace Selmerix.DiveAssistant
 				}
 				catch(Exception error)
 				{
-					string st = error.ToString();
 					maxTime = -1;
 					Console.WriteLine("Error: {0}", error.ToString());
 				}
@@ -1975,7 +1974,6 @@ namespace Selmerix.DiveAssistant
 			catch (Exception error)
 			{
 				Log.LogEntry(error.Message, "formPlan", "textDiveTime_Leave");
-				string err1 = error.ToString();
 			}
 
 			// Any failure above leaves outPG empty, so the end group label is cleared.

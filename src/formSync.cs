@@ -377,9 +377,8 @@ namespace Selmerix.DiveAssistant
 					{
 						iStatus = Int32.Parse(status.ToString());
 					}
-					catch(Exception err)
+					catch(Exception)
 					{
-						string s = err.ToString();
 						iStatus = -1;
 					}
 				}
@@ -393,9 +392,8 @@ namespace Selmerix.DiveAssistant
 					{
 						iDtStatus = Int32.Parse(status.ToString());
 					}
-					catch(Exception err)
+					catch(Exception)
 					{
-						string s = err.ToString();
 						iDtStatus = -1;
 					}
 				}

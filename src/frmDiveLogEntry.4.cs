@@ -40,9 +40,8 @@ namespace Selmerix.DiveAssistant
 				labelABT.Text = abt.ToString();
 
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
-				string s = e.ToString();
 			}
 
 		}
@@ -60,9 +59,8 @@ namespace Selmerix.DiveAssistant
 				{
 					int h = int.Parse(textTimeOutHours.Text);
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					string s = ex.ToString();
 					textTimeOutHours.Focus();
 					textTimeOutHours.Text = "";
 				}
@@ -88,9 +86,8 @@ namespace Selmerix.DiveAssistant
 					if (m > 59)
 						textTimeOutMinutes.Text = "59";
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					string s = ex.ToString();
 					textTimeOutMinutes.Focus();
 					textTimeOutMinutes.Text = "00";
 
@@ -112,9 +109,8 @@ namespace Selmerix.DiveAssistant
 				{
 					double sp = double.Parse(textAirStart.Text);
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					string s = ex.ToString();
 					textAirStart.Focus();
 					textAirStart.Text = "";
 				}
@@ -135,9 +131,8 @@ namespace Selmerix.DiveAssistant
 				{
 					double ep = double.Parse(textAirEnd.Text);
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					string s = ex.ToString();
 					textAirEnd.Focus();
 					textAirEnd.Text = "";
 				}
@@ -157,9 +152,8 @@ namespace Selmerix.DiveAssistant
 				{
 					double tz = double.Parse(textAirTankSize.Text);
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					string s = ex.ToString();
 					textAirTankSize.Focus();
 					textAirTankSize.Text = "";
 				}
@@ -180,9 +174,8 @@ namespace Selmerix.DiveAssistant
 				{
 					double ta = double.Parse(textTemperatureAir.Text);
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					string s = ex.ToString();
 					textTemperatureAir.Focus();
 					textTemperatureAir.Text = "";
 				}
@@ -198,9 +191,8 @@ namespace Selmerix.DiveAssistant
 				{
 					double ts = double.Parse(textTemperatureSurface.Text);
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					string s = ex.ToString();
 					textTemperatureSurface.Focus();
 					textTemperatureSurface.Text = "";
 				}
@@ -216,9 +208,8 @@ namespace Selmerix.DiveAssistant
 				{
 					double tb = double.Parse(textTemperatureBottom.Text);
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					string s = ex.ToString();
 					textTemperatureBottom.Focus();
 					textTemperatureBottom.Text = "";
 				}
@@ -238,9 +229,8 @@ namespace Selmerix.DiveAssistant
 				{
 					double w = double.Parse(textWeights.Text);
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					string s = ex.ToString();
 					textWeights.Focus();
 					textWeights.Text = "";
 				}

@@ -519,10 +519,9 @@ namespace Selmerix.DiveAssistant
                 ListDecoStops();
 
             }
-            catch (Exception blah)
+            catch (Exception ex)
             {
-                string foo = blah.ToString();
-                MessageBox.Show(blah.Message, "Invalid Entry");
+                MessageBox.Show(ex.Message, "Invalid Entry");
                 return;
             }
                 // The panel hides after a successful save; after a failure it stays open with a
@@ -962,10 +961,9 @@ namespace Selmerix.DiveAssistant
                     ListProfile();
                 }
             }
-            catch (Exception blah)
+            catch (Exception ex)
             {
-                string foo = blah.ToString();
-                MessageBox.Show(blah.Message, "Invalid Entry");
+                MessageBox.Show(ex.Message, "Invalid Entry");
                 return;
             }
                 panelProfilePoint.Hide();
