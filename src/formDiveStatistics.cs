@@ -537,7 +537,7 @@ namespace Selmerix.DiveAssistant
 			else
 			{
 				BuddyNameList.Add(pDive.DiveBuddy);
-				BuddyList.Add((int)1);
+				BuddyList.Add(1);
 			}
 		}
 

@@ -170,7 +170,7 @@ namespace Selmerix.DiveAssistant
 			this.Name = "formDiveTables";
 			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
 			this.Text = "Dive Tables";
-			this.Load += new System.EventHandler(this.Form3_Load);
+			this.Load += new System.EventHandler(this.formDiveTables_Load);
 			this.Closed += new System.EventHandler(this.formDiveTables_Closed);
 			this.ResumeLayout(false);
 
@@ -189,7 +189,7 @@ namespace Selmerix.DiveAssistant
 			listDiveTables.Columns.Add("Version",50,HorizontalAlignment.Left);
 		}
 
-		private void Form3_Load(object sender, System.EventArgs e)
+		private void formDiveTables_Load(object sender, System.EventArgs e)
 		{
 			LoadList();
 		}

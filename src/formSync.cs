@@ -624,8 +624,8 @@ namespace Selmerix.DiveAssistant
 				rk = OpenNETCF.Desktop.Communication.Registry.LocalMachine;
 				CloseDeviceKey();
 				rkDA = rk.OpenSubKey("SOFTWARE\\Selmerix\\Dive Assistant");
-				oSync = (Object) rkDA.GetValue("PPC Sync");
-				oPath = (Object) rkDA.GetValue("App Path");
+				oSync = rkDA.GetValue("PPC Sync");
+				oPath = rkDA.GetValue("App Path");
 				return true;
 			}
 			catch(Exception)

@@ -575,8 +575,8 @@ namespace Selmerix.DiveAssistant {
         Diver d = formMain.DiverList.getIdDiver(formMain.DiverList.getCurrentDiver());
         String sqlSelect = "SELECT tableId FROM DiveTables_tab WHERE Name=? AND unit=?";
         OleDbCommand cmdRead1 = new OleDbCommand(sqlSelect, oleDbConnection1);
-        cmdRead1.Parameters.AddWithValue("Name", (object)d.DefaultTable ?? "");
-        cmdRead1.Parameters.AddWithValue("unit", (object)d.Unit ?? "");
+        cmdRead1.Parameters.AddWithValue("Name", d.DefaultTable ?? "");
+        cmdRead1.Parameters.AddWithValue("unit", d.Unit ?? "");
         OleDbDataReader reader1 = cmdRead1.ExecuteReader();
         reader1.Read();
         int t = reader1.GetInt32(0);
