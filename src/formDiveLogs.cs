@@ -855,9 +855,11 @@ namespace Selmerix.DiveAssistant
 			Pen myPen = new Pen(myBrush, 2);
 
 			e.Graphics.DrawImage(headerImage, 170, 90, 270, 80);
+			headerImage.Dispose();
 
 			System.Drawing.Bitmap logo = new Bitmap(formMain.ApplicationDirectory + @"/images/logo.gif");
 			e.Graphics.DrawImage(logo, 435, 15, 90, 64);
+			logo.Dispose();
 
 			// The frame and footer are drawn first, then the header text, the marks above the
 			// profile image and the boxes.
@@ -925,6 +927,9 @@ namespace Selmerix.DiveAssistant
 			PrintOperator(e, myFont, myPen, myBrush, 190, 575);
 			PrintBottomTime(e, myFont, myPen, myBrush, 70, 675);
 			PrintBuddy(e, myFont, myPen, myBrush, 190, 675);
+			myPen.Dispose();
+			myBrush.Dispose();
+			myFont.Dispose();
 		}
 
 		private void PrintMain(System.Drawing.Printing.PrintPageEventArgs e, System.Drawing.Font myFont, System.Drawing.Pen myPen, System.Drawing.SolidBrush myBrush)
@@ -1173,6 +1178,7 @@ namespace Selmerix.DiveAssistant
 			// Temperatures are printed as stored, with a caption but no unit.
 			e.Graphics.DrawString(printDive.TemperatureAir+" Air", myFont, myBrush, x + 5, y + 25);
 			e.Graphics.DrawImage(bmp, (x + 5), (y + 39), 78, 6);
+			bmp.Dispose();
 			e.Graphics.DrawString(printDive.TemperatureSurface+" Surface", myFont, myBrush, x + 5, y + 40);
 			e.Graphics.DrawString(printDive.TemperatureBottom+" Bottom", myFont, myBrush, x + 5, y + 55);
 		
@@ -1203,16 +1209,19 @@ namespace Selmerix.DiveAssistant
 			// pressures use different images.
 			bmp = new Bitmap(formMain.ApplicationDirectory + @"/images/pressfull.bmp");
 			e.Graphics.DrawImage(bmp, (x + 6), (y + 25), 5, 15);
+			bmp.Dispose();
 			e.Graphics.DrawString(printDive.PressureStart + sPreasure, myFont, myBrush, x + 15, y + 25);
 			e.Graphics.DrawString("Start", myFont, myBrush, x + 75, y + 25);
 			
 			bmp = new Bitmap(formMain.ApplicationDirectory + @"/images/pressempty.bmp");
 			e.Graphics.DrawImage(bmp, (x + 6), (y + 40), 5, 15);
+			bmp.Dispose();
 			e.Graphics.DrawString(printDive.PressureEnd + sPreasure, myFont, myBrush, x + 15, y + 40);
 			e.Graphics.DrawString("End", myFont, myBrush, x + 75, y + 40);			
 			
 			bmp = new Bitmap(formMain.ApplicationDirectory + @"/images/air.gif");
 			e.Graphics.DrawImage(bmp, (x + 3), (y + 55), 10, 15);
+			bmp.Dispose();
 			// Tank size is printed as stored, followed by the chosen unit.
 			e.Graphics.DrawString(printDive.TankSize + sTankSize, myFont, myBrush, x + 15, y + 55);
 			e.Graphics.DrawString("Size", myFont, myBrush, x + 75, y + 55);
@@ -1236,6 +1245,7 @@ namespace Selmerix.DiveAssistant
 			System.Drawing.Bitmap bmp = new Bitmap(formMain.ApplicationDirectory + @"/images/visibility.gif");
 
 			e.Graphics.DrawImage(bmp, (x + 2), (y + 29), 15, 9);
+			bmp.Dispose();
 			// The visibility value is printed as stored, next to its icon.
 			e.Graphics.DrawString(printDive.Visibility, myFont, myBrush, x + 15, y + 25);
 		}
@@ -1256,6 +1266,7 @@ namespace Selmerix.DiveAssistant
 			bmp = new Bitmap(formMain.ApplicationDirectory + @"/images/weight.gif");
 
 			e.Graphics.DrawImage(bmp, (x + 2), (y + 25), 15, 15);
+			bmp.Dispose();
 			e.Graphics.DrawString(printDive.Weight + sWeight, myFont, myBrush, x + 15, y + 25);
 		}
 
