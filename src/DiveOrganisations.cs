@@ -68,13 +68,13 @@ namespace Selmerix.DiveAssistant
 			catch(Exception e) 
 			{
 				Log.LogEntry(e.ToString(),"DiveOrganisations","LoadMaxId");
+			}
+			finally 
+			{
 				if (sqlReader != null)
 					sqlReader.Close();
 				if (cn != null)
 					cn.Close();
-			}
-			finally 
-			{
 			}
 		}
 

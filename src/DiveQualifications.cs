@@ -64,13 +64,13 @@ namespace Selmerix.DiveAssistant
 			catch(Exception e) 
 			{
 				Log.LogEntry(e.ToString(),"DiveQualifications","LoadMaxId");
+			}
+			finally 
+			{
 				if (sqlReader != null)
 					sqlReader.Close();
 				if (cn != null)
 					cn.Close();
-			}
-			finally 
-			{
 			}
 		}
 

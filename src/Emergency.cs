@@ -339,14 +339,13 @@ namespace Selmerix.DiveAssistant
 
 		public bool SaveToXML(int diverId, XmlDocument xDoc, XmlNode xEmergenciesNode)
 		{
-			XmlElement xEmergency = null;
+			XmlElement xEmergency;
 			XmlElement xEmergencyEntry;
 
 			try
 			{
 				// Create element for individual emergency
 				xEmergency = xDoc.CreateElement("emergency");
-				xEmergenciesNode.AppendChild(xEmergency);
 
 				// Create new nodes
 				xEmergencyEntry = xDoc.CreateElement("id");
@@ -408,12 +407,13 @@ namespace Selmerix.DiveAssistant
 				xEmergencyEntry = xDoc.CreateElement("lastupdated");
 				xEmergencyEntry.InnerText = Connection.DateString(mLastUpdated);
 				xEmergency.AppendChild(xEmergencyEntry);
+
+				// Appended only once complete, so a failure leaves no partial element.
+				xEmergenciesNode.AppendChild(xEmergency);
 			}
 			catch(Exception ex)
 			{
 				Log.LogEntry("ID:" + this.ID + " Exception:" + ex.Message, "Emergency", "SaveToXML");
-				if (xEmergency != null && xEmergency.ParentNode == xEmergenciesNode)
-					xEmergenciesNode.RemoveChild(xEmergency);
 				return false;
 			}
 
