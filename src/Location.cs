@@ -300,9 +300,9 @@ namespace Selmerix.DiveAssistant {
 
         /// <summary>
         /// Does not consult isNewObject: true inserts and false updates the row with this.ID. Both
-        /// branches store DateTime.Now in its default, culture-dependent string form rather than
-        /// through DateString, and they leave mLastUpdated unchanged. Fields are read directly
-        /// without EnsureLoaded. Returns false after logging any exception, otherwise true.
+        /// branches store DateTime.Now through DateString, and they leave mLastUpdated unchanged.
+        /// Fields are read directly without EnsureLoaded. Returns false after logging any exception,
+        /// otherwise true.
         /// </summary>
         public bool SaveToDatabase(bool isNew)
         {
@@ -321,7 +321,7 @@ namespace Selmerix.DiveAssistant {
                         + Connection.SQLFix(this.mLocation) + "', '" 
                         + Connection.SQLFix(this.mState) + "', '" 
                         + Connection.SQLFix(this.mCountry) + "', '"
-                        + DateTime.Now + "')";
+                        + Connection.DateString(DateTime.Now) + "')";
                 }
                 else
                 {
@@ -330,7 +330,7 @@ namespace Selmerix.DiveAssistant {
                         + Connection.SQLFix(this.mLocation) + "', State='"
                         + Connection.SQLFix(this.mState) + "', Country='"
                         + Connection.SQLFix(this.mCountry) + "', LastUpdated='"
-                        + DateTime.Now + "' WHERE Id="
+                        + Connection.DateString(DateTime.Now) + "' WHERE Id="
                         + this.ID;
                 }
                 // Every statement built here is written to the error log before it runs.

@@ -269,7 +269,7 @@ namespace Selmerix.DiveAssistant
 
 		private void FormAlert_Load(object sender, System.EventArgs e)
 		{
-			string strSQL = "UPDATE DiveAlert_tab SET LastAlert='" + DateTime.Now + 
+			string strSQL = "UPDATE DiveAlert_tab SET LastAlert='" + Connection.DateString(DateTime.Now) + 
 				"' WHERE DiverId=" + formMain.DiverList.getCurrentDiver();
 			OleDbConnection pConn = new OleDbConnection(Connection.logConnection);
 

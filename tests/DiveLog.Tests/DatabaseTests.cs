@@ -128,6 +128,36 @@ namespace Selmerix.DiveAssistant.Tests
 		}
 
 		[Fact]
+		public void DatesAreStoredAsGivenWhereTheCulturesDatesReadLikeYearMonthDay()
+		{
+			TestProgram.Fresh();
+			int d = TestProgram.AddDiver("Mia", "metric").ID;
+			Dive edited = DiveLogTests.SavedDive(d, 1, "18", "metric");
+			DateTime date = new DateTime(2026, 3, 4, 10, 5, 6);
+			new FormAlert().CanShow();
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			// fr-BE writes 4 March 2026 as 04-03-26, which reads as 26 March 2004.
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("fr-BE");
+			try
+			{
+				// The entry's save of an edited dive, the sync's new dive and location, the alert's stamp.
+				edited.DiveDate = date;
+				edited.Save();
+				Dive synced = new Dive(-1, d);
+				synced.ProvideNewID(Dives.getNextId());
+				synced.DiveDate = date;
+				synced.SaveToDatabase(true);
+				new Location(Locations.getNextId(), d).SaveToDatabase(true);
+				Priv.Call(new FormAlert(), "FormAlert_Load", null, EventArgs.Empty);
+			}
+			finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+			string today = DateTime.Now.ToString("yyyy-MM-dd") + ";";
+			Assert.Equal("2026-03-04 10:05:06;2026-03-04 10:05:06;", SyncTests.Q("data.mdb", "SELECT substr(DiveDate, 1, 19) FROM Dives_tab"));
+			Assert.Equal(today, SyncTests.Q("data.mdb", "SELECT substr(LastUpdated, 1, 10) FROM Locations_tab"));
+			Assert.Equal(today, SyncTests.Q("data.mdb", "SELECT substr(LastAlert, 1, 10) FROM DiveAlert_tab"));
+		}
+
+		[Fact]
 		public void SyncQueryPicksRowsChangedAfterTheDate()
 		{
 			TestProgram.Fresh();
