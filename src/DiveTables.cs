@@ -595,12 +595,12 @@ namespace Selmerix.DiveAssistant
 			return null;
 		}
 		/// <summary>
-		/// Two tables count as the same when Name and Unit match exactly, case included. The loop
-		/// reads ListContents directly, without calling EnsureLoaded.
+		/// Two tables count as the same when Name and Unit match exactly, case included. Count
+		/// loads the list first, so a list not yet read is checked against the stored tables.
 		/// </summary>
 		public bool TableExists(DiveTable bTable)
 		{
-			for (int i=0;i<ListContents.Count;i++)
+			for (int i=0;i<Count;i++)
 			{
 				DiveTable table =(DiveTable) ListContents[i] ;
 				if( table.Name == bTable.Name && table.Unit == bTable.Unit )
