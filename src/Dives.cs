@@ -569,8 +569,9 @@ namespace Selmerix.DiveAssistant
 		{
 			get
 			{
-				// Unlike averageDiveTime, there is no list check here, so a TotalDives of 0 makes
-				// the integer division throw DivideByZeroException.
+				// With no dives, counted or logged, the average is 0, as in averageDiveTime.
+				if (this.TotalDives == 0)
+					return 0;
 				return this.totalDiveTime() / this.TotalDives;
 			}
 		}
