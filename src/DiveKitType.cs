@@ -178,10 +178,10 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// Exceptions go only to the console here, not to the log. The method returns nothing, so a
-		/// caller cannot tell whether the write happened.
+		/// Exceptions go only to the console here, not to the log. Returns false when the write
+		/// failed, otherwise true.
 		/// </summary>
-		public void SaveToDatabase(bool isNew)
+		public bool SaveToDatabase(bool isNew)
 		{
 			string sql;
 			OleDbConnection myConnection;
@@ -209,10 +209,12 @@ namespace Selmerix.DiveAssistant
 				myCommand = new OleDbCommand(sql, myConnection);
 				myCommand.ExecuteNonQuery();
 				myConnection.Close();
+				return true;
 			}
 			catch (Exception ex)
 			{
 				Console.WriteLine("Error: {0}",ex.ToString());
+				return false;
 			}
 			finally
 			{

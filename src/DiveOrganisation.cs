@@ -274,9 +274,9 @@ namespace Selmerix.DiveAssistant
 		/// <summary>
 		/// The caller picks INSERT or UPDATE. Both statements write DateTime.Now as the
 		/// last-updated value, while m_LastUpdated in memory is left as it was. Failures are logged
-		/// with the ID and short name and printed to the console.
+		/// with the ID and short name, printed to the console and returned as false.
 		/// </summary>
-		public void SaveToDatabase(bool isNew)
+		public bool SaveToDatabase(bool isNew)
 		{
 			string sql;
 			OleDbConnection myConnection;
@@ -307,11 +307,13 @@ namespace Selmerix.DiveAssistant
 				myCommand = new OleDbCommand(sql, myConnection);
 				myCommand.ExecuteNonQuery();
 				myConnection.Close();
+				return true;
 			}
 			catch(Exception ex)
 			{
                 Log.LogEntry( "ID:" + ID + " Name:" + m_ShortName, "DiveOrganisation", "SaveToDatabase");
 				Console.WriteLine("Error: {0}", ex.ToString());
+				return false;
 			}
 			finally
 			{

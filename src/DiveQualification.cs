@@ -222,9 +222,9 @@ namespace Selmerix.DiveAssistant
 
 		/// <summary>
 		/// Ignores isNewObject: isNew chooses INSERT or UPDATE. Unlike UpdateQualification, its
-		/// UPDATE leaves org_id as stored.
+		/// UPDATE leaves org_id as stored. Returns false when the statement failed.
 		/// </summary>
-		public void SaveToDatabase(bool isNew)
+		public bool SaveToDatabase(bool isNew)
 		{
 			string sql;
 			OleDbConnection cn = new OleDbConnection( Connection.logConnection); 
@@ -257,10 +257,12 @@ namespace Selmerix.DiveAssistant
 				cmd.ExecuteNonQuery();
 				//Close the connection to the database.
 				cn.Close();
+				return true;
 			}
 			catch(Exception e) 
 			{
 				Console.WriteLine ("Error: {0}", e.ToString());
+				return false;
 			}
 			finally
 			{

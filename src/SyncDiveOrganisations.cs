@@ -271,8 +271,9 @@ namespace Selmerix.DiveAssistant
 				Org = (DiveOrganisation) ppcOrganisationsNew[i];
 				int newPPCId = Org.ID;
 				Org.ID = MaxDesktopOrgId;
-				Org.SaveToDatabase(true);
-				AddSyncEntry(newPPCId,Org.ID);
+				// One whose insert failed stays unpaired, so the next sync offers it as new again.
+				if (Org.SaveToDatabase(true))
+					AddSyncEntry(newPPCId,Org.ID);
 			}
 			// generate an xml file with the new ppc organisation details
 			XmlNode rootNode;

@@ -253,12 +253,11 @@ namespace Selmerix.DiveAssistant
 				int sid = diveQualification.OrganisationId;
 				diveQualification.OrganisationId = orgSync.GetDesktopId(sid);
 
-				// Inserts under the new desktop id; the map pair is added next whatever the
-				// outcome.
-				diveQualification.SaveToDatabase (true);
-
-				// add to synchronization map
-				AddSyncEntry(pt,MaxDesktopQualId);
+				// Inserts under the new desktop id; the map pair is added only when it was stored,
+				// so a failed one is offered as new again on the next sync.
+				if (diveQualification.SaveToDatabase (true))
+					// add to synchronization map
+					AddSyncEntry(pt,MaxDesktopQualId);
 			}
 		
 			// Declared outside the loops and reused by the new-desktop and handheld-update passes.

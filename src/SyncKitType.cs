@@ -218,7 +218,7 @@ namespace Selmerix.DiveAssistant
 
 		/// <summary>
 		/// Must follow ProcessKitType, which fills the lists and maximum ids used here. A pairing
-		/// is added for each new type whatever the save returns.
+		/// is added for each new type that was stored.
 		/// </summary>
 		public void ProcessData(XmlDocument xDoc, XmlNode xRoot)
 		{		
@@ -230,9 +230,9 @@ namespace Selmerix.DiveAssistant
 				int PPCId = PPCKitType.ID;
 				PPCKitType.ID = MaxDesktopTypeId;
 				
-				PPCKitType.SaveToDatabase(true);
-
-				AddSyncEntry(PPCId, PPCKitType.ID);
+				// A type whose insert failed stays unpaired, so the next sync offers it as new again.
+				if (PPCKitType.SaveToDatabase(true))
+					AddSyncEntry(PPCId, PPCKitType.ID);
 			}
 
 			XmlNode xKitTypes = xDoc.CreateNode(XmlNodeType.Element,"kit_types",null);
