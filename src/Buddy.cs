@@ -130,10 +130,10 @@ namespace Selmerix.DiveAssistant
 			} 
 			catch(Exception e) 
 			{
-				// Errors are logged, not rethrown, so Save still clears the new flag after a
-				// failed insert, and the next Save of a dirty object runs an update.
+				// Rethrown, so Save keeps the buddy new and the next Save inserts it again.
 				Log.LogEntry(e.Message, "Buddy", "InsertBuddy");
 				Console.WriteLine("Error: {0}", e.ToString());
+				throw;
 			}
 			finally
 			{

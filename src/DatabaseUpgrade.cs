@@ -161,9 +161,9 @@ namespace Selmerix.DiveAssistant
 		private int GetCurrentVersion()
 		{
 			string strSQL;
-			// Stays 0 when Database_tab is missing or empty: either the query throws, or MAX
-			// returns null and GetInt32 throws, and the catch keeps 0, which makes UpdateDatabase
-			// run every change.
+			// Stays 0 when Database_tab is empty, as MAX returns null, which makes UpdateDatabase
+			// run every change. A read that fails gives AppVersion, so no change runs again over
+			// the user's data; the next start reads the version afresh.
 			int version = 0;
 
 			// Initialise the connection //
@@ -179,7 +179,7 @@ namespace Selmerix.DiveAssistant
 			
 				while (aReader.Read())
 				{
-					version = aReader.GetInt32(0);
+					version = Connection.getInt(aReader, 0);
 				}
 			
 				aReader.Close();
@@ -187,6 +187,7 @@ namespace Selmerix.DiveAssistant
 			}
 			catch (Exception)
 			{
+				version = AppVersion;
 			}
 			finally
 			{

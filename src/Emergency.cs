@@ -249,6 +249,10 @@ namespace Selmerix.DiveAssistant
 				mInsuranceEnd = Connection.getDate(rdr, 12);
 				mLastUpdated = Connection.getDate(rdr, 13);
 				}
+				// A diver without a row, such as one the handheld sent without emergency details,
+				// gets one inserted by the next Save.
+				else
+					isNewObject = true;
 				
 				rdr.Close();
 				conn.Close();

@@ -106,7 +106,8 @@ namespace Selmerix.DiveAssistant
             return (null);
         }
         /// <summary>
-        /// The database delete runs even when no list entry matched serviceId.
+        /// The database delete runs even when no list entry matched serviceId; the entry leaves
+        /// the list only once its row is deleted.
         /// </summary>
         public void DeleteServiceHistory(int serviceId)
         {
@@ -119,19 +120,6 @@ namespace Selmerix.DiveAssistant
             KitServiceHistory dh = null;
             bool found = false;
 
-            // The !found test ends the loop right after the removal, so the shrinking list is not
-            // indexed any further.
-            for (i = 0; !found && i < Count; i++)
-            {
-                dh = getHistory(i);
-                if (dh.ID == serviceId)
-                {
-                    Remove(dh);
-                    dh = null;
-                    found = true;
-                }
-            }
-
             // Delete this item
             sql = "DELETE FROM DiveKitServiceHistory_tab WHERE ServiceId=" + serviceId;
             try
@@ -140,6 +128,19 @@ namespace Selmerix.DiveAssistant
                 conn.Open();
                 myCommand = new OleDbCommand(sql, conn);
                 myCommand.ExecuteNonQuery();
+
+                // The !found test ends the loop right after the removal, so the shrinking list is
+                // not indexed any further.
+                for (i = 0; !found && i < Count; i++)
+                {
+                    dh = getHistory(i);
+                    if (dh.ID == serviceId)
+                    {
+                        Remove(dh);
+                        dh = null;
+                        found = true;
+                    }
+                }
 
                 // Check if this service record is synchronized
                 sql = "SELECT COUNT(PocketPC) FROM SynchronizeDiveKitHistory_tab WHERE Desktop=" + serviceId;

@@ -121,6 +121,7 @@ namespace Selmerix.DiveAssistant {
                 myCommand.ExecuteNonQuery();
 
                 sqlCommand = "DELETE FROM DiveSites_tab WHERE LocationID=" + locationId;
+                rConn.Close();
                 rConn = new OleDbConnection(Connection.logConnection);
                 rConn.Open();
                 myCommand = new OleDbCommand(sqlCommand, rConn);

@@ -28,7 +28,8 @@ namespace Selmerix.DiveAssistant
 		/* Used when we are creating a new object */
 		public Qualification(int aDiverID)
 		{
-			Construct(aDiverID);
+			m_DiverId = aDiverID;
+			Construct(-1);
 		}
 		/* Used when we are loading an already existing object */
 		public Qualification(int QualificationId, int aDiverID)

@@ -3,8 +3,8 @@
  * DiveKitServiceHistory_tab or as a <kit_service> element under a parent node supplied by the
  * caller. The object only holds data and is filled through the constructor or the properties.
  * SaveToDatabase builds one INSERT or UPDATE from the fields and runs it on a connection it opens
- * itself. SaveToXML appends the child elements in a fixed order. Neither method throws: failures
- * are logged and swallowed, so callers get no sign that a save failed.
+ * itself and returns whether it was stored. SaveToXML appends the child elements in a fixed
+ * order. Neither method throws: failures are logged and swallowed.
  */
 using System;
 using System.Xml;
@@ -85,7 +85,7 @@ namespace Selmerix.DiveAssistant
             set { mLastUpdated = value; }
         }
 
-        public void SaveToDatabase(bool isNew)
+        public bool SaveToDatabase(bool isNew)
         {
             string sqlCmd = "";
             OleDbConnection conn = new OleDbConnection(Connection.logConnection);
@@ -114,12 +114,14 @@ namespace Selmerix.DiveAssistant
                 OleDbCommand cmd = new OleDbCommand(sqlCmd, conn);
                 cmd.ExecuteNonQuery();
                 conn.Close();
+                return true;
             }
 
             catch (Exception e)
             {
                 Log.LogEntry("Exception:" + e.Message, "ServiceHistory", "SaveToDatabase");
                 Console.WriteLine("Error: {0}", e.ToString());
+                return false;
             }
             finally
             {

@@ -3,8 +3,9 @@
  * bitmap loaded from an image file. A mouse press starts a stroke. Each move while drawing adds a
  * point, draws a segment on the bitmap and invalidates the control. Releasing the button stores
  * the stroke as a Point[] in _lines and raises SignatureUpdate. OnPaint copies the bitmap to the
- * screen and then calls ShowSignature, which parses the loaded string (strokes split by '|',
- * points by '*', coordinates by ',') and draws it onto a freshly loaded bitmap.
+ * screen. ShowSignature parses the point text (strokes split by '|', points by '*', coordinates
+ * by ',') and draws it onto a freshly loaded bitmap, when a signature is loaded, a stroke ends or
+ * the bitmap no longer fits the control.
  */
 using System;
 using System.Drawing;
@@ -32,7 +33,7 @@ namespace Selmerix.DiveAssistant
         private Pen _pen;
 
         /// <summary>
-        /// The string last passed to LoadSignature; ShowSignature redraws it on every paint.
+        /// The string last passed to LoadSignature, plus the finished strokes; ShowSignature draws it.
         /// </summary>
         private string strSignature;
 
@@ -76,15 +77,12 @@ namespace Selmerix.DiveAssistant
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            // The bitmap is rebuilt here only when it is missing or its size differs from the
-            // control's.
+            // The bitmap is rebuilt, with the strokes, only when it is missing or its size differs
+            // from the control's, so a stroke being drawn stays on it.
             CreateGdiObjects();
 
             // Draws the image to the screen.
             e.Graphics.DrawImage(_bmp, 0, 0);
-            // Runs after the bitmap has been copied to the screen, so what it draws onto the new
-            // bitmap shows on the next paint.
-            ShowSignature();
         }
 
         /// <summary>
@@ -178,6 +176,7 @@ namespace Selmerix.DiveAssistant
                 // Starts from a freshly loaded image every call, so drawing on the previous bitmap
                 // is dropped.
                 InitMemoryBitmap();
+                _lines.Clear();
 
                 // Split string into lines
                 string[] arrayLines = strSignature.Split('|');
@@ -243,8 +242,8 @@ namespace Selmerix.DiveAssistant
         }
 
         /// <summary>
-        /// Empties the strokes and reloads the image, but strSignature is kept, so the next paint
-        /// redraws the loaded signature.
+        /// Empties the strokes and reloads the image, but strSignature is kept, so the next
+        /// LoadSignature, stroke or resize draws it again.
         /// </summary>
         public void Clear()
         {
@@ -256,7 +255,7 @@ namespace Selmerix.DiveAssistant
         private void CreateGdiObjects()
         {
             if (_bmp == null || _bmp.Width != this.Width || _bmp.Height != this.Height)
-                InitMemoryBitmap();
+                ShowSignature();
         }
 
         public Bitmap LoadImage(string imageName)

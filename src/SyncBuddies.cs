@@ -285,12 +285,12 @@ namespace Selmerix.DiveAssistant
 					desktopBuddy = new Buddy(-1, -1);
 					desktopBuddy.ID = reader.GetInt32(0);
                     desktopBuddy.DiverId = reader.GetInt32(1);
-					desktopBuddy.firstName = reader.GetString(2);
-                    desktopBuddy.lastName = reader.GetString(3);
-                    desktopBuddy.Type = reader.GetString(4);
-                    desktopBuddy.Organisation = reader.GetString(5);
-                    desktopBuddy.Qualification = reader.GetString(6);
-                    desktopBuddy.MembershipNumber = reader.GetString(7);
+					desktopBuddy.firstName = Connection.getString(reader, 2);
+                    desktopBuddy.lastName = Connection.getString(reader, 3);
+                    desktopBuddy.Type = Connection.getString(reader, 4);
+                    desktopBuddy.Organisation = Connection.getString(reader, 5);
+                    desktopBuddy.Qualification = Connection.getString(reader, 6);
+                    desktopBuddy.MembershipNumber = Connection.getString(reader, 7);
 					desktopBuddy.LastUpdated = Connection.getDate(reader, 8);
 					
 					// check if we have a sync entry for the buddy

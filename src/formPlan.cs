@@ -1857,7 +1857,7 @@ namespace Selmerix.DiveAssistant
 				// empty text.
 				hScrollBarDepth.Value = (int) depth;
 				bool deco;
-				if(checkDeco.Checked)
+				if(checkDeco.Visible && checkDeco.Checked)
 					deco = true;
 				else
 					deco = false;
@@ -1869,8 +1869,8 @@ namespace Selmerix.DiveAssistant
 				int maxTime;
 				try
 				{
-					// This test reads checkDeco.Checked even when the box is hidden, unlike
-					// textDiveTime_Leave.
+					// As in textDiveTime_Leave, a hidden box left checked from a deco table does
+					// not count.
 					if (deco) 
 						maxTime = Dive.CalcMaxTimeDeco(tableId, double.Parse(textDepth.Text), startPG);
 					else

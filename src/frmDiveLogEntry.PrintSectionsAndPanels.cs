@@ -311,9 +311,7 @@ namespace Selmerix.DiveAssistant
 
         private void comboEndPG_Leave(object sender, System.EventArgs e)
         {
-            // Both this handler and textAirEnd_Leave write PressureEnd, so whichever control loses
-            // focus last decides the stored value.
-            aDive.PressureEnd = comboEndPG.Text;
+            aDive.PressureGroupOut = comboEndPG.Text;
         }
 
         private void checkSafetyStop_CheckedChanged(object sender, System.EventArgs e)

@@ -569,10 +569,19 @@ namespace Selmerix.DiveAssistant
 
 				for(ii=0; ii < airCylinders.Count; ii++)
 				{
-					AirCylinder air = (AirCylinder)airCylinders[ii];
-					sql = "INSERT INTO GasMixes_tab (Cylinder, DiveId, UserName, TankSize, PressureStart, PressureEnd, O2, N2, He) ";
+					PPCAirCylinder air = (PPCAirCylinder)airCylinders[ii];
+					sql = "INSERT INTO GasMixes_tab (Cylinder, DiveId, UserName, TankSize, PressureStart, PressureEnd, O2, N2, He) VALUES(?, ?, ?, ?, ?, ?, ?, ?, ?)";
 	
 					OleDbCommand myCommand = new OleDbCommand(sql, myConn);
+					myCommand.Parameters.AddWithValue("?", air.Cylinder);
+					myCommand.Parameters.AddWithValue("?", air.DiveId);
+					myCommand.Parameters.AddWithValue("?", Text(air.Username));
+					myCommand.Parameters.AddWithValue("?", Text(air.TankSize));
+					myCommand.Parameters.AddWithValue("?", Text(air.PressureStart));
+					myCommand.Parameters.AddWithValue("?", Text(air.PressureEnd));
+					myCommand.Parameters.AddWithValue("?", Text(air.O2));
+					myCommand.Parameters.AddWithValue("?", Text(air.N2));
+					myCommand.Parameters.AddWithValue("?", Text(air.He));
 					myCommand.ExecuteNonQuery();
 				}
 				myConn.Close();

@@ -206,12 +206,35 @@ namespace Selmerix.DiveAssistant.Tests
 			};
 			pad.LoadSignature("10,10*300,10");
 			Priv.Call(pad, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 40, 0));
-			Priv.Call(pad, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 300, 40, 0));
-			// The pad repaints after each move, and once after the stroke ends.
-			paint().Dispose();
+			// The pad repaints after each move, and once after the stroke ends; the stroke's first
+			// segment stays while the rest is drawn.
+			foreach (int x in new[] { 150, 300 })
+			{
+				Priv.Call(pad, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, x, 40, 0));
+				using (Bitmap shown = paint())
+					Assert.Equal(Color.Black.ToArgb(), shown.GetPixel(100, 40).ToArgb());
+			}
 			Priv.Call(pad, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 300, 40, 0));
 			using (Bitmap shown = paint())
 				Assert.Equal(new[] { Color.Black.ToArgb(), Color.Black.ToArgb() }, new[] { shown.GetPixel(290, 10).ToArgb(), shown.GetPixel(290, 40).ToArgb() });
+			// Each stroke is listed once, however often the pad is painted.
+			Assert.Equal(2, pad.Lines.Count);
+		}
+
+		[Fact]
+		public void LeavingTheEndGroupSetsTheGroupAndKeepsTheEndPressure()
+		{
+			formMain main = TestProgram.Fresh();
+			Diver diver = TestProgram.AddDiver("Mia", "metric");
+			Dive dive = SavedDive(diver.ID, 1, "10", "metric");
+			frmDiveLogEntry entry = new frmDiveLogEntry(null, true, dive);
+			Open(entry, main);
+			((TextBox)Priv.Field(entry, "textAirEnd")).Text = "50";
+			Priv.Call(entry, "textAirEnd_Leave", null, EventArgs.Empty);
+			((ComboBox)Priv.Field(entry, "comboEndPG")).Text = "C";
+			Priv.Call(entry, "comboEndPG_Leave", null, EventArgs.Empty);
+			// As a Cancel leaves them on the dive log's dive, which Clone then copies.
+			Assert.Equal("50 C", dive.PressureEnd + " " + dive.PressureGroupOut);
 		}
 
 		[Fact]

@@ -69,6 +69,14 @@ namespace Selmerix.DiveAssistant.Tests
 			Priv.Get<TextBox>(form, "textBoxPassword").Text = "new";
 			Priv.Call(form, "buttonOK_Click", null, EventArgs.Empty);
 			Assert.Equal("new", new Divers(-1).getIdDiver(diver.ID).password);
+
+			// A diver that the handheld sent without emergency details has no row until a save.
+			SyncTests.Q("data.mdb", "DELETE FROM Emergency_tab");
+			form = new formDiverDetails(null, false, new Divers(-1).getIdDiver(diver.ID));
+			Priv.Call(form, "formDiverDetails_Load", null, EventArgs.Empty);
+			Priv.Get<TextBox>(form, "textBoxBloodType").Text = "B-";
+			Priv.Call(form, "buttonOK_Click", null, EventArgs.Empty);
+			Assert.Equal("B-", new Divers(-1).getIdDiver(diver.ID).EmergencyDetails.BloodType);
 		}
 
 		/// <summary>A location saved as the locations window saves a new one.</summary>
